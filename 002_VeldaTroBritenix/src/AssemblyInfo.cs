@@ -1,0 +1,3 @@
+using System.Reflection;
+
+[assembly: AssemblyVersion("23.2.1.1")]

@@ -1,0 +1,705 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using HandleOpenXML;
+using VeldaTro.Britenix.Portable.Library;
+using WpfToolMakeGrid;
+using WpfToolScoreValues;
+
+namespace VeldaTro.Britenix.Program
+{
+    public partial class UserControlQuestion : UserControl
+    {
+        /// <summary>
+        /// Moves the selection to the answer after the last selected one, or to the last answer
+        /// when none is selected. At the end of the list it stays on the last answer instead of
+        /// wrapping.
+        /// </summary>
+        internal void ResponseNext()
+        {
+            tabControlQuestion.SelectedIndex = tabControlQuestion.TabPages.IndexOf(tabPageQuestionResponses);
+
+            if (eui.euib.QeShowing.ResponseList != null && listViewQuestionResponsesFull.Items.Count > 0)
+            {
+                int index = listViewQuestionResponsesFull.Items.Count - 1;
+                if (listViewQuestionResponsesFull.SelectedIndices.Count > 0)
+                {
+                    index = listViewQuestionResponsesFull.SelectedIndices[listViewQuestionResponsesFull.SelectedIndices.Count - 1] + 1;
+                    // Clamps the step past the end, so "next" on the final answer keeps that
+                    // answer selected.
+                    if (index >= listViewQuestionResponsesFull.Items.Count) index = listViewQuestionResponsesFull.Items.Count - 1;
+                }
+
+                ClearResponsesSelected(true);
+                listViewQuestionResponsesFull.Items[index].Selected = true;
+                listViewQuestionResponsesFull.EnsureVisible(index);
+            }
+
+            // Always runs, even with no answers, so the selection state and panels are refreshed.
+            GetResponsesSelected(true, true);
+        }
+
+        /// <summary>
+        /// Selects the last answer. The count comes from listViewQuestionResponses while the
+        /// selection is made in listViewQuestionResponsesFull, so both lists are expected to hold
+        /// the same number of items.
+        /// </summary>
+        internal void ResponseLast()
+        {
+            tabControlQuestion.SelectedIndex = tabControlQuestion.TabPages.IndexOf(tabPageQuestionResponses);
+            ClearResponsesSelected(true);
+
+
+            if (eui.euib.QeShowing.ResponseList != null && listViewQuestionResponses.Items.Count > 0)
+            {
+                int index = listViewQuestionResponses.Items.Count - 1;
+                listViewQuestionResponsesFull.Items[index].Selected = true;
+                listViewQuestionResponsesFull.EnsureVisible(index);
+            }
+
+            GetResponsesSelected(true, true);
+        }
+
+        /// <summary>
+        /// Changes whether answer keys start at zero and reallocates the keys, because every key
+        /// moves by one.
+        /// </summary>
+        internal void ResponsesStartAtZero(bool ZeroIsSet)
+        {
+            eui.euib.QeShowing.ZeroStart = ZeroIsSet;
+            eui.euib.QeShowing.AllocateResponseKeys(Pdp.UseAllDigits);
+
+            // Affects some parts of the display
+
+            EntryUpdateShowQuestion(EntryParts.AllWithoutText, true, false);
+            CompanionTools.EntryHasBeenChanged(pdMain, eui.formOwner, eui.euib.QeShowing);
+        }
+
+        /// <summary>
+        /// Renumbers the answers and reallocates their keys. Data locations are reallocated only
+        /// when locations are laid out by question group and sub-question. The cached response
+        /// texts are dropped first so they are rebuilt from the new numbering.
+        /// </summary>
+        internal void ResponsesTidy()
+        {
+            // We tidy up the codes
+
+            eui.euib.QeShowing.DictResponseTexts = null;
+
+
+            if (eui.euib.QeShowing.ResponseList != null && eui.euib.QeShowing.ResponseList.Count > 0)
+            {
+                eui.euib.QeShowing.AllocateResponseNumbers();
+                eui.euib.QeShowing.AllocateResponseKeys(Pdp.UseAllDigits);
+
+                if (Pdp.DataLocationTreatment == DataLocationTreatments.QuestionGroupAndSubQuestion)
+                {
+                    Pdp.AllocateResponseLocations(eui.euib.QeShowing);
+                }
+            }
+
+            // Update analysis tool because keys may have changed
+
+            QuestionToolResponseInputSet();
+            QuestionToolResponseAnalysisSet();
+        }
+
+        /// <summary>
+        /// Sends the current question to the grid panel when that panel is open. If no question is
+        /// showing, the panel keeps its previous entry.
+        /// </summary>
+        internal void QuestionToolMakeGridSet()
+        {
+            try
+            {
+                if (eui.WpfTmg != null)
+                {
+                    // Reading eui.Tmg gives the settings object that is then pushed to the window.
+                    ToolMakeGrid dummy = eui.Tmg;                   // Brings settings into window             
+
+                    if (eui.euib.QeShowing != null)
+                    {
+                        dummy.EntryInUse = eui.euib.QeShowing;
+                    }
+
+                    eui.WpfTmg.NewSettings(eui.Tmg);
+                }
+            }
+            catch (Exception ax)
+            {
+                MessageBox.Show(ax.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        /// <summary>
+        /// Sends the current question's answers to the score values panel. The panel is cleared
+        /// first, so a question without a response list shows an empty panel rather than stale
+        /// scores.
+        /// </summary>
+        internal void QuestionToolScoreValuesSet()
+        {
+            try
+            {
+                if (eui.WpfTsv != null)
+                {
+                    ToolScoreValues dummy = eui.Tsv;
+
+                    dummy.ClearAll();
+
+                    if (eui.euib.QeShowing != null && eui.euib.QeShowing.HasResponseFromList)
+                    {
+                        dummy.isInUse = true;
+
+                        dummy.StrAppliesTo = eui.euib.QeShowing.Name;
+                        dummy.Rc = eui.euib.QeShowing.ResponseList;
+
+                        dummy.EntryInUse = eui.euib.QeShowing;
+                    }
+
+                    eui.WpfTsv.NewSettings(eui.Tsv);                // Show settings in window
+                }
+            }
+            catch (Exception ax)
+            {
+                MessageBox.Show(ax.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        /// <summary>
+        /// Reads the whole entry back from the editor, excluding the text, after a score edit in
+        /// the panel, then redraws it and marks the question changed. Unlike the analysis
+        /// write-back, it does not check whether anything really differed.
+        /// </summary>
+        internal void QuestionToolScoreValuesChanged(ToolScoreValues tsv)
+        {
+            try
+            {
+                EntryUpdateQuestion(EntryParts.AllWithoutText, null);
+
+                // Affects some parts of the display
+
+                EntryUpdateShowQuestion(EntryParts.AllWithoutText, true, true);
+                CompanionTools.EntryHasBeenChanged(pdMain, eui.formOwner, eui.euib.QeShowing);
+            }
+            catch (Exception ax)
+            {
+                MessageBox.Show(ax.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        /// <summary>
+        /// Fills the response analysis panel from the selected answers. The first answer sets every
+        /// checkbox; each later answer that disagrees turns that box Indeterminate, so the panel
+        /// shows a mixed state rather than one answer's value. With no question or no selection the
+        /// panel is only cleared, but it is still refreshed.
+        /// </summary>
+        internal void QuestionToolResponseAnalysisSet()
+        {
+            try
+            {
+                if (eui.formTRA != null)
+                {
+                    ToolResponseAnalysis dummy = eui.tra;
+
+                    dummy.ClearAll();
+
+                    bool BeenFirst = false;
+
+                    if (eui.euib.QeShowing != null && rcSelected != null)
+                    {
+                        dummy.isInUse = true;
+
+                        dummy.howMany = rcSelected.Count;
+                        dummy.sAppliesTo = eui.euib.QeShowing.Name;
+
+                        bool BeenIfDifferent = false;
+
+                        foreach (QuestionResponse QR in rcSelected)
+                        {
+
+
+                                if (!BeenFirst)
+                                {
+                                    dummy.ResponseAppliesTo = QR.ResponseNumber;
+
+                                    if (QR.ScoreAsText != null && QR.ScoreAsText.Length > 0)
+                                    {
+                                        dummy.csScore = CheckState.Checked;
+                                        dummy.sScoreAsText = QR.ScoreAsText;
+                                    }
+                                    else
+                                    {
+                                        dummy.csScore = CheckState.Unchecked;
+                                        dummy.sScoreAsText = null;
+                                    }
+
+                                    if (QR.Suppress) dummy.csSuppress = CheckState.Checked; else dummy.csSuppress = CheckState.Unchecked;
+                                    if (QR.ZeroSuppress) dummy.csZero = CheckState.Checked; else dummy.csZero = CheckState.Unchecked ;
+                                    if (QR.RankBegin) dummy.csRankStart = CheckState.Checked; else dummy.csRankStart = CheckState.Unchecked;
+                                    if (QR.RankEnd) dummy.csRankFinish = CheckState.Checked; else dummy.csRankFinish = CheckState.Unchecked;
+                                    dummy.RankLevel = QR.RankLevel;
+                                    if (QR.PageThrow) dummy.csNewPage = CheckState.Checked; else dummy.csNewPage = CheckState.Unchecked;
+                                    if (QR.BaseForFollowing) dummy.csBase = CheckState.Checked; else dummy.csBase = CheckState.Unchecked;
+                                    if (QR.NoFigures) dummy.csNoFigures = CheckState.Checked; else dummy.csNoFigures = CheckState.Unchecked;
+                                    if (QR.Sum) dummy.csSum = CheckState.Checked; else dummy.csSum = CheckState.Unchecked;
+                                    if (QR.Ignore) dummy.csIgnore = CheckState.Checked; else dummy.csIgnore = CheckState.Unchecked;
+
+
+                                    BeenFirst = true;
+                                }
+                                else
+                                {
+                                    // Score 
+
+                                    if (QR.ScoreAsText != null && QR.ScoreAsText.Length > 0)
+                                    {
+                                        // Once any later answer has a score, a box that the first
+                                        // answer left Unchecked becomes mixed.
+                                        if (dummy.csScore == CheckState.Unchecked) dummy.csScore = CheckState.Indeterminate;
+                                        // After the first mismatch the shared text is already
+                                        // cleared, so later answers are not compared again.
+                                        if (!BeenIfDifferent)
+                                        {
+                                            if (dummy.sScoreAsText == null) dummy.sScoreAsText = QR.ScoreAsText;
+                                            else
+                                            {
+                                                // Scores are compared ignoring case, so "A" and "a"
+                                                // count as the same shared score.
+                                                if (string.Compare(QR.ScoreAsText, dummy.sScoreAsText, true) != 0)
+                                                {
+                                                    dummy.csScore = CheckState.Indeterminate;
+                                                    dummy.sScoreAsText = null;
+                                                    BeenIfDifferent = true;
+                                                }
+                                            }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (dummy.csScore == CheckState.Checked) dummy.csScore = CheckState.Indeterminate;
+                                    }
+
+                                    // Other bits
+
+                                    if (dummy.csSuppress == CheckState.Checked && QR.Suppress == false) dummy.csSuppress = CheckState.Indeterminate;
+                                    else if (dummy.csSuppress == CheckState.Unchecked && QR.Suppress == true) dummy.csSuppress = CheckState.Indeterminate;
+
+                                    if (dummy.csZero == CheckState.Checked && QR.ZeroSuppress == false) dummy.csZero = CheckState.Indeterminate;
+                                    else if (dummy.csZero == CheckState.Unchecked && QR.ZeroSuppress == true) dummy.csZero = CheckState.Indeterminate;
+
+                                    if (dummy.csRankStart == CheckState.Checked && QR.RankBegin == false) dummy.csRankStart = CheckState.Indeterminate;
+                                    else if (dummy.csRankStart == CheckState.Unchecked && QR.RankBegin == true) dummy.csRankStart = CheckState.Indeterminate;
+
+                                    if (dummy.csRankFinish == CheckState.Checked && QR.RankEnd == false) dummy.csRankFinish = CheckState.Indeterminate;
+                                    else if (dummy.csRankFinish == CheckState.Unchecked && QR.RankEnd == true) dummy.csRankFinish = CheckState.Indeterminate;
+
+                                    // -1 marks differing rank levels, and the write-back only
+                                    // applies levels of zero or more, so a mixed level is never
+                                    // copied onto the answers.
+                                    if (dummy.RankLevel != QR.RankLevel) dummy.RankLevel = -1;               // Can't string a -ve value, so use that
+
+                                    if (dummy.csNewPage == CheckState.Checked && QR.PageThrow == false) dummy.csNewPage = CheckState.Indeterminate;
+                                    else if (dummy.csNewPage == CheckState.Unchecked && QR.PageThrow == true) dummy.csNewPage = CheckState.Indeterminate;
+
+                                    if (dummy.csBase == CheckState.Checked && QR.BaseForFollowing == false) dummy.csBase = CheckState.Indeterminate;
+                                    else if (dummy.csBase == CheckState.Unchecked && QR.BaseForFollowing == true) dummy.csBase = CheckState.Indeterminate;
+
+                                    if (dummy.csNoFigures == CheckState.Checked && QR.NoFigures == false) dummy.csNoFigures = CheckState.Indeterminate;
+                                    else if (dummy.csNoFigures == CheckState.Unchecked && QR.NoFigures == true) dummy.csNoFigures = CheckState.Indeterminate;
+
+                                    if (dummy.csSum == CheckState.Checked && QR.Sum == false) dummy.csSum = CheckState.Indeterminate;
+                                    else if (dummy.csSum == CheckState.Unchecked && QR.Sum == true) dummy.csSum = CheckState.Indeterminate;
+
+                                    if (dummy.csIgnore == CheckState.Checked && QR.Ignore == false) dummy.csIgnore = CheckState.Indeterminate;
+                                    else if (dummy.csIgnore == CheckState.Unchecked && QR.Ignore == true) dummy.csIgnore = CheckState.Indeterminate;
+                            }
+                        }
+                    }
+
+                    eui.formTRA.NewSettings(eui.tra);                // Show settings in window
+                }
+            }
+            catch (Exception ax)
+            {
+                MessageBox.Show(ax.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        /// <summary>
+        /// Pushes edits made in the response analysis panel back into the selected answers. With
+        /// one answer selected, only the changed part (score or settings) is read back; with
+        /// several, the whole entry is read back and each selected answer is replaced by a clone
+        /// before the panel values are applied across them all. The question is marked changed only
+        /// if some answer's score or flags really differ afterwards.
+        /// </summary>
+        internal void QuestionToolResponseAnalysisChanged(ToolResponseAnalysis tra)
+        {
+            try
+            {
+                // If only one entry selected, just change that particular response
+                // If more than one selected, must clone them all, but apply current checkbox settings across them all
+
+
+                if (rcSelected != null)
+                {
+                    bool hasBeenChanged = false;
+
+                    // With exactly one answer, the display is updated only for the part that
+                    // changed, so other edits in progress are not overwritten.
+                    if (rcSelected.Count == 1)
+                    {
+                        if (tra.wcLast == ToolResponseAnalysis.WhatChanged.Score)
+                        {
+                            EntryUpdateQuestion(EntryParts.Score, null);
+                        }
+                        else if (tra.wcLast == ToolResponseAnalysis.WhatChanged.Settings)
+                        {
+                            EntryUpdateQuestion(EntryParts.Settings, null);
+                        }
+                    }
+                    else if (rcSelected.Count > 1)
+                    {
+                        EntryUpdateQuestion(EntryParts.AllWithoutText, null);
+
+                        // However, must clone any selected response to make sure that it has not got an Embedded Condition
+
+                        for (int q = 0; q < eui.euib.QeShowing.ResponseList.Count; q++)
+                        {
+                            for (int p = 0; p < rcSelected.Count; p++)
+                            {
+                                // Matching is by reference, so only answers that are the same
+                                // objects as those in the question's list are cloned and swapped
+                                // in. After this, rcSelected and ResponseList share the new
+                                // clones, and the edits below land in the question.
+                                if (rcSelected[p] == eui.euib.QeShowing.ResponseList[q])
+                                {
+                                    // Make sure we are sending a clone
+
+                                    rcSelected[p] = rcSelected[p].Clone();
+
+                                    // Put the clone into the Entry 
+
+                                    eui.euib.QeShowing.ResponseList[q] = rcSelected[p];
+                                }
+                            }
+                        }
+                    }
+
+                    // Multiple Responses being changed
+
+                    if (tra.wcLast == ToolResponseAnalysis.WhatChanged.Score)
+                    {
+                        foreach (QuestionResponse QR in rcSelected)
+                        {
+                            string hold = QR.ScoreAsText;
+
+                            // Score follows the same three-state rule: Checked writes the panel's
+                            // text to every answer, Unchecked clears it, Indeterminate leaves each
+                            // answer's score as it was.
+                            if (tra.csScore == CheckState.Checked)
+                            {
+                                QR.ScoreAsText = tra.sScoreAsText;
+
+                                // Compared case-sensitively here, while the panel fill compares
+                                // scores ignoring case, so a change in case alone still marks the
+                                // question changed.
+                                if (string.Compare(QR.ScoreAsText, hold) != 0)      // Dirty if changed
+                                {
+                                    hasBeenChanged = true;
+                                }
+                            }
+                            else if (tra.csScore == CheckState.Unchecked)
+                            {
+                                QR.ScoreAsText = null;
+
+                                if (hold != null && hold.Length > 0)                // Dirty if changed
+                                {
+                                    hasBeenChanged = true;
+                                }
+                            }
+                        }
+
+
+                        // Several answers may each show different values, so the whole entry
+                        // except the text is redrawn.
+                        if (rcSelected.Count == 1)
+                        {
+                            EntryUpdateShowQuestion(EntryParts.Score, true, false);
+                        }
+                        else if (rcSelected.Count > 1)
+                        {
+                            EntryUpdateShowQuestion(EntryParts.AllWithoutText, true, false);
+                        }
+                    }
+                    else if (tra.wcLast == ToolResponseAnalysis.WhatChanged.Settings)
+                    {
+                        foreach (QuestionResponse QR in rcSelected)
+                        {
+                            // The flags are captured before any edit so the comparison after the
+                            // edits can tell whether anything really changed. Equality here is
+                            // whatever ResponseFlags' != gives, which this code does not show.
+                            ResponseFlags dummy = QR.FlagsResponse;
+
+                            // An Indeterminate box leaves each answer's own value alone; only
+                            // Checked or Unchecked overwrite it. This is what lets a mixed
+                            // selection keep differing values.
+                            if (tra.csSuppress == CheckState.Checked)
+                            {
+                                QR.Suppress = true;
+                            }
+                            else if (tra.csSuppress == CheckState.Unchecked)
+                            {
+                                QR.Suppress = false;
+                            }
+
+                            if (tra.csZero == CheckState.Checked)
+                            {
+                                QR.ZeroSuppress = true;
+                            }
+                            else if (tra.csZero == CheckState.Unchecked)
+                            {
+                                QR.ZeroSuppress = false;
+                            }
+
+                            if (tra.csRankStart == CheckState.Checked)
+                            {
+                                QR.RankBegin = true;
+                            }
+                            else if (tra.csRankStart == CheckState.Unchecked)
+                            {
+                                QR.RankBegin = false;
+                            }
+
+                            if (tra.csRankFinish == CheckState.Checked)
+                            {
+                                QR.RankEnd = true;
+                            }
+                            else if (tra.csRankFinish == CheckState.Unchecked)
+                            {
+                                QR.RankEnd = false;
+                            }
+
+                            // A negative RankLevel means the selected answers had different levels
+                            // (see the analysis panel fill), so each keeps its own level.
+                            if (tra.RankLevel >= 0)                       // Set by the tool if need be
+                            {
+                                QR.RankLevel = tra.RankLevel;
+                            }
+
+                            if (tra.csNewPage == CheckState.Checked)
+                            {
+                                QR.PageThrow = true;
+                            }
+                            else if (tra.csNewPage == CheckState.Unchecked)
+                            {
+                                QR.PageThrow = false;
+                            }
+
+                            if (tra.csBase == CheckState.Checked)
+                            {
+                                QR.BaseForFollowing = true;
+                            }
+                            else if (tra.csBase == CheckState.Unchecked)
+                            {
+                                QR.BaseForFollowing = false;
+                            }
+
+                            if (tra.csNoFigures == CheckState.Checked)
+                            {
+                                QR.NoFigures = true;
+                            }
+                            else if (tra.csNoFigures == CheckState.Unchecked)
+                            {
+                                QR.NoFigures = false;
+                            }
+
+                            // Sum and Ignore are cleared on every settings edit whatever the panel
+                            // shows, so the panel's Sum and Ignore boxes never reach the answers.
+                            QR.Sum = false;                                 // Just not used any more!
+                            QR.Ignore = false;
+
+                            if (QR.FlagsResponse != dummy)
+                            {
+                                hasBeenChanged = true;
+                            }
+                        }
+
+                        if (rcSelected.Count == 1)
+                        {
+                            EntryUpdateShowQuestion(EntryParts.Settings, true, false);
+                        }
+                        else if (rcSelected.Count > 1)
+                        {
+                            EntryUpdateShowQuestion(EntryParts.AllWithoutText, true, false);
+                        }
+                    }
+
+                    if (hasBeenChanged) CompanionTools.EntryHasBeenChanged(pdMain, eui.formOwner, eui.euib.QeShowing);
+                }
+            }
+            catch (Exception ax)
+            {
+                MessageBox.Show(ax.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        /// <summary>
+        /// Fills the response input panel from the selected answers in the same way as the analysis
+        /// panel: the first answer sets each box and any disagreement later makes it Indeterminate.
+        /// A filter counts as set only when its type is InputAllowed, and routing only when its
+        /// type is not None.
+        /// </summary>
+        internal void QuestionToolResponseInputSet()
+        {
+            try
+            {
+                if (eui.formTRI != null)
+                {
+                    ToolResponseInput dummy = eui.tri;
+
+                    dummy.ClearAll();
+
+                    bool BeenFirst = false, BeenIfDifferentFilter= false, BeenIfDifferentRouting = false;
+
+                    if (eui.euib.QeShowing != null && rcSelected != null)
+                    {
+                        dummy.isInUse = true;
+
+                        dummy.howMany = rcSelected.Count;
+
+                        dummy.sAppliesTo = eui.euib.QeShowing.Name;
+
+                        foreach (QuestionResponse QR in rcSelected)
+                        {
+                            if (!BeenFirst)
+                            {
+                                dummy.ResponseAppliesTo = QR.ResponseNumber;
+
+                                if (QR.SingleOnly) dummy.csSingle = CheckState.Checked; else dummy.csSingle = CheckState.Unchecked;
+                                if (QR.FixedPosition) dummy.csFixed = CheckState.Checked; else dummy.csFixed = CheckState.Unchecked;
+                                if (QR.IgnoreFilter) dummy.csIgnore = CheckState.Checked; else dummy.csIgnore = CheckState.Unchecked;
+                                if (QR.RejectEmbedded) dummy.csEmbedded = CheckState.Checked; else dummy.csEmbedded = CheckState.Unchecked;
+                                if (QR.SuspendInput) dummy.csSuspend = CheckState.Checked; else dummy.csSuspend = CheckState.Unchecked;
+                                if (QR.RefuseInput) dummy.csRefuse = CheckState.Checked; else dummy.csRefuse = CheckState.Unchecked;
+
+                                if (QR.BaseFilter != null && QR.BaseFilter.FilterType == FilterTypes.InputAllowed)
+                                {
+                                    dummy.csFilter = CheckState.Checked;
+                                    dummy.bfResponse = QR.BaseFilter;
+                                }
+                                else dummy.csFilter = CheckState.Unchecked;
+
+                                if (QR.RoutingAfter != null && QR.RoutingAfter.RoutingType != RoutingTypes.None)
+                                {
+                                    dummy.csRouting = CheckState.Checked;
+                                    dummy.rabResponse = QR.RoutingAfter;
+                                }
+                                else dummy.csRouting = CheckState.Unchecked;
+
+                                BeenFirst = true;
+                            }
+                            else
+                            {
+                                if (dummy.csSingle == CheckState.Checked && QR.SingleOnly == false) dummy.csSingle = CheckState.Indeterminate;
+                                else if (dummy.csSingle == CheckState.Unchecked && QR.SingleOnly == true) dummy.csSingle = CheckState.Indeterminate;
+
+                                if (dummy.csFixed == CheckState.Checked && QR.FixedPosition == false) dummy.csFixed = CheckState.Indeterminate;
+                                else if (dummy.csFixed == CheckState.Unchecked && QR.FixedPosition == true) dummy.csFixed = CheckState.Indeterminate;
+
+                                if (dummy.csIgnore == CheckState.Checked && QR.IgnoreFilter == false) dummy.csIgnore = CheckState.Indeterminate;
+                                else if (dummy.csIgnore == CheckState.Unchecked && QR.IgnoreFilter == true) dummy.csIgnore = CheckState.Indeterminate;
+
+                                if (dummy.csEmbedded == CheckState.Checked && QR.RejectEmbedded == false) dummy.csEmbedded = CheckState.Indeterminate;
+                                else if (dummy.csEmbedded == CheckState.Unchecked && QR.RejectEmbedded == true) dummy.csEmbedded = CheckState.Indeterminate;
+
+                                if (dummy.csSuspend == CheckState.Checked && QR.SuspendInput == false) dummy.csSuspend = CheckState.Indeterminate;
+                                else if (dummy.csSuspend == CheckState.Unchecked && QR.SuspendInput == true) dummy.csSuspend = CheckState.Indeterminate;
+
+                                if (dummy.csRefuse == CheckState.Checked && QR.RefuseInput == false) dummy.csRefuse = CheckState.Indeterminate;
+                                else if (dummy.csRefuse == CheckState.Unchecked && QR.RefuseInput == true) dummy.csRefuse = CheckState.Indeterminate;
+
+                                if (QR.BaseFilter != null && QR.BaseFilter.FilterType == FilterTypes.InputAllowed)
+                                {
+                                    if (dummy.csFilter == CheckState.Unchecked) dummy.csFilter = CheckState.Indeterminate;
+                                    if (!BeenIfDifferentFilter)
+                                    {
+                                        if (dummy.bfResponse == null) dummy.bfResponse = QR.BaseFilter;
+                                        else
+                                        {
+                                            // Filters count as the same when their BaseName
+                                            // matches, ignoring case; other filter fields are not
+                                            // compared.
+                                            if (string.Compare(QR.BaseFilter.BaseName, dummy.bfResponse.BaseName, true) != 0)
+                                            {
+                                                dummy.csFilter = CheckState.Indeterminate;
+                                                dummy.bfResponse = null;
+                                                BeenIfDifferentFilter = true;
+                                            }
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    if (dummy.csFilter == CheckState.Checked) dummy.csFilter = CheckState.Indeterminate;
+                                }
+
+                                if (QR.RoutingAfter != null && QR.RoutingAfter.RoutingType != RoutingTypes.None)
+                                {
+                                    if (dummy.csRouting == CheckState.Unchecked) dummy.csRouting = CheckState.Indeterminate;
+                                    if (!BeenIfDifferentRouting)
+                                    {
+                                        if (dummy.rabResponse == null) dummy.rabResponse = QR.RoutingAfter;
+                                        else
+                                        {
+                                            // Different routing types always mean mixed. For the
+                                            // same type, only FilterScript and EnteredText also
+                                            // compare RoutingText (ignoring case); other types
+                                            // match on type alone.
+                                            if (QR.RoutingAfter.RoutingType != dummy.rabResponse.RoutingType)
+                                            {
+                                                dummy.csRouting = CheckState.Indeterminate;
+                                                dummy.rabResponse = null;
+                                                BeenIfDifferentRouting = true;
+                                            }
+                                            else
+                                            {
+                                                if (QR.RoutingAfter.RoutingType == RoutingTypes.FilterScript)
+                                                {
+                                                    if (string.Compare(QR.RoutingAfter.RoutingText, dummy.rabResponse.RoutingText, true) != 0)
+                                                    {
+                                                        dummy.csRouting = CheckState.Indeterminate;
+                                                        dummy.rabResponse = null;
+                                                        BeenIfDifferentRouting = true;
+                                                    }
+                                                }
+                                                else if (QR.RoutingAfter.RoutingType == RoutingTypes.EnteredText)
+                                                {
+                                                    if (string.Compare(QR.RoutingAfter.RoutingText, dummy.rabResponse.RoutingText, true) != 0)
+                                                    {
+                                                        dummy.csRouting = CheckState.Indeterminate;
+                                                        dummy.rabResponse = null;
+                                                        BeenIfDifferentRouting = true;
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    if (dummy.csRouting == CheckState.Checked) dummy.csRouting = CheckState.Indeterminate;
+                                }
+                            }
+                        }
+                    }
+
+                    eui.formTRI.NewSettings(eui.tri);                // Show settings in window
+                }
+            }
+            catch (Exception ax)
+            {
+                MessageBox.Show(ax.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+    }
+}
