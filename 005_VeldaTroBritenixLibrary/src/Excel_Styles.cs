@@ -241,7 +241,7 @@ namespace VeldaTro.Britenix.Library
         {
             // Constructing a Font resolves the requested family; reading back Name gives the
             // family actually chosen, which can differ from the one asked for.
-            Font xlFont = new Font(StrFontName, FontPointSize);
+            System.Drawing.Font xlFont = new System.Drawing.Font(StrFontName, FontPointSize);
 
             // Ensure that StrFontName is a potentially valid Font
             StrFontName = xlFont.Name;

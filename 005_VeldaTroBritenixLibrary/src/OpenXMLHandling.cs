@@ -4,7 +4,10 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
-using System.Windows;
+using MessageBox = System.Windows.Forms.MessageBox;
+using MessageBoxButton = System.Windows.Forms.MessageBoxButtons;
+using MessageBoxImage = System.Windows.Forms.MessageBoxIcon;
+using MessageBoxResult = System.Windows.Forms.DialogResult;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -462,7 +465,7 @@ namespace VeldaTro.Britenix.Library
                 xlStyleSheet.Fonts.Append(newFont);
                 // The old count equals the new font's position. For example, with 1 font present,
                 // the new font is index 1 and the count becomes 2.
-                nNewIndex = (int)(xlStyleSheet.Fonts.Count);
+                nNewIndex = (int)(uint)xlStyleSheet.Fonts.Count;
                 xlStyleSheet.Fonts.Count++;
             }
             catch (System.Exception ex)
@@ -496,7 +499,7 @@ namespace VeldaTro.Britenix.Library
                     xlFill.Append(xlPatternFill);
                 }
                 xlFills.Append(xlFill);
-                nNewIndex = (int)(xlFills.Count);
+                nNewIndex = (int)(uint)xlFills.Count;
                 xlFills.Count++;
             }
             catch (System.Exception ex)
@@ -558,7 +561,7 @@ namespace VeldaTro.Britenix.Library
                     xlCellStyle.ApplyNumberFormat = new BooleanValue(true);
                 }
                 xlStyleSheet.CellFormats.Append(xlCellStyle);
-                nNewIndex = (int)xlStyleSheet.CellFormats.Count;
+                nNewIndex = (int)(uint)xlStyleSheet.CellFormats.Count;
                 xlStyleSheet.CellFormats.Count++;
             }
             catch (System.Exception ex)
@@ -826,8 +829,8 @@ namespace VeldaTro.Britenix.Library
             string hex = System.Drawing.Color.LightYellow.ToArgb().ToString("X8");
             HexBinaryValue LightYellow = new HexBinaryValue() { Value = hex };
             int fillStyle = es.AddOrGetFillStyle(xlStyleSheet, LightYellow);
-            int extraIndexLeft = es.AddOrGetExtraStyle(new ExcelCellExtraStyle(wrapText: true, HorizontalAlignmentValues.Left, VerticalAlignmentValues.Bottom));
-            int extraIndexRight = es.AddOrGetExtraStyle(new ExcelCellExtraStyle(wrapText: true, HorizontalAlignmentValues.Right, VerticalAlignmentValues.Bottom));
+            int extraIndexLeft = es.AddOrGetExtraStyle(new ExcelCellExtraStyle(WrapTextIn: true, HorizontalAlignmentValues.Left, VerticalAlignmentValues.Bottom));
+            int extraIndexRight = es.AddOrGetExtraStyle(new ExcelCellExtraStyle(WrapTextIn: true, HorizontalAlignmentValues.Right, VerticalAlignmentValues.Bottom));
             dto.IndexHeaderLeft = es.AddOrGetOpenXMLStyle(xlStyleSheet, new ExcelCellStyle(fontStyle, fillStyle, -1, extraIndexLeft));
             dto.IndexHeaderRight = es.AddOrGetOpenXMLStyle(xlStyleSheet, new ExcelCellStyle(fontStyle, fillStyle, -1, extraIndexRight));
             xlDocument.WorkbookPart.WorkbookStylesPart.Stylesheet.Save();
@@ -886,9 +889,9 @@ namespace VeldaTro.Britenix.Library
             {
                 // Row selection uses column index 3 as the flag. Tables filtered by
                 // SelectedRowsOnly or SelectedRowsNot must have at least four columns.
-                if ((dto.Dtos == SelectedRowsOnly) && (GetIntFromDR(dr[3]) == 0))
+                if ((dto.Dtos == SelectedRowsOnly) && (dr[3].GetIntFromDR() == 0))
                     continue;
-                if (dto.Dtos == SelectedRowsNot && (GetIntFromDR(dr[3]) != 0))
+                if (dto.Dtos == SelectedRowsNot && (dr[3].GetIntFromDR() != 0))
                     continue;
                 rowInt++;
                 Row contentRow = new Row { RowIndex = (UInt32)rowInt };
@@ -927,7 +930,7 @@ namespace VeldaTro.Britenix.Library
                     }
                     else if (cdt[nCol] == DateTimeType)
                     {
-                        DateTime dt1 = GetDateTimeFromDR(dr.ItemArray[nCol]);
+                        DateTime dt1 = dr.ItemArray[nCol].GetDateTimeFromDR();
                         // Years up to 1753 are treated as time-only values, so only the time is
                         // shown. Later dates show only the short date and lose the time.
                         if (dt1.Date.Year <= 1753)
@@ -1244,7 +1247,7 @@ namespace VeldaTro.Britenix.Library
                                 xlStyleSheet.Borders.Append(xlBorder);
                                 // The new border's index is the old count. Border 0 is the empty
                                 // default, so the first real border is 1.
-                                xlBorderId = (int)xlStyleSheet.Borders.Count;
+                                xlBorderId = (int)(uint)xlStyleSheet.Borders.Count;
                                 xlStyleSheet.Borders.Count++;
                                 cbc.BorderSets.Add(cellBorderKey, xlBorderId);
                             }
@@ -1262,7 +1265,7 @@ namespace VeldaTro.Britenix.Library
                             xlStyleSheet.CellFormats.Append(xlCellStyleNew);
                             // The same Count-as-index rule as AddCellFormat applies, so Count must
                             // stay equal to the number of formats.
-                            nCellFormatId = (int)xlStyleSheet.CellFormats.Count;
+                            nCellFormatId = (int)(uint)xlStyleSheet.CellFormats.Count;
                             xlStyleSheet.CellFormats.Count++;
                             cbc.BorderStyles.Add(styleKey, nCellFormatId);
                         }

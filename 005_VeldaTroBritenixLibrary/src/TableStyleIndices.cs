@@ -234,7 +234,7 @@ namespace VeldaTro.Britenix.Library
 					new ExcelCellFontStyle(Sos.StrFontToUse, Sos.SizeUnweighted, Sos.StrFontColourUnweighted, false, false));
 
 				// Create intermediate needed for identifier cell styles
-				HorizontalAlignmentValues haverticalalign = GetAlignment(Sos.AlignIdentifier);
+				HorizontalAlignmentValues haverticalalign = GetAlignment(Sos.AlignIdentifierValue);
 	            // The first argument turns text wrapping on or off, followed by the horizontal and
 	            // vertical alignment. Unlike fonts and fills, these extra styles are not given the
 	            // stylesheet.
@@ -506,7 +506,7 @@ namespace VeldaTro.Britenix.Library
 	        }
 	        catch (Exception ex)
 	        {
-		        System.Windows.MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+		        System.Windows.Forms.MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             // Save runs even after a caught error.
             xlStyleSheet.Save();
@@ -516,12 +516,12 @@ namespace VeldaTro.Britenix.Library
 	    /// Maps a WPF text alignment to a spreadsheet horizontal alignment. Center and Right map
 	    /// directly, and every other value, including Justify, becomes Left.
 	    /// </summary>
-	    private HorizontalAlignmentValues GetAlignment(System.Windows.TextAlignment ta)
+	    private HorizontalAlignmentValues GetAlignment(int ta)
 	    {
 		    HorizontalAlignmentValues hAV = HorizontalAlignmentValues.Left;
 		    // All others left -hard to tell from TextAlignment???
-		    if (ta == System.Windows.TextAlignment.Center) hAV = HorizontalAlignmentValues.Center;
-		    if (ta == System.Windows.TextAlignment.Right) hAV = HorizontalAlignmentValues.Right;
+		    if (ta == (int)System.Windows.TextAlignment.Center) hAV = HorizontalAlignmentValues.Center;
+		    if (ta == (int)System.Windows.TextAlignment.Right) hAV = HorizontalAlignmentValues.Right;
 		    return hAV;
 
 	    }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Windows;
 using Microsoft.Win32;
-using VeldaTro.Britenix.CodeRun;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 
@@ -61,7 +60,7 @@ namespace VeldaTro.Britenix.Program
             try
             {
                 //The project object in tdc is as yet not ready to print
-                _ = CreateSTP.SaveScriptAsString(elLog, strScriptPath, pdMain.Pdp, PurposeCLRun.Pur_Reflect, tdc, out string strScript);
+                CreateSTP.SaveScriptAsString(elLog, strScriptPath, pdMain.Pdp, PurposeCLRun.Pur_Reflect, tdc, out string strScript);
                 // UTF8Encoding(true, false) writes a byte order mark and substitutes invalid
                 // characters instead of throwing.
                 File.WriteAllText(strScriptPath, strScript, new UTF8Encoding(true, false)); //BOM no

@@ -157,7 +157,7 @@ namespace VeldaTro.Britenix.Program
                 string strArgs = "Companion " + CodeMagic + " \"" + StrFile + "\"";
 
                 Byte[] utf8CommandLine;
-                utf8CommandLine = Encoding.UTF8.GetBytes(strArgs);
+                utf8CommandLine = Encoding.UTF8.GetBytes(strArgs + "\0");
                 Cursor cOld;
                 cOld = mainClass.Cursor;
                 // A failure to load or call the native library is reported here. FinishedRun is

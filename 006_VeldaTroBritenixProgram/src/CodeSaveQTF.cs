@@ -12,7 +12,7 @@ namespace VeldaTro.Britenix.Program
         /// <summary>
         /// Locks the QTF file, writes an archive copy of its contents and then saves the QTF file
         /// </summary>
-        public static bool NowSaveQTF(object Owner,ProjectSettings Ps,ProjectDetailsPortable Pdp,PurposeOfSTP Pos,TablesDetailsClassic tdc)
+        public static bool NowSaveQTF(object Owner,ProjectSettings Ps,ProjectDetailsPortable Pdp,PurposeCLRun Pos,TablesDetailsClassic tdc)
         {
             try
             {
@@ -42,7 +42,7 @@ namespace VeldaTro.Britenix.Program
 
                 // The QTF is closed before SaveQTF is called, after the archive copy is written.
                 TablesFile.CloseTheQTF(tdc);
-                if (!TablesFile.SaveQTF(Owner, Pdp, Ps,tdc))
+                if (!TablesFile.SaveQTF(Owner, Pdp, Ps, Pos, tdc))
                 {
                     return false;
                 }

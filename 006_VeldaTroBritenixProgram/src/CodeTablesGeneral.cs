@@ -5,10 +5,9 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using Portable = VeldaTro.Britenix.Portable.Library;
-
 namespace VeldaTro.Britenix.Program
 {
+  using Portable = VeldaTro.Britenix.Portable.Library;
   public class CodeTablesGeneral
   {
     // ************** Static Classes **************
@@ -119,7 +118,7 @@ namespace VeldaTro.Britenix.Program
             else
             {
               string colNameTextPart = "";
-              int colNameNumberPart = tc.GetTableNumberPart(ref colNameTextPart);
+              int colNameNumberPart = tc.GetTableNumberPart(out colNameTextPart);
               if (tc.IsFirstContinuation)  // first col name in cont. group with number col name
               {
                 colNameColumnIndex = 0;

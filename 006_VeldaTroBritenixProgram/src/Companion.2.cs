@@ -450,7 +450,7 @@ namespace VeldaTro.Britenix.Program
                     HandleExports.SaveToSPSSFile(edlLog,StrSyntax,StrData,PdpUse, Wodf,encFormat,blCSV);
 
                 if(Wodf == WhyOpeningDataFile.ExportTripleS)
-                    TripleSDoOut.SaveToTripleS12File(edlLog,StrSyntax,PdpUse);
+                    TripleSDo.SaveToTripleS12File(edlLog,StrSyntax,PdpUse);
 
                 MessageBox.Show(AllTexts.INF_File_Saved + StrSyntax,
                     AllTexts.INF_Banner_Completed,

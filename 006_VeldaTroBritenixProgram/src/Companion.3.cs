@@ -6,7 +6,6 @@ using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.CL;
 using System.Windows;
 using System.Data;
-using VeldaTro.Britenix.Portable.Csv;
 
 namespace VeldaTro.Britenix.Program
 {

@@ -119,7 +119,7 @@ namespace VeldaTro.Britenix.Program
             DataReadFileSubType dfst = DataReadFileSubType.Zero;
             // Data held as CSV must be flagged, because the reflect export reads CSV data in a
             // different way from raw data.
-            if (DataGeneral.GetFileTypeFromName(strData, ref dfst) == InputDataFileType.CSV)
+            if (DataGeneral.GetFileTypeFromName(strData, out dfst) == InputDataFileType.CSV)
             {
                 tdc.Tdg.IsDataAsCSV = true;
             }

@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using VeldaTro.Britenix.CL;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
-using PortableEntries;
 
 
 namespace VeldaTro.Britenix.Program
@@ -232,7 +231,6 @@ namespace VeldaTro.Britenix.Program
             CompanionTools.ProjectHasBeenChanged(pdMain, this);
         }
 
-        enum QifUsage { ForCati = 0, ForNoInform = 1 }
         /// <summary>
         /// Switches the project to CATI data location treatment and insists on a save before
         /// opening the telephone interview file window. The ForCati value is passed to the window

@@ -19,7 +19,6 @@ using Pic = DocumentFormat.OpenXml.Drawing.Pictures;
 
 using VeldaTro.Britenix.Portable.Library;
 
-using HandleWord = HandleOpenXML.HandleWord;
 
 namespace VeldaTro.Britenix.Program
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace VeldaTro.Britenix.Program
 {
-    public class Companion : Form
+    public partial class Companion : Form
     {
         internal Entry entryInListViewHighlighted;
         internal int entryInListViewHighlightedBase1;

@@ -15,7 +15,6 @@ using System.IO;
 using System.Text;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
-using PsmrClassLibrary1;
 using System.Device.Location;
 using VeldaTro.Britenix.Program;
 using VeldaTro.Britenix.Portable.Library;
@@ -216,7 +215,7 @@ namespace VeldaTro.Britenix.Program
 
         EntryList();
 
-        SaveFileDialog sfd = new SaveFileDialog()
+        System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog()
         {
           Title = AllTexts.INF_Save_NewQDF,
           Filter = "Questionnaire definition file|*.qdf",
@@ -394,7 +393,7 @@ namespace VeldaTro.Britenix.Program
               pdMain.Pdp.DataLocationsGlobalAllocate();
               pdMain.Pdp.DataLocationsAllocate(0);
 
-              OpenFileDialog ofd = new OpenFileDialog();
+              System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
               ofd.Title = AllTexts.INF_Open_triplesCSV;
               ofd.InitialDirectory = GetProjectDirectory();
               ofd.DefaultExt = "csv";
@@ -512,7 +511,7 @@ namespace VeldaTro.Britenix.Program
           return;
         }
 
-        OpenFileDialog ofd = new OpenFileDialog();
+        System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
         ofd.Title = AllTexts.INF_Open_Data;
         ofd.InitialDirectory = GetProjectDirectory();
         ofd.AddExtension = true;

@@ -567,7 +567,7 @@ namespace VeldaTro.Britenix.Program
 		{
 			try
 			{
-				Help.ShowHelp(this, helpProviderCompanion.HelpNamespace, HelpNavigator.TableOfContents);
+				System.Windows.Forms.Help.ShowHelp(this, helpProviderCompanion.HelpNamespace, HelpNavigator.TableOfContents);
 			}
 			catch (Exception e)
 			{

@@ -18,6 +18,7 @@ namespace VeldaTro.Britenix.Program
 
         public bool useFilter;
         public bool UsingVerbatimFile;
+        public bool CSVDisplayOnly;
 
         public string strFilterSyntax;
         public string strFilterText;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VeldaTro.CommonCode;
 using VeldaTro.Britenix.Portable.Library;
 
 namespace VeldaTro.Britenix.Program

@@ -41,6 +41,18 @@ namespace VeldaTro.Britenix.Program
 
         public string strEntryName;
 
+        /// <summary>
+        /// The entry name as shown in the WPF export list.
+        /// </summary>
+        [XmlIgnore]
+        public string Entry_Name => strEntryName;
+
+        /// <summary>
+        /// Marks a row to select again after the list is rebuilt.
+        /// </summary>
+        [XmlIgnore]
+        public bool wasSelected;
+
 
         public EntryListExport()
         {
@@ -72,26 +84,33 @@ namespace VeldaTro.Britenix.Program
         }
 
 
+        public EntryListExport(int ColumnOutStartNew, DataConstants dcNew, Entry EntryNew, int ColumnInDataNew, ExportTypeHowInfo ethiNew)
+            : this(dcNew, EntryNew, ColumnInDataNew, ethiNew)
+        {
+            ColumnOutStart = ColumnOutStartNew;
+        }
+
+
         [XmlIgnore]
         public Entry GetEntry => entry;
 
 
-        public void ExportCheckEntry(ProjectDistinct pd, EntryDataInfoCollection edic)
+        public void ExportCheckEntry(ProjectDetailsPortable Pdp, EntryDataInfoCollection edic)
         {
             // The serial entry is rebuilt fresh each time rather than looked up by name.
             if (dc == DataConstants.Serial)
             {
-                entry = pd.Pdp.MakeSerialEntry();
+                entry = Pdp.MakeSerialEntry();
                 includeEntry = true;
             }
             else
             {
                 // The lookup is 1-based and returns 0 or less when the name is gone, so a result
                 // of 3 means index 2.
-                int ColPos = pd.Pdp.EntryFindEntryBase1(strEntryName);
+                int ColPos = Pdp.EntryFindEntryBase1(strEntryName);
                 if (ColPos > 0)
                 {
-                    entry = pd.Pdp.Entries[ColPos - 1];
+                    entry = Pdp.Entries[ColPos - 1];
                     EntryDataInfo edi = edic[ColPos - 1];
                     ColumnInData = edi.columnInData;
                     // A found entry with no data column leaves includeEntry as it was instead of

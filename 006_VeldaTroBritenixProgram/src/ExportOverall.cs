@@ -12,6 +12,35 @@ namespace VeldaTro.Britenix.Program
         , DataListing
         , Spreadsheet
         , Classic
+        , NormalExcel
+        , NormalCSV
+        , NormalCSVnoHdr
+        , NormalText
+        , PortableExcel
+        , PortableCSVnoHdr
+        , PortableText
+        , ListCSV
+        , RawListCSV
+        , Text
+        , EchoText
+        , Excel
+        , XLSX
+        , CSV_byEntry
+        , CSV_raw
+        , CSV_value
+        , TXT_text
+        , TXT_valuetext
+        , XLSX_byEntry
+        , XLSX_text
+        , XLSX_value
+        , Export_Entry_csvCSV
+        , Export_Entry_xlsxCSV
+        , Export_Fine_csv
+        , Export_Fine_txt
+        , Export_Fine_val_csv
+        , Export_Fine_val_txt
+        , Export_Fine_val_xlsx
+        , Export_Fine_xlsx
     }
 }
 

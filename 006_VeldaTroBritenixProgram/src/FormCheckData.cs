@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using HandleOpenXML;
 using DocumentFormat.OpenXml.Packaging;
 using VeldaTro.Britenix.Portable.Library;
 

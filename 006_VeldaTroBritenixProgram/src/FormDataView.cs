@@ -120,6 +120,9 @@ namespace VeldaTro.Britenix.Program
 			bool selectedOnly, bool NoSaveAllowedIn)
 			{
 			InitializeComponent();
+			// Layout normally kept in the resources; FormDataView.resx holds only the texts.
+			dataGridRaw.Dock = DockStyle.Fill;
+			ClientSize = new Size(800, 560);
 
 			mainClass = mainClassIn;
 			psMain = mainClass.psMain;
@@ -222,7 +225,7 @@ namespace VeldaTro.Britenix.Program
 			dtWhenOpened = DateTime.Now;
 			// Without a ZZZCEI entry the call end item stays disabled. ToolStripMenuItemCEI_Click
 			// also rejects the click when the index is zero or less.
-			indexBase1cei = pdMain.Pdp.EntryFindEntryBase1("ZZZCEI", modeDebug:0);
+			indexBase1cei = pdMain.Pdp.EntryFindEntryBase1("ZZZCEI", 0);
 			if (indexBase1cei > 0)
 				entryCEI = pdMain.Pdp.Entries [indexBase1cei - 1];
 			else
@@ -450,7 +453,7 @@ namespace VeldaTro.Britenix.Program
 						else
 							{
 							// Get response text
-							int index = drb.EntryCollection.EntryFindEntryBase1(s, modeDebug:0);
+							int index = drb.EntryCollection.EntryFindEntryBase1(s, 0);
 							// A result of zero or less means the column name is not an entry, so
 							// the labels are blanked below.
 							if (index > 0)
@@ -515,7 +518,7 @@ namespace VeldaTro.Britenix.Program
 						string s = dataGridRaw.Columns [dgvcea.ColumnIndex].DataPropertyName;
 						if ((s != AllTexts.CON_Serial_Show) && (s != AllTexts.CON_DataView_DuplicateNumber))
 							{
-							index = drb.EntryCollection.EntryFindEntryBase1(s, modeDebug:0);
+							index = drb.EntryCollection.EntryFindEntryBase1(s, 0);
 							}
 						// Columns whose name is not an entry yield zero or less and do not open
 						// the input window.
@@ -556,7 +559,7 @@ namespace VeldaTro.Britenix.Program
 					if (dataGridRaw.Rows [e.RowIndex].DataBoundItem is DataRowView drv)
 						{
 						string s = dataGridRaw.Columns [e.ColumnIndex].DataPropertyName;
-						int index = drb.EntryCollection.EntryFindEntryBase1(s, modeDebug:0);
+						int index = drb.EntryCollection.EntryFindEntryBase1(s, 0);
 						if (index > 0)
 							{
 							took = true;
@@ -605,7 +608,7 @@ namespace VeldaTro.Britenix.Program
 					return;
 
 				// Get writing position for entry
-				int indexEntry = drb.EntryCollection.EntryFindEntryBase1(sn, modeDebug:0);
+				int indexEntry = drb.EntryCollection.EntryFindEntryBase1(sn, 0);
 				// A column that is not an entry cannot be checked. The proposed value is shown and
 				// the edit is left unchanged.
 				if (indexEntry <= 0)
@@ -2166,7 +2169,7 @@ namespace VeldaTro.Britenix.Program
 					}
 					
 				if (!SpreadDataTools.SaveVerbatimFile(this, dfd.drb, DataSelected.Processed,
-					vmList:null, sfdVerbatim, cst))
+					null, sfdVerbatim, cst))
 					err = true;
 
 				if (sfdVerbatim.ElLogSpread.HasContents)
@@ -2459,7 +2462,7 @@ namespace VeldaTro.Britenix.Program
 					CftSpread = CSVFileType.FixedAscii
 					};
 				SpreadDataTools.SaveVerbatimFile(this, drb, dsSelected,
-					vmList:null, sfdAlongside, CSVSaveType.Verbatim);
+					null, sfdAlongside, CSVSaveType.Verbatim);
 
 				// Log entries and data
 				if (sfdAlongside.ElLogSpread.HasContents)

@@ -9,9 +9,7 @@ using System.Windows.Forms;
 using System.Data;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.EnterCL.CompanionCL.Program;
 using System.Windows.Forms.Integration;
-using VeldaTro.EnterCL.CompanionCL.StaticClasses;
 
 namespace VeldaTro.Britenix.Program
 {
@@ -206,6 +204,9 @@ namespace VeldaTro.Britenix.Program
                                bool newEntry, bool fromTextIn)
         {
             InitializeComponent();
+            // Layout normally kept in the resources; FormEntryUpdate.resx holds only the texts.
+            panelForQuestion.Dock = panelForFilter.Dock = panelForVariable.Dock = DockStyle.Fill;
+            ClientSize = new Size(640, 520);
             mainClass = mainClassIn;
             pdMain = pdMainIn;
             eui = euiIn;
@@ -400,10 +401,10 @@ namespace VeldaTro.Britenix.Program
             this.toolBarButtonInput,
             this.toolBarButtonAnalysis});
             this.helpProviderCompanion.SetHelpKeyword(this.toolBarEntryUpdate, resources.GetString("toolBarEntryUpdate.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.toolBarEntryUpdate, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("toolBarEntryUpdate.HelpNavigator"))));
+            this.helpProviderCompanion.SetHelpNavigator(this.toolBarEntryUpdate, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("toolBarEntryUpdate.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
             this.toolBarEntryUpdate.ImageList = this.imageListEntryUpdate;
             this.toolBarEntryUpdate.Name = "toolBarEntryUpdate";
-            this.helpProviderCompanion.SetShowHelp(this.toolBarEntryUpdate, ((bool)(resources.GetObject("toolBarEntryUpdate.ShowHelp"))));
+            this.helpProviderCompanion.SetShowHelp(this.toolBarEntryUpdate, ((bool)(resources.GetObject("toolBarEntryUpdate.ShowHelp") ?? false)));
             this.toolBarEntryUpdate.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBarEntryUpdate_ButtonClick);
             // 
             // toolBarButtonLeft
@@ -520,29 +521,29 @@ namespace VeldaTro.Britenix.Program
             // 
             resources.ApplyResources(this.panelForQuestion, "panelForQuestion");
             this.helpProviderCompanion.SetHelpKeyword(this.panelForQuestion, resources.GetString("panelForQuestion.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.panelForQuestion, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForQuestion.HelpNavigator"))));
+            this.helpProviderCompanion.SetHelpNavigator(this.panelForQuestion, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForQuestion.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
             this.panelForQuestion.Name = "panelForQuestion";
-            this.helpProviderCompanion.SetShowHelp(this.panelForQuestion, ((bool)(resources.GetObject("panelForQuestion.ShowHelp"))));
+            this.helpProviderCompanion.SetShowHelp(this.panelForQuestion, ((bool)(resources.GetObject("panelForQuestion.ShowHelp") ?? false)));
             // 
             // panelForFilter
             // 
             resources.ApplyResources(this.panelForFilter, "panelForFilter");
             this.helpProviderCompanion.SetHelpKeyword(this.panelForFilter, resources.GetString("panelForFilter.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.panelForFilter, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForFilter.HelpNavigator"))));
+            this.helpProviderCompanion.SetHelpNavigator(this.panelForFilter, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForFilter.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
             this.panelForFilter.Name = "panelForFilter";
-            this.helpProviderCompanion.SetShowHelp(this.panelForFilter, ((bool)(resources.GetObject("panelForFilter.ShowHelp"))));
+            this.helpProviderCompanion.SetShowHelp(this.panelForFilter, ((bool)(resources.GetObject("panelForFilter.ShowHelp") ?? false)));
             // 
             // statusBarEntryUpdate
             // 
             this.helpProviderCompanion.SetHelpKeyword(this.statusBarEntryUpdate, resources.GetString("statusBarEntryUpdate.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.statusBarEntryUpdate, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("statusBarEntryUpdate.HelpNavigator"))));
+            this.helpProviderCompanion.SetHelpNavigator(this.statusBarEntryUpdate, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("statusBarEntryUpdate.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
             resources.ApplyResources(this.statusBarEntryUpdate, "statusBarEntryUpdate");
             this.statusBarEntryUpdate.Name = "statusBarEntryUpdate";
             this.statusBarEntryUpdate.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
             this.statusBarPanelNumber,
             this.statusBarPanelName,
             this.statusBarPanelText});
-            this.helpProviderCompanion.SetShowHelp(this.statusBarEntryUpdate, ((bool)(resources.GetObject("statusBarEntryUpdate.ShowHelp"))));
+            this.helpProviderCompanion.SetShowHelp(this.statusBarEntryUpdate, ((bool)(resources.GetObject("statusBarEntryUpdate.ShowHelp") ?? false)));
             this.statusBarEntryUpdate.ShowPanels = true;
             // 
             // statusBarPanelNumber
@@ -563,9 +564,9 @@ namespace VeldaTro.Britenix.Program
             // 
             resources.ApplyResources(this.panelForVariable, "panelForVariable");
             this.helpProviderCompanion.SetHelpKeyword(this.panelForVariable, resources.GetString("panelForVariable.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.panelForVariable, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForVariable.HelpNavigator"))));
+            this.helpProviderCompanion.SetHelpNavigator(this.panelForVariable, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForVariable.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
             this.panelForVariable.Name = "panelForVariable";
-            this.helpProviderCompanion.SetShowHelp(this.panelForVariable, ((bool)(resources.GetObject("panelForVariable.ShowHelp"))));
+            this.helpProviderCompanion.SetShowHelp(this.panelForVariable, ((bool)(resources.GetObject("panelForVariable.ShowHelp") ?? false)));
             // 
             // helpProviderCompanion
             // 
@@ -1096,10 +1097,10 @@ namespace VeldaTro.Britenix.Program
             this.Controls.Add(this.statusBarEntryUpdate);
             this.Controls.Add(this.toolBarEntryUpdate);
             this.helpProviderCompanion.SetHelpKeyword(this, resources.GetString("$this.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("$this.HelpNavigator"))));
+            this.helpProviderCompanion.SetHelpNavigator(this, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("$this.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
             this.Menu = this.mainMenuEntryUpdate;
             this.Name = "FormEntryUpdate";
-            this.helpProviderCompanion.SetShowHelp(this, ((bool)(resources.GetObject("$this.ShowHelp"))));
+            this.helpProviderCompanion.SetShowHelp(this, ((bool)(resources.GetObject("$this.ShowHelp") ?? false)));
             this.ShowInTaskbar = false;
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
             this.Load += new System.EventHandler(this.FormEntryUpdate_Load);
@@ -3290,7 +3291,7 @@ namespace VeldaTro.Britenix.Program
             // nothing.
             if (!EntryUpdateCheckOK(false)) { return; }
 
-            int entryAt = pdMain.Pdp.EntryFindEntryBase1(eui.euib.EntryShowing);
+            int entryAt = pdMain.Pdp.EntryFindEntryBase1(eui.euib.EntryShowing, 0);
             // The project selection is reset to just this question, so the entries made next are
             // measured from it.
             pdMain.Pdp.EntryListInfoSelected.Clear();

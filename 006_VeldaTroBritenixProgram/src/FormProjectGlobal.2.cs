@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using VeldaTro.CL;
-using VeldaTro.Misc;
 
 namespace VeldaTro.Britenix.Program
 {

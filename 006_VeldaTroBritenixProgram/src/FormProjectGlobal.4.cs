@@ -578,7 +578,7 @@ namespace VeldaTro.Britenix.Program
                 GlobalChanged(ProjectGlobalTabs.RawData, true);
             }
         }
-        void GlobalChanged(ProjectGlobalTabs pgtChanged, bool ShowChanged)
+        void GlobalChanged(ProjectGlobalTabs pgtChanged, bool ShowChanged = false)
         {
             // Nothing happens while inGlobalShow is set, so updates made by code can't mark the
             // settings as changed.

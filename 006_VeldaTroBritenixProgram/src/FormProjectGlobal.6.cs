@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Resources;
 using System.Windows.Forms;
+using VeldaTro.Britenix.Portable.Library;
 using static VeldaTro.Britenix.Portable.Library.AllTexts;
 #pragma warning disable CS0168 // Variable is declared but never used
 

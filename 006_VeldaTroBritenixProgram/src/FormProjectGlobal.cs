@@ -1,6 +1,3 @@
-using CancelCheckLibrary;
-using CommonMethodsLibrary;
-using HandleOpenXML;
 using DocumentFormat.OpenXml.Math;
 using static VeldaTro.Britenix.Portable.Library.Constants;
 using static VeldaTro.Britenix.Portable.Library.Help;

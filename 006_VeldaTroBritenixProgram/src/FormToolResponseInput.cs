@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
-using VeldaTro.Britenix.AppSettings;
 using VeldaTro.Britenix.Portable.Library;
 
 namespace VeldaTro.Britenix.Program

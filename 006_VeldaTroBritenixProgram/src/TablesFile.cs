@@ -237,7 +237,7 @@ namespace VeldaTro.Britenix.Program
 				{
 					strFullName = strFullName.Substring(0, strFullName.Length - AllTexts.CON_Data_FixedLen.Length);
 				}
-				idft = DataGeneral.GetFileTypeFromName(strFullName, ref drfst);
+				idft = DataGeneral.GetFileTypeFromName(strFullName, out drfst);
 				// Reflect projects accept Dat files only and skip the format, mixing and existence
 				// checks.
 				if (Pdp.ProjectIsReflect)

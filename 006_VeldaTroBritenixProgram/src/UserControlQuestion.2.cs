@@ -1,10 +1,9 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using HandleOpenXML;
 using VeldaTro.Britenix.Portable.Library;
-using WpfToolMakeGrid;
-using WpfToolScoreValues;
+using static VeldaTro.Britenix.Program.WpfToolMakeGrid;
+using static VeldaTro.Britenix.Program.WpfToolScoreValues;
 
 namespace VeldaTro.Britenix.Program
 {

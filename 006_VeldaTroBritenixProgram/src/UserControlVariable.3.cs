@@ -17,7 +17,7 @@ namespace VeldaTro.Britenix.Program
         /// everything. AlsoFront allows the front reply list to be rebuilt, and SwitchTab brings
         /// the tab for that part forward.
         /// </summary>
-        internal void EntryUpdateShowVariable(EntryParts entryPart, bool AlsoFront, bool SwitchTab)
+        internal void EntryUpdateShowVariable(EntryParts entryPart, bool AlsoFront, bool SwitchTab = false)
         {
             // Setting control values below raises their change handlers, which could call back in
             // here; the flag makes such nested calls return at once. It is cleared only at the

@@ -1,5 +1,3 @@
-using CompanionCL;
-using HandleOpenXML;
 using VeldaTro.Britenix.Portable.Library;
 using System;
 using System.Collections.Generic;
@@ -46,7 +44,7 @@ namespace VeldaTro.Britenix.Program
 			lviToChange.SubItems.Add(vr.dtc.ToStringSpaced());
 		}
 
-		internal void ClearVResponsesSelected(bool clearFromList)
+		internal void ClearVResponsesSelected(bool clearFromList = true)
 		{
 			try
 			{

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using CommonDialogs;
 
 namespace VeldaTro.Britenix.Program {
     public partial class UserControlVariable : System.Windows.Forms.UserControl

@@ -1381,7 +1381,7 @@ namespace VeldaTro.Britenix.Program
             // whole line is passed as UTF-8 so non-ASCII paths survive.
             string strCLParams = "Companion " + StrWorkHex + " \"" + StrFile + "\" " + strCEPXNotS;
 
-            utfBytesCLParams = Encoding.UTF8.GetBytes(strCLParams);
+            utfBytesCLParams = Encoding.UTF8.GetBytes(strCLParams + "\0");
 
             // The timer starts after the worker so that ShowStatus polls RunDetails every 500 ms
             // while the engine writes to it by reference.

@@ -93,7 +93,7 @@ namespace VeldaTro.Britenix.Program
                 LabelPath.Content = Path.GetDirectoryName(strFileIn);
                 LabelName.Content = Path.GetFileName(strFileIn);
                 // Encoding and BOM length come from the file content, not from its extension.
-                encodingIn = CheckEncoding.GetFileEncoding(strFileIn, ref lengthInBOM, out string encodingName, out var _);
+                encodingIn = CheckEncoding.GetFileEncoding(strFileIn, out lengthInBOM, out string encodingName, out var _);
                 LabelEncoding.Content = encodingName;
                 // Case-insensitive test, so ".UNI" and ".uni" both count.
                 fileInIsUNI = strFileIn.ToUpper().EndsWith(".UNI");

@@ -1,4 +1,3 @@
-using HandleOpenXML;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -16,7 +15,6 @@ using DocumentFormat.OpenXml.Spreadsheet;
 //
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.Britenix.Portable.Library.Classic;
 //
 
 namespace VeldaTro.Britenix.Program
@@ -438,7 +436,7 @@ namespace VeldaTro.Britenix.Program
             {
                 if (trd.Edf != null)
                 {
-                    if (trd.Edf.Dilt == DataInfoListType.CategoryListIndices)
+                    if (trd.Edf.Dilt == DataInfoListType.CategoryListIndices || trd.Edf.Dilt == DataInfoListType.EdfriData)
                     {
                         int iText = trd.Edf.EdfriList[WhichOne].TextForResponse;
                         if (iText > 0)

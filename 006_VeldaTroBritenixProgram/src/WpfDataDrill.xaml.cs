@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using HandleOpenXML;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 using DocumentFormat.OpenXml;

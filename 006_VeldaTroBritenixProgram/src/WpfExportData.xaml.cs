@@ -14,7 +14,7 @@ using System.Xml.Serialization;
 using Microsoft.Win32;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
-using FormEntryUpdate;
+using static VeldaTro.Britenix.Program.FormEntryUpdate;
 
 namespace VeldaTro.Britenix.Program
   {
@@ -1044,7 +1044,7 @@ namespace VeldaTro.Britenix.Program
               DataRecordQuestionCheck drqc = new DataRecordQuestionCheck(dfd.dec, null, rsd, dr, ql);
               DataLogItemTypes dltActed = DataLogItemTypes.None;
               Boolean appResp = false;
-              if (drb.IsDefinitionTrue(drqc, "", eui.euib.Dtc, out appResp, out dltActed) == true)
+              if (drb.IsDefinitionTrue(drqc, "", eui.euib.Dtc, ref appResp, ref dltActed) == true)
                 iShow++;
               }
             }

@@ -11,7 +11,6 @@ using System.Windows.Controls;
 
 using Microsoft.Win32;
 
-using HandleOpenXML;
 
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;

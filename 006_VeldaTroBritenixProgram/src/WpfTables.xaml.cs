@@ -13,8 +13,6 @@ using System.Media;
 
 using System.Windows.Interop;
 
-using HandleOpenXML;
-using PortableEntries;
 using System.Runtime.InteropServices;
 using DocumentFormat.OpenXml.Spreadsheet;
 

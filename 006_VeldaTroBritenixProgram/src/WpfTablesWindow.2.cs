@@ -530,7 +530,7 @@ namespace VeldaTro.Britenix.Program
                 }
                 else if (tcShowingNow.IsArithmetic)
                 {
-                    TableClassic tac = tcShowingNow.TacArithmetic;
+                    TableArithCollection tac = tcShowingNow.TacArithmetic;
                     // An arithmetic table only takes an entry whose response count equals the
                     // matching dimension of its first table. For example, a 4-column first table
                     // takes a column entry with exactly 4 responses.

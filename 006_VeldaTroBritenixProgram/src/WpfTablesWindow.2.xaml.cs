@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 using Microsoft.Win32;
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.Britenix.Program.Utilities;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -792,7 +791,7 @@ namespace VeldaTro.Britenix.Program
                 if (IsEntryValid(entry, false, false) && !entry.Name.ToUpper().StartsWith("ZZZ"))
                 {
                     TableClassic tableClassic = new(Pdp, entry);
-                    _ = AddNewAndSelectTable(tableClassic, iTableNumber);
+                    AddNewAndSelectTable(tableClassic, iTableNumber);
                     iTableNumber++;
                 }
             drawingTablesList = false;

@@ -528,7 +528,7 @@ namespace VeldaTro.Britenix.Program
         /// row entries. A non-null value is used as given. The results go into the Use fields,
         /// which serve as the fallback display when the user gives no filter text.
         /// </summary>
-        void SetFilterForCL(EntryLog elLog, TableClassic tcToSet, string strGridBaseText)
+        void SetFilterForCL(EntryLog elLog, TableClassic tcToSet, string strGridBaseText = null)
         {
             try
             {

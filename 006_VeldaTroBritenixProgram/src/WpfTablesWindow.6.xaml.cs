@@ -14,13 +14,7 @@ using System.Windows.Input;
 
 using VeldaTro.Britenix.Program;
 
-using CompanionLibrary.Data;
-using CompanionLibrary.DataSetControls;
-using CompanionLibrary.Framework;
-using CompanionLibrary.ProgramData;
-using CompanionLibrary.Sql;
 
-using HandleOpenXML;
 
 namespace VeldaTro.Britenix.Program
 {
@@ -50,7 +44,8 @@ namespace VeldaTro.Britenix.Program
 			/// </summary>
 			No = 0,
 			Yes = 1,
-			AllowNotUse = 2
+			AllowNotUse = 2,
+			Absolute = 3
 		} // TableUseLevel
 
 		private enum TableWhereToAdd

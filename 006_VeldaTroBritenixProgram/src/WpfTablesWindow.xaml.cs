@@ -1,8 +1,5 @@
-using VeldaTro.Britenix.Global;
 using VeldaTro.Britenix.Library;
-using VeldaTro.Britenix.Library.POs;
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.Britenix.Portable.Library.POs;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -55,13 +52,6 @@ namespace VeldaTro.Britenix.Program
         private ExcelTableInfo xti;
 
         private TableClassic tcShowingNow;
-
-        private enum TableUseLevel
-        {
-            No,
-            Yes,
-            AllowNotUse
-        }
 
         private TableUseLevel tul;
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using VeldaTro.Britenix.Portable.Library;
 
-using CompanionTools = CompanionTools.CompanionTools;
 
 namespace VeldaTro.Britenix.Program
 	{
@@ -409,7 +408,7 @@ namespace VeldaTro.Britenix.Program
 
 		// variable
 
-		internal void EntryUpdateVariable (EntryParts entryPart, object ObjectChanged)
+		internal void EntryUpdateVariable (EntryParts entryPart, object ObjectChanged = null)
 			{
 			// Programmatic refreshes set InEntryShow, so events raised while the panel is being
 			// filled never count as user edits. Nothing is recorded when no variable is showing.
@@ -500,7 +499,7 @@ namespace VeldaTro.Britenix.Program
 						// keystroke.
 						if (eui.euib.VeShowing.StoreInData && textBoxDataLocation.Enabled &&
 								CompanionTools.ValueFromTextBox (mainClass.psMain, textBoxDataLocation, false, 1,
-									int.MaxValue, out int dataLocation) && dataLocation != eui.euib.EntryShowing.DataLocation)
+									int.MaxValue, out int dataLocation, false) && dataLocation != eui.euib.EntryShowing.DataLocation)
 							{
 							eui.euib.EntryShowing.DataLocation = dataLocation; // internally checks against others in load
 							pdMain.Pdp.EntryLocsReset (eui.euib.EntryShowing, eui.euib.EliShowing.LastKnownBase1);
@@ -601,7 +600,7 @@ namespace VeldaTro.Britenix.Program
 					case EntryParts.VELDecimalPlaces:
 						if (textBoxDecimalPlaces.Enabled &&
 								CompanionTools.ValueFromTextBox (mainClass.psMain, textBoxDecimalPlaces, true,
-									1, eui.euib.VeShowing.DataWidth - 2, out int dp) &&
+									1, eui.euib.VeShowing.DataWidth - 2, out int dp, false) &&
 								dp != eui.euib.VeShowing.DecimalPlaces)
 							eui.euib.VeShowing.DecimalPlaces = dp;
 						break;

@@ -9,8 +9,11 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Xsl;
-using VeldaTro.Britenix.Library.FromDTD20;
 using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
+using VeldaTro.Britenix.Program.FromDTD20v2;
+using VeldaTro.Britenix.Program.Properties;
+using sss12DS = VeldaTro.Britenix.Program.sss12DS;
 
 namespace VeldaTro.Britenix.Library;
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using HandleOpenXML;
 using VeldaTro.Britenix.Portable.Library;
 
 namespace VeldaTro.Britenix.Program

@@ -161,7 +161,7 @@ namespace VeldaTro.Britenix.Program
                     };
                     sdoc.Add(sdocability);
                 }
-                if (i == sdc.ColSerial)
+                else if (i == sdc.ColSerial)
                 {
                     newtable.Columns.Add(strName, typeof (string));
                     SampleDataOutColumns sdocability = new SampleDataOutColumns

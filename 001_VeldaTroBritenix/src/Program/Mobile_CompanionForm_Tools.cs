@@ -448,7 +448,7 @@ namespace VeldaTro.Britenix.Program
 
                         InputDataFileEncoding idfePresent = default(InputDataFileEncoding);
                         int iByteOrderLength = 0; /* how many bytes used at start to indicate encoding */
-                        Encoding encodingIndicated = CheckEncoding.CheckFileBOM(bytsInData, bytsInData.Length, ref iByteOrderLength, ref idfePresent);
+                        Encoding encodingIndicated = CheckEncoding.CheckFileBOM(bytsInData, bytsInData.Length, out iByteOrderLength, out idfePresent);
                         // A byte order mark always takes precedence over the UTF-8 byte check.
                         if (iByteOrderLength > 0)
                         {
@@ -457,7 +457,7 @@ namespace VeldaTro.Britenix.Program
                         else
                         {
                             bool fNoUtf8ForThree = false;
-                            if (CheckEncoding.AreBytesUTF8(bytsInData, bytsInData.Length, ref fNoUtf8ForThree))
+                            if (CheckEncoding.AreBytesUTF8(bytsInData, bytsInData.Length, out fNoUtf8ForThree))
                             {
                                 if (!fNoUtf8ForThree)
                                 {

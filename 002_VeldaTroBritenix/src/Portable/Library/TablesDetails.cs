@@ -30,7 +30,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// the QuancepadOld file stream, used when opening the file, if error reading set to null. (for clipboard set to "clp")
         /// </summary>
-        public object FileStreamQTF { get; set; }
+        public System.IO.FileStream FileStreamQTF { get; set; }
         /// <summary>
         /// Last Entry added or changed during add/change Questions
         /// </summary>
@@ -319,7 +319,7 @@ namespace VeldaTro.Britenix.Portable.Library
                                 {
                                     // When several CO formats exist, the last one in the list sets
                                     // the value.
-                                    if (fs.WhichFormat == FormatID.CO)
+                                    if (fs.WhichFormat == (int)FormatID.CO)
                                     {
                                         // A CO format that is not a FormatSettingBoolean is
                                         // ignored, and the earlier value stays.

@@ -25,7 +25,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// NumericUpDown
         /// </summary>
-        public NumericUpDown nud;
+        public NumericUpDownValue nud;
 
         /// <summary>
         /// Da ctor
@@ -36,7 +36,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
             // The WinForms NumericUpDown only holds the value, and its own range rules apply to
             // it; it is never placed on screen.
-            this.nud = new NumericUpDown();
+            this.nud = new NumericUpDownValue();
 
             this.Loaded += this.WpfNumericUpDown_Loaded;
         }

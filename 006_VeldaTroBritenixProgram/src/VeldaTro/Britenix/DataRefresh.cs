@@ -294,7 +294,7 @@ namespace VeldaTro.Britenix
 
                         // The output format is chosen from the extension of the chosen name, not
                         // from the dialog filter.
-                        switch (Library.DataGeneral.GetFileTypeFromName(strFileNameOut, ref edot))
+                        switch (Library.DataGeneral.GetFileTypeFromName(strFileNameOut, out edot))
                         {
                             case Library.InputDataFileType.RawDataTextFile:
 

@@ -11,7 +11,6 @@ using DocumentFormat.OpenXml.Spreadsheet;
 
 using Path = System.IO.Path;
 using MessageBox = System.Windows.MessageBox;
-using VeldaTro.Britenix.ExternalDLLs.PortableCompanion;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 
@@ -171,7 +170,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// The sfdOut passed in must have both logs set, as ChooseCSV does for CSV targets; they
         /// are read after the save without a null check.
         /// </summary>
-        public static void DataSaveCSV(Program.Companion mainClass, DataRecordBlock drb, DataSelected dsSelected, bool UseModified, SpreadFileDetails sfdOut)
+        public static void DataSaveCSV(Program.Companion mainClass, DataRecordBlock drb, DataSelected dsSelected, bool wanBlankFields, SpreadFileDetails sfdOut)
         {
             long lngCount = 0;
             System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
@@ -179,7 +178,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 HistoryFileLine HistLine = new HistoryFileLine(sfdOut.StrFullFileName, AllTexts.CON_Data_Save);
                 HistLine.HistoryFileAdd();
-                drb.OutputCSVData(dsSelected, UseModified, sfdOut); 
+                drb.OutputCSVData(dsSelected, wanBlankFields, sfdOut);
                 CSVSaveType Style = CSVSaveType.Native;
                 // The Native value above is overwritten at once, so First is always the style
                 // used.

@@ -1,0 +1,13 @@
+namespace VeldaTro.Britenix.Program
+{
+    /// <summary>
+    /// What a column of an encrypted sample holds.
+    /// </summary>
+    public enum SampleColumnType
+    {
+        Plain,
+        Serial,
+        Key,
+        Encrypted
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace VeldaTro.Britenix.Portable.Library
+{
+    /// <summary>
+    /// Header of an analysis file: who made it, its key, and the packed options and questionnaire.
+    /// </summary>
+    public class AnalysisFileHeader
+    {
+        public string Version { get; set; }
+        public string ProjectName { get; set; }
+        public string UserCreated { get; set; }
+        public DateTime DateCreated { get; set; }
+        public byte[] Key { get; set; }
+        public byte[] Options { get; set; }
+        public byte[] Questionnaire { get; set; }
+        public byte[] DataSet { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+namespace VeldaTro.Britenix.Portable.Library {
+	/// <summary>
+	/// Kind of entry in the project list. Other spellings of one kind are aliases.
+	/// </summary>
+	public enum EntryTypes {
+		Unknown,
+		Question,
+		Variable,
+		Filter,
+		GridQuestion,
+		Program,
+		Message,
+		Table,
+		Group,
+		Info,
+		Logical,
+		BlockQuestion,
+		Micro,
+		Statement,
+		Fixed,
+		Extra,
+		Demographic,
+		Procedure,
+		QandBlock,
+		VisibleGridQuestion,
+		Data,
+		eTypeText,
+		VARIABLE = Variable,
+		etDataVariable = Variable,
+		Questions = Question,
+		etDataQuestion = Question,
+		FilterEntry = Filter,
+		etFIlter = Filter,
+	}
+}

@@ -1,0 +1,10 @@
+namespace VeldaTro.Britenix.Portable.Library
+{
+    /// <summary>
+    /// Progress of raw data handling.
+    /// </summary>
+    public enum RawDataProgress
+    {
+        ReadingRaw
+    }
+}

@@ -1,0 +1,7 @@
+namespace VeldaTro.Britenix.Portable.Library
+{
+    public enum ReportType
+    {
+        Questionnaire
+    }
+}

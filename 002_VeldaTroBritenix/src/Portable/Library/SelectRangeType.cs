@@ -1,0 +1,8 @@
+namespace VeldaTro.Britenix.Portable.Library
+{
+    public enum SelectRangeType
+    {
+        Appointment,
+        Deadline
+    }
+}

@@ -1,0 +1,11 @@
+namespace VeldaTro.Britenix.Portable.Library
+{
+    /// <summary>
+    /// Weighted or raw figures.
+    /// </summary>
+    public enum TableFiguresType
+    {
+        Raw,
+        Weighted
+    }
+}
