@@ -137,6 +137,26 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void TripleSExportReadsBackWithTheSameQuestions() {
+			ProjectDistinct pd = MakeProject();
+			string path = Path.Combine(Path.GetTempPath(), "britenix_project_test_in.sss");
+			TripleSDo.SaveToTripleS12File(new EntryLog("test", path), path, pd.Pdp);
+
+			ProjectDistinct pdRead = new ProjectDistinct("tester");
+			EntryLog log = new EntryLog("test", path);
+			TripleSDo.LoadFromTripleSFile(log, path, pdRead, new SpreadFileDetails(), false);
+			Assert.False(log.HasContents, string.Join("\n", log.Lines));
+			Assert.Equal(3, pdRead.Pdp.Entries.Count);
+			Assert.Equal("Q1", pdRead.Pdp.Entries[0].Name);
+			Assert.Equal("Colour", pdRead.Pdp.Entries[0].Text);
+			Assert.Equal(5, pdRead.Pdp.Entries[0].DataLocation);
+			Assert.Equal("Green", ((QueVarEntry)pdRead.Pdp.Entries[0]).ResponseList[2].Text);
+			Assert.Equal("Q3", pdRead.Pdp.Entries[2].Name);
+			Assert.Equal(1, pdRead.Pdp.LocationSerial);
+			Assert.Equal(4, pdRead.Pdp.WidthSerial);
+		}
+
+		[Fact]
 		public void PathsAreKeptRelativeToTheProject() {
 			ProjectDetailsPortable pdp = new ProjectDetailsPortable();
 			string dir = Path.Combine(Path.GetTempPath(), "britenix_proj");

@@ -35,6 +35,9 @@ namespace VeldaTro.Britenix.Program
         private ProjectSettings psMain;
         private ProjectDetailsPortable pdp;
         private DataRecordBlock drb;
+        private DataRecordBlock drbOpened;
+        private DataFileDataList dfdl;
+        private FormDataOpen formDO;
         private TablesDetailsClassic tdc;
         private ExcelTableInfo xti;
         private WorkbookPart xlBookPart;
@@ -88,6 +91,23 @@ namespace VeldaTro.Britenix.Program
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            PostNoFigures();
+            if (drb == null)
+                OpenData();
+            else
+                FillLists();
+        }
+
+        /// <summary>
+        /// The entries of the data read: list entries with data as columns and rows, filters.
+        /// </summary>
+        private void FillLists()
+        {
+            ListColumns.Items.Clear();
+            ListRows.Items.Clear();
+            ListFilters.Items.Clear();
+            tfCollection = null;
+            dtDistinction = null;
             EntryCollection ec = drb.EntryCollection;
             for (int i = 0; i < ec.Count; i++)
             {
@@ -102,6 +122,48 @@ namespace VeldaTro.Britenix.Program
                 }
             }
             PostNoFigures();
+        }
+
+        private void ButtonData_Click(object sender, RoutedEventArgs e)
+        {
+            OpenData();
+        }
+
+        /// <summary>
+        /// Reads a data file through FormDataOpen; the drill then works on it.
+        /// </summary>
+        private void OpenData()
+        {
+            if (formDO != null)
+                return;
+            dfdl = new DataFileDataList();
+            drbOpened = null;
+            DataFileOptions dfo = new DataFileOptions(DataEditChecks.none, false, true) { StrReadNamedFile = pdp.DataFullPath };
+            formDO = new FormDataOpen(mainClass, pdMain, dfdl, DataReadRequest.PromptForNamedFile, dfo);
+            formDO.DataOpenNewFile += DataOpenNewFile;
+            formDO.DataOpenFinished += DataOpenFinished;
+            mainClass.AddOwnedForm(formDO);
+            formDO.Show();
+        }
+
+        private void DataOpenNewFile(object sender, EventArgs e)
+        {
+            drbOpened = mainClass.dfdc[dfdl[0]].drb;
+        }
+
+        private void DataOpenFinished(object sender, CancelEventArgs cea)
+        {
+            formDO.DataOpenNewFile -= DataOpenNewFile;
+            formDO.DataOpenFinished -= DataOpenFinished;
+            formDO = null;
+            if (cea.Cancel || drbOpened == null)
+            {
+                if (drb == null)
+                    Close();
+                return;
+            }
+            drb = drbOpened;
+            FillLists();
         }
 
         private void Window_Closing(object sender, CancelEventArgs e)
