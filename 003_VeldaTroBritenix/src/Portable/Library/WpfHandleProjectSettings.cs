@@ -96,6 +96,9 @@ namespace VeldaTro.Britenix.Portable.Library
             return new FontFamily(WpfHandleProjectSettings.GetFontFamilyGeneralAsString(ps));
         }
 
+        // Apart, so the font getters also run where WPF is missing (Mono) when the font is set.
+        private static string MessageFontFamilyName() => SystemFonts.MessageFontFamily.ToString();
+
         /// <summary>
         /// Retrieve font family as string
         /// </summary>
@@ -115,7 +118,7 @@ namespace VeldaTro.Britenix.Portable.Library
             }
             catch { }
 
-            return SystemFonts.MessageFontFamily.ToString();
+            return MessageFontFamilyName();
         }
 
         /// <summary>
@@ -200,7 +203,7 @@ namespace VeldaTro.Britenix.Portable.Library
             }
             catch { }
 
-            return SystemFonts.MessageFontFamily.ToString();
+            return MessageFontFamilyName();
         }
 
         /// <summary>
