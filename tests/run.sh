@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds the program, the engine stand-in and the tests, then runs the tests under Mono and Xvfb.
+# Builds the program, the engine stand-in and the tests, then runs the tests under Mono and Xvfb
+# (arguments go to the xunit runner, e.g. -class Britenix.Tests.MainWindowTests).
 set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build tests/Britenix.Tests.csproj -nologo -v q -c Release || exit 1
@@ -9,7 +10,7 @@ if [ -f stubs/QPSCLdo/QPSCLdo.c ]; then
 fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 log=$(mktemp)
-MONO_IOMAP=all xvfb-run -a mono "$runner" "$out/Britenix.Tests.dll" -noshadow 2>&1 | tee "$log"
+MONO_IOMAP=all xvfb-run -a mono "$runner" "$out/Britenix.Tests.dll" -noshadow "$@" 2>&1 | tee "$log"
 rc=${PIPESTATUS[0]}
 line=$(grep -E "Total: [0-9]+" "$log" | tail -1)
 total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')
