@@ -26,17 +26,19 @@ namespace VeldaTro.Britenix.Program
 
         Companion mainClass;
         ProjectSettings ps;
-        Window tablesWindow;
+        // WPF windows are held as object so the class loads where WPF is missing (Mono).
+        object tablesWindow;
         ProjectDetailsPortable pdp;
         PurposeCLRun pos;
         TablesDetailsClassic tdc;
-        WpfCLWindow wclw;
+        object wclw;
         string strFileRunning;
         string strCSV;
 
         public int exitCode;
         public BackgroundWorker bwConvertCSV;
-        public WpfProgress WpfP;
+        object wpfP;
+        public WpfProgress WpfP { get { return (WpfProgress)wpfP; } set { wpfP = value; } }
 
         /// <summary>
         /// Runs the engine on StrFile, then hands the result to FinishedRun. It always returns 0.
@@ -44,9 +46,9 @@ namespace VeldaTro.Britenix.Program
         /// caller.
         /// </summary>
         public int NowRunCL(Companion MainClass,
-                            ProjectSettings Ps, Window tablesWindowIn, ProjectDetailsPortable Pdp,
+                            ProjectSettings Ps, object tablesWindowIn, ProjectDetailsPortable Pdp,
                             PurposeCLRun Pos, string StrFile, TablesDetailsClassic tdcIn,
-                            WpfCLWindow wclwIn, ref CLRunDetails clrd)
+                            object wclwIn, ref CLRunDetails clrd)
         {
             try
             {
@@ -223,12 +225,7 @@ namespace VeldaTro.Britenix.Program
                     tdc.Tdg.SosDefaults = HandleSpreadOptions.GetDefaultSpreadOptions(ps, pdp.ProjectDirectory, pos);
                     tdc.Tdg.Sos = tdc.Tdg.SosDefaults.Clone();
 
-                    WpfSpreadOptions wdfso = new WpfSpreadOptions(ps, pdp, pos, tdc.Tdg);
-                    WindowInteropHelper w = new WindowInteropHelper(wdfso);
-                    w.Owner = mainClass.Handle;
-                    // This is modal, so the spread options are settled before the format options
-                    // are read.
-                    wdfso.ShowDialog();
+                    ShowSpreadOptions();
 
                     // only unattended if already defined
                     CodeTablesCSV.GetSpreadFormatOptions(mainClass, ps, pdp, Tables, tdc);
@@ -257,24 +254,7 @@ namespace VeldaTro.Britenix.Program
 
                     // The conversion runs in the background. Progress and cancellation go through
                     // this window, and the completed handler closes it.
-                    WpfP = new WpfProgress(mainClass.psMain, AllTexts.INF_Progress_TablesConvert);
-                    WpfP.Topmost = true;
-
-                    //  owner handles - Wpf now uses class and Query uses int
-
-                    if ((pos == PurposeCLRun.RunNowAppend)
-                     || (pos == PurposeCLRun.RunNow))
-                    {
-                        if (tablesWindow != null)
-                            WpfP.Owner = tablesWindow;
-                    }
-                    else
-                    {
-                        WindowInteropHelper w = new WindowInteropHelper(WpfP);
-                        w.Owner = mainClass.Handle;
-                    }
-
-                    WpfP.Show();
+                    ShowProgress();
 
                     bwConvertCSV.RunWorkerAsync();
                 } // spread
@@ -335,6 +315,39 @@ namespace VeldaTro.Britenix.Program
             } // not created expected Tables
         } // FinishedRun()
 
+        // The WPF windows are reached in methods apart, so FinishedRun runs where WPF is missing (Mono).
+        void ShowSpreadOptions()
+        {
+            WpfSpreadOptions wdfso = new WpfSpreadOptions(ps, pdp, pos, tdc.Tdg);
+            WindowInteropHelper w = new WindowInteropHelper(wdfso);
+            w.Owner = mainClass.Handle;
+            // This is modal, so the spread options are settled before the format options
+            // are read.
+            wdfso.ShowDialog();
+        }
+
+        void ShowProgress()
+        {
+            WpfP = new WpfProgress(mainClass.psMain, AllTexts.INF_Progress_TablesConvert);
+            WpfP.Topmost = true;
+
+            //  owner handles - Wpf now uses class and Query uses int
+
+            if ((pos == PurposeCLRun.RunNowAppend)
+             || (pos == PurposeCLRun.RunNow))
+            {
+                if (tablesWindow != null)
+                    WpfP.Owner = (Window)tablesWindow;
+            }
+            else
+            {
+                WindowInteropHelper w = new WindowInteropHelper(WpfP);
+                w.Owner = mainClass.Handle;
+            }
+
+            WpfP.Show();
+        }
+
         /// <summary>
         /// Brings the engine window back into view after list-and-map runs. It does nothing when no
         /// window was given.
@@ -345,7 +358,7 @@ namespace VeldaTro.Britenix.Program
                 return;
             try
             {
-                wclw.BringIntoView();
+                ((WpfCLWindow)wclw).BringIntoView();
             }
             catch (Exception exc)
             {

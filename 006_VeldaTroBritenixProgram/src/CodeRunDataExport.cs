@@ -87,10 +87,8 @@ namespace VeldaTro.Britenix.Program
                     StringBuilder sbText;
                     CreateExportedText(ded, dfd, dtc, out dlLog, out sbText);
 
-                    // The output name is built from the request's data file value, not from the
-                    // resolved full path. So a relative value gives a path relative to the process
-                    // working directory.
-                    string outFileName = ded.StrDataFile + " " + AllTexts.INF_Data_ExportedAuto + ".txt";
+                    // The output goes beside the data file, whatever the working directory.
+                    string outFileName = strDataFileFull + " " + AllTexts.INF_Data_ExportedAuto + ".txt";
                     File.WriteAllText(outFileName, sbText.ToString(), System.Text.Encoding.UTF8);
                     System.Diagnostics.Process p = new System.Diagnostics.Process();
                     // The name is quoted so that a path containing spaces reaches the shell as one
@@ -106,7 +104,7 @@ namespace VeldaTro.Britenix.Program
                     // CSV path.
                     CreateExportedData(ded, dfd, dtc, out dlLog, out sfdOutput);
                     
-                    string outFileName = ded.StrDataFile + " " + AllTexts.INF_Data_ExportedAuto + ".xlsx";
+                    string outFileName = strDataFileFull + " " + AllTexts.INF_Data_ExportedAuto + ".xlsx";
 
                     // Selected scope with every column index listed below writes all columns.
                     // StringsToNumbers is set because every exported column is typed as string,
@@ -133,7 +131,7 @@ namespace VeldaTro.Britenix.Program
                     SpreadFileDetails sfdOutput;
                     // Any other overall type falls through to CSV.
                     CreateExportedData(ded, dfd, dtc, out dlLog, out sfdOutput);
-                    string outFileName = ded.StrDataFile + " " + AllTexts.INF_Data_ExportedAuto + ".csv";
+                    string outFileName = strDataFileFull + " " + AllTexts.INF_Data_ExportedAuto + ".csv";
                     sfdOutput.StrFullFileName = outFileName;
                     // The table to save is picked again by WhichWorksheet from the data set. The
                     // builder added only one table, so this relies on WhichWorksheet pointing at

@@ -105,12 +105,8 @@ namespace VeldaTro.Britenix.Program
                     if ((!Decrypt) && (KeyHasBeenImported)) {  } //Skip the password box
                     else
                     {
-
-                        WpfPassword wp = new WpfPassword(pdMain.Pdp, psMain, Decrypt);
-                        WindowInteropHelper helper = new WindowInteropHelper(wp) { Owner = this.Handle };
-                        // A WPF ShowDialog returns a nullable bool. Cancel (false) and null are
-                        // both treated as abandoning the operation.
-                        if (wp.ShowDialog() != true) { return; } //False or null?
+                        // The password window is reached in a method apart, so this runs where WPF is missing (Mono).
+                        if (!AskPassword(Decrypt)) { return; } //False or null?
                     }
 
 
@@ -200,6 +196,15 @@ namespace VeldaTro.Britenix.Program
                 }
             }
             catch (Exception ex) { MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+        }
+
+        bool AskPassword(bool Decrypt)
+        {
+            WpfPassword wp = new WpfPassword(pdMain.Pdp, psMain, Decrypt);
+            WindowInteropHelper helper = new WindowInteropHelper(wp) { Owner = this.Handle };
+            // A WPF ShowDialog returns a nullable bool. Cancel (false) and null are
+            // both treated as abandoning the operation.
+            return wp.ShowDialog() == true;
         }
 
         /// <summary>

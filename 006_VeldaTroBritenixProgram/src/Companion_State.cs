@@ -117,8 +117,9 @@ namespace VeldaTro.Britenix.Program
                     }
                     break;
                 case StartCompanionOptions.Export:
-                    CodeRunDataExport.DoExportNow(true, pdMain, startFile);
-                    Close();
+                    if (sProjectToOpen != null ? OpenProjectFile(sProjectToOpen) : ChooseAndOpenProject())
+                        CodeRunDataExport.DoExportNow(true, pdMain, startFile);
+                    BeginInvoke((Action)Close); // Closed once shown: Mono cannot close a form in its Load.
                     return;
                 case StartCompanionOptions.DataFile:
                     OpenQPSMRdaWithNoProject(startFile);

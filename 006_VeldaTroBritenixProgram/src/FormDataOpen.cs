@@ -161,6 +161,12 @@ namespace VeldaTro.Britenix.Program
         /// </summary>
         private bool ReadFile(string strFile, EntryLog el, DataFileData dfdSlot)
         {
+            // A check request checks the records already read, which its window shows.
+            if (drr == DataReadRequest.DataCheck && dfdSlot.drb != null)
+            {
+                CheckRecords(dfdSlot);
+                return true;
+            }
             if (!CodeReadData.ReadDataFile(false, true, pdMain, strFile, true, el, out DataFileData dfd) || dfd == null)
             {
                 return false;
@@ -171,7 +177,19 @@ namespace VeldaTro.Britenix.Program
             dfdSlot.Idft = dfd.Idft;
             dfdSlot.dec = dfo.Dec;
             dfdSlot.drs = dfd.drs;
+            dfdSlot.drp = DataReadProgress.IsLoaded;
             return true;
+        }
+
+        /// <summary>
+        /// Runs the edit checks of the options on every (or the selected) record.
+        /// </summary>
+        private void CheckRecords(DataFileData dfdSlot)
+        {
+            bool cleaning = (dfo.Dec & DataEditChecks.Clean) != 0;
+            dfdSlot.drb.CheckDataPrepare(dfdSlot.MainWindowSelected, cleaning, dfo.Dec, null);
+            dfdSlot.drb.CheckDataBackground();
+            dfdSlot.dcp = cleaning ? DataCheckProgress.Cleaned : DataCheckProgress.Checked;
         }
 
         private void Finish()

@@ -239,7 +239,7 @@ namespace VeldaTro.Britenix.Program
 			// 
 			resources.ApplyResources(this.statusStripDataView, "statusStripDataView");
 			this.helpProviderCompanion.SetHelpKeyword(this.statusStripDataView, resources.GetString("statusStripDataView.HelpKeyword"));
-			this.helpProviderCompanion.SetHelpNavigator(this.statusStripDataView, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("statusStripDataView.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+			this.helpProviderCompanion.SetHelpNavigator(this.statusStripDataView, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("statusStripDataView.HelpNavigator"))));
 			this.statusStripDataView.ImageScalingSize = new System.Drawing.Size(20, 20);
 			this.statusStripDataView.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripStatusRawSave,
@@ -247,7 +247,7 @@ namespace VeldaTro.Britenix.Program
             this.toolStripProgressBar,
             this.toolStripStatusLabelFile});
 			this.statusStripDataView.Name = "statusStripDataView";
-			this.helpProviderCompanion.SetShowHelp(this.statusStripDataView, ((bool)(resources.GetObject("statusStripDataView.ShowHelp") ?? false)));
+			this.helpProviderCompanion.SetShowHelp(this.statusStripDataView, ((bool)(resources.GetObject("statusStripDataView.ShowHelp"))));
 			this.statusStripDataView.ShowItemToolTips = true;
 			this.statusStripDataView.SizingGrip = false;
 			// 
@@ -286,7 +286,7 @@ namespace VeldaTro.Britenix.Program
 			// 
 			resources.ApplyResources(this.statusStripCell, "statusStripCell");
 			this.helpProviderCompanion.SetHelpKeyword(this.statusStripCell, resources.GetString("statusStripCell.HelpKeyword"));
-			this.helpProviderCompanion.SetHelpNavigator(this.statusStripCell, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("statusStripCell.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+			this.helpProviderCompanion.SetHelpNavigator(this.statusStripCell, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("statusStripCell.HelpNavigator"))));
 			this.statusStripCell.ImageScalingSize = new System.Drawing.Size(20, 20);
 			this.statusStripCell.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripStatusLabelSequence,
@@ -294,7 +294,7 @@ namespace VeldaTro.Britenix.Program
             this.toolStripStatusLabelName,
             this.toolStripStatusLabelResponses});
 			this.statusStripCell.Name = "statusStripCell";
-			this.helpProviderCompanion.SetShowHelp(this.statusStripCell, ((bool)(resources.GetObject("statusStripCell.ShowHelp") ?? false)));
+			this.helpProviderCompanion.SetShowHelp(this.statusStripCell, ((bool)(resources.GetObject("statusStripCell.ShowHelp"))));
 			this.statusStripCell.ShowItemToolTips = true;
 			this.statusStripCell.SizingGrip = false;
 			// 
@@ -328,11 +328,11 @@ namespace VeldaTro.Britenix.Program
 			this.dataGridRaw.AllowUserToOrderColumns = true;
 			resources.ApplyResources(this.dataGridRaw, "dataGridRaw");
 			this.helpProviderCompanion.SetHelpKeyword(this.dataGridRaw, resources.GetString("dataGridRaw.HelpKeyword"));
-			this.helpProviderCompanion.SetHelpNavigator(this.dataGridRaw, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("dataGridRaw.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+			this.helpProviderCompanion.SetHelpNavigator(this.dataGridRaw, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("dataGridRaw.HelpNavigator"))));
 			this.dataGridRaw.Name = "dataGridRaw";
 			this.dataGridRaw.RowTemplate.Height = 24;
 			this.dataGridRaw.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-			this.helpProviderCompanion.SetShowHelp(this.dataGridRaw, ((bool)(resources.GetObject("dataGridRaw.ShowHelp") ?? false)));
+			this.helpProviderCompanion.SetShowHelp(this.dataGridRaw, ((bool)(resources.GetObject("dataGridRaw.ShowHelp"))));
 			// 
 			// saveFileDialogOpenXML
 			// 
@@ -872,10 +872,10 @@ namespace VeldaTro.Britenix.Program
 			this.Controls.Add(this.statusStripDataView);
 			this.Controls.Add(this.menuStripDataView);
 			this.helpProviderCompanion.SetHelpKeyword(this, resources.GetString("$this.HelpKeyword"));
-			this.helpProviderCompanion.SetHelpNavigator(this, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("$this.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+			this.helpProviderCompanion.SetHelpNavigator(this, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("$this.HelpNavigator"))));
 			this.MainMenuStrip = this.menuStripDataView;
 			this.Name = "FormDataView";
-			this.helpProviderCompanion.SetShowHelp(this, ((bool)(resources.GetObject("$this.ShowHelp") ?? false)));
+			this.helpProviderCompanion.SetShowHelp(this, ((bool)(resources.GetObject("$this.ShowHelp"))));
 			this.ShowInTaskbar = false;
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
 			this.Load += new System.EventHandler(this.FormViewData_Load);

@@ -120,9 +120,6 @@ namespace VeldaTro.Britenix.Program
 			bool selectedOnly, bool NoSaveAllowedIn)
 			{
 			InitializeComponent();
-			// Layout normally kept in the resources; FormDataView.resx holds only the texts.
-			dataGridRaw.Dock = DockStyle.Fill;
-			ClientSize = new Size(800, 560);
 
 			mainClass = mainClassIn;
 			psMain = mainClass.psMain;

@@ -153,11 +153,17 @@ namespace VeldaTro.Britenix.Program
 
             /// <summary>Gets or sets the Score Values form. (wpf)</summary>
             /// <value>Value to set.</value>
-            public WpfToolScoreValues WpfTsv { get; set; }
+            public WpfToolScoreValues WpfTsv { get { return (WpfToolScoreValues)WpfTsvObject; } set { WpfTsvObject = value; } }
+
+            /// <summary>WpfTsv held untyped, so the dialog runs where WPF is missing (Mono).</summary>
+            public object WpfTsvObject { get; set; }
 
             /// <summary>Gets or sets the Make Grid form. (wpf)</summary>
             /// <value>Value to set.</value>
-            public WpfToolMakeGrid WpfTmg { get; set; }
+            public WpfToolMakeGrid WpfTmg { get { return (WpfToolMakeGrid)WpfTmgObject; } set { WpfTmgObject = value; } }
+
+            /// <summary>WpfTmg held untyped, so the dialog runs where WPF is missing (Mono).</summary>
+            public object WpfTmgObject { get; set; }
 
             /// <summary>Gets or sets the status bar component name.</summary>
             /// <value>Value to set.</value>
@@ -173,11 +179,13 @@ namespace VeldaTro.Britenix.Program
 
             /// <summary>Gets or sets the common data for Make Grid.</summary>
             /// <value>Value to set.</value>
-            public WpfToolMakeGrid.ToolMakeGrid Tmg { get; set; }
+            public WpfToolMakeGrid.ToolMakeGrid Tmg { get { return (WpfToolMakeGrid.ToolMakeGrid)tmg; } set { tmg = value; } }
+            private object tmg;
 
             /// <summary>Gets or sets the common data for Score Values.</summary>
             /// <value>Value to set.</value>
-            public WpfToolScoreValues.ToolScoreValues Tsv { get; set; }
+            public WpfToolScoreValues.ToolScoreValues Tsv { get { return (WpfToolScoreValues.ToolScoreValues)tsv; } set { tsv = value; } }
+            private object tsv;
 
             /// <summary>Gets or sets the common data for Response Input.</summary>
             /// <value>Value to set.</value>
@@ -204,9 +212,6 @@ namespace VeldaTro.Britenix.Program
                                bool newEntry, bool fromTextIn)
         {
             InitializeComponent();
-            // Layout normally kept in the resources; FormEntryUpdate.resx holds only the texts.
-            panelForQuestion.Dock = panelForFilter.Dock = panelForVariable.Dock = DockStyle.Fill;
-            ClientSize = new Size(640, 520);
             mainClass = mainClassIn;
             pdMain = pdMainIn;
             eui = euiIn;
@@ -401,10 +406,10 @@ namespace VeldaTro.Britenix.Program
             this.toolBarButtonInput,
             this.toolBarButtonAnalysis});
             this.helpProviderCompanion.SetHelpKeyword(this.toolBarEntryUpdate, resources.GetString("toolBarEntryUpdate.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.toolBarEntryUpdate, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("toolBarEntryUpdate.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+            this.helpProviderCompanion.SetHelpNavigator(this.toolBarEntryUpdate, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("toolBarEntryUpdate.HelpNavigator"))));
             this.toolBarEntryUpdate.ImageList = this.imageListEntryUpdate;
             this.toolBarEntryUpdate.Name = "toolBarEntryUpdate";
-            this.helpProviderCompanion.SetShowHelp(this.toolBarEntryUpdate, ((bool)(resources.GetObject("toolBarEntryUpdate.ShowHelp") ?? false)));
+            this.helpProviderCompanion.SetShowHelp(this.toolBarEntryUpdate, ((bool)(resources.GetObject("toolBarEntryUpdate.ShowHelp"))));
             this.toolBarEntryUpdate.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBarEntryUpdate_ButtonClick);
             // 
             // toolBarButtonLeft
@@ -521,29 +526,29 @@ namespace VeldaTro.Britenix.Program
             // 
             resources.ApplyResources(this.panelForQuestion, "panelForQuestion");
             this.helpProviderCompanion.SetHelpKeyword(this.panelForQuestion, resources.GetString("panelForQuestion.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.panelForQuestion, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForQuestion.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+            this.helpProviderCompanion.SetHelpNavigator(this.panelForQuestion, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForQuestion.HelpNavigator"))));
             this.panelForQuestion.Name = "panelForQuestion";
-            this.helpProviderCompanion.SetShowHelp(this.panelForQuestion, ((bool)(resources.GetObject("panelForQuestion.ShowHelp") ?? false)));
+            this.helpProviderCompanion.SetShowHelp(this.panelForQuestion, ((bool)(resources.GetObject("panelForQuestion.ShowHelp"))));
             // 
             // panelForFilter
             // 
             resources.ApplyResources(this.panelForFilter, "panelForFilter");
             this.helpProviderCompanion.SetHelpKeyword(this.panelForFilter, resources.GetString("panelForFilter.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.panelForFilter, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForFilter.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+            this.helpProviderCompanion.SetHelpNavigator(this.panelForFilter, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForFilter.HelpNavigator"))));
             this.panelForFilter.Name = "panelForFilter";
-            this.helpProviderCompanion.SetShowHelp(this.panelForFilter, ((bool)(resources.GetObject("panelForFilter.ShowHelp") ?? false)));
+            this.helpProviderCompanion.SetShowHelp(this.panelForFilter, ((bool)(resources.GetObject("panelForFilter.ShowHelp"))));
             // 
             // statusBarEntryUpdate
             // 
             this.helpProviderCompanion.SetHelpKeyword(this.statusBarEntryUpdate, resources.GetString("statusBarEntryUpdate.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.statusBarEntryUpdate, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("statusBarEntryUpdate.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+            this.helpProviderCompanion.SetHelpNavigator(this.statusBarEntryUpdate, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("statusBarEntryUpdate.HelpNavigator"))));
             resources.ApplyResources(this.statusBarEntryUpdate, "statusBarEntryUpdate");
             this.statusBarEntryUpdate.Name = "statusBarEntryUpdate";
             this.statusBarEntryUpdate.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
             this.statusBarPanelNumber,
             this.statusBarPanelName,
             this.statusBarPanelText});
-            this.helpProviderCompanion.SetShowHelp(this.statusBarEntryUpdate, ((bool)(resources.GetObject("statusBarEntryUpdate.ShowHelp") ?? false)));
+            this.helpProviderCompanion.SetShowHelp(this.statusBarEntryUpdate, ((bool)(resources.GetObject("statusBarEntryUpdate.ShowHelp"))));
             this.statusBarEntryUpdate.ShowPanels = true;
             // 
             // statusBarPanelNumber
@@ -564,9 +569,9 @@ namespace VeldaTro.Britenix.Program
             // 
             resources.ApplyResources(this.panelForVariable, "panelForVariable");
             this.helpProviderCompanion.SetHelpKeyword(this.panelForVariable, resources.GetString("panelForVariable.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this.panelForVariable, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForVariable.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+            this.helpProviderCompanion.SetHelpNavigator(this.panelForVariable, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("panelForVariable.HelpNavigator"))));
             this.panelForVariable.Name = "panelForVariable";
-            this.helpProviderCompanion.SetShowHelp(this.panelForVariable, ((bool)(resources.GetObject("panelForVariable.ShowHelp") ?? false)));
+            this.helpProviderCompanion.SetShowHelp(this.panelForVariable, ((bool)(resources.GetObject("panelForVariable.ShowHelp"))));
             // 
             // helpProviderCompanion
             // 
@@ -1097,10 +1102,10 @@ namespace VeldaTro.Britenix.Program
             this.Controls.Add(this.statusBarEntryUpdate);
             this.Controls.Add(this.toolBarEntryUpdate);
             this.helpProviderCompanion.SetHelpKeyword(this, resources.GetString("$this.HelpKeyword"));
-            this.helpProviderCompanion.SetHelpNavigator(this, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("$this.HelpNavigator") ?? System.Windows.Forms.HelpNavigator.Topic)));
+            this.helpProviderCompanion.SetHelpNavigator(this, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("$this.HelpNavigator"))));
             this.Menu = this.mainMenuEntryUpdate;
             this.Name = "FormEntryUpdate";
-            this.helpProviderCompanion.SetShowHelp(this, ((bool)(resources.GetObject("$this.ShowHelp") ?? false)));
+            this.helpProviderCompanion.SetShowHelp(this, ((bool)(resources.GetObject("$this.ShowHelp"))));
             this.ShowInTaskbar = false;
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
             this.Load += new System.EventHandler(this.FormEntryUpdate_Load);
@@ -1935,7 +1940,9 @@ namespace VeldaTro.Britenix.Program
                 // An open Make Grid window is told which question it now works on. Display-only
                 // questions and entries that are not questions are passed as null, so no grid can
                 // be built from them.
-                if (eui.WpfTmg != null)
+                // The grid window is reached in a method apart, so this runs where WPF is missing (Mono).
+                if (eui.WpfTmgObject != null) { ToolMakeGridEntryInUse(); }
+                void ToolMakeGridEntryInUse()
                 {
                     if (eui.euib.QeShowing != null && eui.euib.QeShowing.AnswerType != AnswerType.display) 
                     { 
@@ -3367,7 +3374,8 @@ namespace VeldaTro.Britenix.Program
         {
             try
             {
-                if (eui.WpfTsv != null)
+                if (eui.WpfTsvObject != null) { ToolScoreValuesClearNow(); }
+                void ToolScoreValuesClearNow()
                 {
                     if (eui.Tsv == null) { eui.Tsv = new WpfToolScoreValues.ToolScoreValues(); }
                     eui.Tsv.ClearAll();

@@ -45,12 +45,9 @@ namespace VeldaTro.Britenix.Program
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            int h = 0;
-            if (pdMain.Pdp.EntryListInfoSelected != null && pdMain.Pdp.EntryListInfoSelected.Count > 0)
-            {
-                h = pdMain.Pdp.EntryListInfoSelected[0].LastKnownBase1;
-                if (!ifBefore && h > 0) h++;
-            }
+            // Pasted at the highlighted entry, as a plain paste is.
+            int h = mainClass.GetHighlightedEntryBase1();
+            if (!ifBefore && h > 0) h++;
             if (h < 0 || h > pdMain.Pdp.Entries.Count) h = 0;
             pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
 

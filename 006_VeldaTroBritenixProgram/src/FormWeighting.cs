@@ -306,7 +306,7 @@ namespace VeldaTro.Britenix.Program
             sb.AppendLine("Record" + sep + "Weight");
             for (int i = 0; i < weights.Length; i++)
             {
-                sb.AppendLine(dt.Rows[i][0] + sep + weights[i].ToString("0.######", CultureInfo.InvariantCulture));
+                sb.AppendLine(dt.Rows[i][1] + sep + weights[i].ToString("0.######", CultureInfo.InvariantCulture));
             }
             return sb.ToString();
         }

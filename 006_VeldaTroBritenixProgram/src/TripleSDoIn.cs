@@ -137,12 +137,7 @@ namespace VeldaTro.Britenix.Program
                     // interview-mode choice.
                     if (arLanguages.Length > 1)
                     {
-                        WpfChooseFromList ff = new WpfChooseFromList(pdToLoad.Pdp, psMain, arLanguages);
-
-                        if (ff.ShowDialog() == true)
-                        {
-                            langPref = ff.strValueToReturn;
-                        }
+                        langPref = ChooseLanguage(pdToLoad.Pdp, psMain, arLanguages);
 
 
                     }
@@ -1703,6 +1698,15 @@ namespace VeldaTro.Britenix.Program
             ds.Dispose();
         }
 
+
+        /// <summary>
+        /// The language picker, apart so the load runs where WPF is missing (Mono).
+        /// </summary>
+        private static string ChooseLanguage(ProjectDetailsPortable Pdp, ProjectSettings psMain, string[] arLanguages)
+        {
+            WpfChooseFromList ff = new WpfChooseFromList(Pdp, psMain, arLanguages);
+            return ff.ShowDialog() == true ? ff.strValueToReturn : null;
+        }
 
         private static void AddToHideGroup(ProjectDetailsPortable Pdp, QuestionEntry qe)
         {

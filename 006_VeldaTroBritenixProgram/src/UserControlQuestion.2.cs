@@ -111,7 +111,8 @@ namespace VeldaTro.Britenix.Program
         {
             try
             {
-                if (eui.WpfTmg != null)
+                if (eui.WpfTmgObject != null) { MakeGridSet(); }	// apart, so this runs where WPF is missing (Mono)
+                void MakeGridSet()
                 {
                     // Reading eui.Tmg gives the settings object that is then pushed to the window.
                     ToolMakeGrid dummy = eui.Tmg;                   // Brings settings into window             
@@ -139,7 +140,8 @@ namespace VeldaTro.Britenix.Program
         {
             try
             {
-                if (eui.WpfTsv != null)
+                if (eui.WpfTsvObject != null) { ScoreValuesSet(); }	// apart, so this runs where WPF is missing (Mono)
+                void ScoreValuesSet()
                 {
                     ToolScoreValues dummy = eui.Tsv;
 

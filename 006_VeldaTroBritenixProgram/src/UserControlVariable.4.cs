@@ -470,7 +470,8 @@ namespace VeldaTro.Britenix.Program
 		{
 			try
 			{
-				if (!(eui.WpfTsv is null))
+				if (!(eui.WpfTsvObject is null)) { ScoreValuesSet(); }	// apart, so this runs where WPF is missing (Mono)
+				void ScoreValuesSet()
 				{
 					WpfToolScoreValues.ToolScoreValues tsvUse = eui.Tsv;
 					// The tool is cleared first. When the shown entry has no answer list, the tool

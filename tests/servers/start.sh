@@ -36,8 +36,9 @@ pasv_min_port=40000
 pasv_max_port=40100
 background=YES
 CONF
-pkill -x vsftpd 2>/dev/null || true
-vsftpd $d/vsftpd.conf
+# A server already listening is left as it is, so a second run changes nothing.
+up() { (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null; }
+up 21 || vsftpd $d/vsftpd.conf
 cat > $d/sshd_config <<CONF
 ListenAddress 127.0.0.1
 Port 22
@@ -48,6 +49,6 @@ Subsystem sftp internal-sftp
 PidFile $d/sshd.pid
 CONF
 ssh-keygen -A >/dev/null 2>&1
-[ -f $d/sshd.pid ] && kill "$(cat $d/sshd.pid)" 2>/dev/null || true
-/usr/sbin/sshd -f $d/sshd_config
+up 22 || /usr/sbin/sshd -f $d/sshd_config
+for i in $(seq 50); do up 21 && up 22 && break; sleep 0.1; done
 echo "sites on 127.0.0.1:21 (FTPS) and 127.0.0.1:22 (SFTP), user britenix, home /home/britenix"

@@ -26,9 +26,9 @@ namespace VeldaTro.Britenix.Program
                 string[] lines = File.ReadAllLines(strFilePath);
                 if (lines.Length == 0 || lines[0].Length <= 0)
                 {
-                    System.Windows.MessageBox.Show(AllTexts.ERR_File_Empty + Environment.NewLine + strFilePath,
-                        AllTexts.INF_Banner_User, System.Windows.MessageBoxButton.OK,
-                        System.Windows.MessageBoxImage.Error);
+                    System.Windows.Forms.MessageBox.Show(AllTexts.ERR_File_Empty + Environment.NewLine + strFilePath,
+                        AllTexts.INF_Banner_User, System.Windows.Forms.MessageBoxButtons.OK,
+                        System.Windows.Forms.MessageBoxIcon.Error);
                     return null;
                 }
                 // Each line is checked against every prefix, so a line that repeats a setting
@@ -121,9 +121,9 @@ namespace VeldaTro.Britenix.Program
             }
             catch (Exception exc)
             {
-                System.Windows.MessageBox.Show(exc.Message,
-                    AllTexts.INF_Banner_System, System.Windows.MessageBoxButton.OK,
-                    System.Windows.MessageBoxImage.Error);
+                System.Windows.Forms.MessageBox.Show(exc.Message,
+                    AllTexts.INF_Banner_System, System.Windows.Forms.MessageBoxButtons.OK,
+                    System.Windows.Forms.MessageBoxIcon.Error);
             }
             return null;
         }

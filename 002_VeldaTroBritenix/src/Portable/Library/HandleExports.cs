@@ -244,7 +244,7 @@ namespace VeldaTro.Britenix.Portable.Library
             sb.AppendLine("end");
             foreach (Entry e in Pdp.Entries)
             {
-                if (!e.ExportIsNeeded || !(e is QueVarEntry qve))
+                if (!e.ExportIsNeeded || !(e is QueVarEntry qve) || !qve.HasAnswerInData)
                     continue;
                 if (qve.DataLocation <= 0)
                 {

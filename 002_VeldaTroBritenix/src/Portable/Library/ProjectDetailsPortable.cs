@@ -1078,21 +1078,18 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Gives data locations to the entries from the index on. With Remove the locations are taken
-        /// away instead.
+        /// Gives data locations to the entries from the index on. With Remove their locations are
+        /// taken away first, so all are given again one after the other.
         /// </summary>
         public void DataLocationsAllocate(int startIndexBase0)
         {
+            for (int i = Math.Max(startIndexBase0, 0); i < Entries.Count && DataLocationTreatment == DataLocationTreatments.Remove; i++)
+                Entries[i].DataLocation = 0;
             for (int i = Math.Max(startIndexBase0, 0); i < Entries.Count; i++)
             {
                 Entry entry = Entries[i];
                 if (!EntryHasDataLocation(entry))
                 {
-                    continue;
-                }
-                if (DataLocationTreatment == DataLocationTreatments.Remove)
-                {
-                    entry.DataLocation = 0;
                     continue;
                 }
                 if (entry.DataLocation > 0)

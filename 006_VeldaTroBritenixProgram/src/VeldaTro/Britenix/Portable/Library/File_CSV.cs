@@ -10,7 +10,9 @@ using System.Windows.Forms;
 using DocumentFormat.OpenXml.Spreadsheet;
 
 using Path = System.IO.Path;
-using MessageBox = System.Windows.MessageBox;
+using MessageBox = System.Windows.Forms.MessageBox; // WinForms boxes and cursor: the WPF ones stop these methods where WPF is missing (Mono).
+using MessageBoxButton = System.Windows.Forms.MessageBoxButtons;
+using MessageBoxImage = System.Windows.Forms.MessageBoxIcon;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 
@@ -116,7 +118,7 @@ namespace VeldaTro.Britenix.Portable.Library
         public static void DataSaveOpenXML(ProjectDetailsPortable Pdp, DataRecordBlock drb, DataSelected dsSelected, string strFileFullOut)
         {
             long lngCount = 0;
-            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
+            Cursor.Current = Cursors.WaitCursor;
 
             try
             {
@@ -159,10 +161,10 @@ namespace VeldaTro.Britenix.Portable.Library
             }
             finally
             {
-                System.Windows.Input.Mouse.OverrideCursor = null;
+                Cursor.Current = Cursors.Default;
             }
             // This runs after the finally, so a count message appears even after an error message.
-            System.Windows.MessageBox.Show(lngCount.ToString() + AllTexts.INF_File_RecordsWritten + strFileFullOut, AllTexts.INF_Banner_Information, MessageBoxButton.OK, MessageBoxImage.Information);
+            MessageBox.Show(lngCount.ToString() + AllTexts.INF_File_RecordsWritten + strFileFullOut, AllTexts.INF_Banner_Information, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
 
@@ -173,7 +175,7 @@ namespace VeldaTro.Britenix.Portable.Library
         public static void DataSaveCSV(Program.Companion mainClass, DataRecordBlock drb, DataSelected dsSelected, bool wanBlankFields, SpreadFileDetails sfdOut)
         {
             long lngCount = 0;
-            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
+            Cursor.Current = Cursors.WaitCursor;
             try
             {
                 HistoryFileLine HistLine = new HistoryFileLine(sfdOut.StrFullFileName, AllTexts.CON_Data_Save);
@@ -189,7 +191,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 if (lngCount < 0)
                 {
                     lngCount = 0;
-                    System.Windows.MessageBox.Show(AllTexts.ERR_File_OpenUpdate +
+                    MessageBox.Show(AllTexts.ERR_File_OpenUpdate +
                         Environment.NewLine + sfdOut.StrFullFileName, AllTexts.INF_Banner_Unable, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
@@ -199,7 +201,7 @@ namespace VeldaTro.Britenix.Portable.Library
             }
             finally
             {
-                System.Windows.Input.Mouse.OverrideCursor = null;
+                Cursor.Current = Cursors.Default;
             }
             if (sfdOut.ElLogSpread.HasContents)
             {
@@ -218,7 +220,7 @@ namespace VeldaTro.Britenix.Portable.Library
             string strIndexFileName = Path.ChangeExtension(sfdOut.StrFullFileName, Path.GetExtension(sfdOut.StrFullFileName).ToLower() + "_index");
             if (File.Exists(strIndexFileName))
                 File.Delete(strIndexFileName);
-            System.Windows.MessageBox.Show(lngCount.ToString() +
+            MessageBox.Show(lngCount.ToString() +
                 AllTexts.INF_File_RecordsWritten + sfdOut.StrFullFileName, AllTexts.INF_Banner_Information, MessageBoxButton.OK, MessageBoxImage.Information);
             // Files are closed only after the logs are shown and the message box is dismissed.
             sfdOut.CloseAll();
@@ -241,19 +243,19 @@ namespace VeldaTro.Britenix.Portable.Library
             sfdOut.StrFullFileName = strFileNameOut;
             sfdOut.DlLogSpread = new DataLog(AllTexts.INF_Log_Save, sfdOut.StrFullFileName, 10000);
             sfdOut.ElLogSpread = new EntryLog(AllTexts.INF_Log_Save, sfdOut.StrFullFileName);
-            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
+            Cursor.Current = Cursors.WaitCursor;
             try
             {
                 Program.SpreadDataTools.ArchiveSpreadData(sfdOut);
             }
             catch (Exception exp)
             {
-                System.Windows.MessageBox.Show(exp.Message, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(exp.Message, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
                 blReturnValue = false;
             }
             finally
             {
-                System.Windows.Input.Mouse.OverrideCursor = null;
+                Cursor.Current = Cursors.Default;
             }
             // These run even when archiving failed, so the save is attempted regardless.
             Program.CompanionTools.FixForCSVData(pdMain, mainClass);
@@ -262,7 +264,7 @@ namespace VeldaTro.Britenix.Portable.Library
             // save logs.
             sfdOut.DlLogSpread = new DataLog(AllTexts.INF_Log_Save, sfdOut.StrFullFileName, 10000);
             sfdOut.ElLogSpread = new EntryLog(AllTexts.INF_Log_Save, sfdOut.StrFullFileName);
-            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
+            Cursor.Current = Cursors.WaitCursor;
             long lngCount = 0;
             try
             {
@@ -275,7 +277,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 if (lngCount < 0)
                 {
                     lngCount = 0;
-                    System.Windows.MessageBox.Show(AllTexts.ERR_File_OpenUpdate +
+                    MessageBox.Show(AllTexts.ERR_File_OpenUpdate +
                         Environment.NewLine + sfdOut.StrFullFileName, AllTexts.INF_Banner_Unable, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
@@ -286,7 +288,7 @@ namespace VeldaTro.Britenix.Portable.Library
             }
             finally
             {
-                System.Windows.Input.Mouse.OverrideCursor = null;
+                Cursor.Current = Cursors.Default;
             }
             if (sfdOut.ElLogSpread.HasContents)
             {
@@ -303,7 +305,7 @@ namespace VeldaTro.Britenix.Portable.Library
             string strIndexFileName = Path.ChangeExtension(sfdOut.StrFullFileName, Path.GetExtension(sfdOut.StrFullFileName).ToLower() + "_index");
             if (File.Exists(strIndexFileName))
                 File.Delete(strIndexFileName);
-            System.Windows.MessageBox.Show(lngCount.ToString() +
+            MessageBox.Show(lngCount.ToString() +
                 AllTexts.INF_File_RecordsWritten + sfdOut.StrFullFileName, AllTexts.INF_Banner_Information, MessageBoxButton.OK, MessageBoxImage.Information);
             sfdOut.CloseAll();
             return blReturnValue;
