@@ -452,13 +452,8 @@ namespace VeldaTro.Britenix.Program
                 sid.ShowNumbers = false;
                 HandleSample.CreateSampleStrings(pdMain.Pdp);
 
-                var pot = new WpfPassword(pdMain.Pdp, psMain, true);
-                var wih = new System.Windows.Interop.WindowInteropHelper(pot)
-                {
-                    Owner = Handle
-                };
-                // ShowDialog returns a nullable bool; a null result is taken as false.
-                if (pot.ShowDialog().GetValueOrDefault())   // is equivalent to == true
+                // The password window is reached in a method apart (AskPassword), so this runs where WPF is missing (Mono).
+                if (AskPassword(true))
                 {
                     sid.ShowNumbers = true;
                 }

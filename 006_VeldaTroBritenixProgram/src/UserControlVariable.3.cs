@@ -28,6 +28,8 @@ namespace VeldaTro.Britenix.Program
                 return;
 
             eui.euib.InEntryShow = true;
+            if (entryPart == EntryParts.NotSpecified) entryPart = EntryParts.Undefined;	// callers ask for the whole entry by either name
+            if (entryPart == EntryParts.Responses) entryPart = EntryParts.RepliesList;	// and for the responses by either name
 
             try
             {
@@ -107,7 +109,7 @@ namespace VeldaTro.Britenix.Program
                     // Example: an answer type of value 3 selects item 2. The combo items must stay
                     // in enum order. A value outside 1..5 makes SelectedIndex throw, and the outer
                     // catch then skips the rest of the refresh.
-                    this.comboBoxVariableResponseType.SelectedIndex = (int)eui.euib.VeShowing.AnswerType - 1;		// As 1..5 ;
+                    this.comboBoxVariableResponseType.SelectedIndex = Array.IndexOf(ComboAnswerTypes, eui.euib.VeShowing.AnswerType);		// As 1..5 ;
                 }
 
                 // Also runs when only ValueUndefinedAsZero changed.

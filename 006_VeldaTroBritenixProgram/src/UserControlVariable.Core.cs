@@ -10,6 +10,9 @@ namespace VeldaTro.Britenix.Program
     /// </summary>
     public partial class UserControlVariable
     {
+        /// <summary>The answer types in the order of the type combo's items.</summary>
+        internal static readonly AnswerType[] ComboAnswerTypes = { AnswerType.Single, AnswerType.Multiple, AnswerType.Integer, AnswerType.Number, AnswerType.Text };
+
         #region Designer controls
         internal System.ComponentModel.IContainer components;
         internal UserControlFilter userControlFilterVR;

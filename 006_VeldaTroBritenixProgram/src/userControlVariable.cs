@@ -427,7 +427,7 @@ namespace VeldaTro.Britenix.Program
 					case EntryParts.AnswerType:
 						// The combo box is zero-based while AnswerType starts at one, so index 0
 						// maps to the first answer type.
-						eui.euib.VeShowing.AnswerType = (AnswerType) (comboBoxVariableResponseType.SelectedIndex + 1);
+						eui.euib.VeShowing.AnswerType = ComboAnswerTypes[comboBoxVariableResponseType.SelectedIndex];
 						break;
 
 					case EntryParts.VELDataLocation: // StoreInData
