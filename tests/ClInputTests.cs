@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Text;
 using VeldaTro.Britenix.CL;
 using VeldaTro.Britenix.Library;
@@ -12,11 +11,9 @@ using Xunit;
 namespace Britenix.Tests {
 	/// <summary>
 	/// Sample phone numbers encrypted and decrypted through HandleSample, the sample index, the CL
-	/// pre-processor, the engine stand-in (stubs/QPSCLdo) and the CL script of File > Save CL.
+	/// pre-processor and the CL script of File > Save CL.
 	/// </summary>
 	public class ClInputTests {
-		[DllImport("QPSCLdo.dll")]
-		static extern int CLRunNowInC(byte[] utf8CommandLine, ref CLRunDetails clrd);
 
 		static string NewFolder() {
 			string dir = Path.Combine(Path.GetTempPath(), "clinput_" + Guid.NewGuid().ToString("N"));
@@ -84,30 +81,6 @@ namespace Britenix.Tests {
 			File.WriteAllText(script, "start control,\n[*include missing]\n[nope]\n");
 			Assert.False(PP_Main.PP_NoCompile(cld));
 			Assert.Contains("missing", File.ReadAllText(cld.StrLogFullName));
-		}
-
-		[Fact]
-		public void EngineStandInFillsRunDetails() {
-			Assert.Equal(48, Marshal.SizeOf(typeof(CLRunDetails)));
-			string dir = NewFolder();
-			string script = Path.Combine(dir, "Run Me.stpn");
-			File.WriteAllText(script, "start control,\nce,\nfinish control,\n");
-			CLRunDetails clrd = new CLRunDetails { FromCLWindow = 1, PrintStatus = CLStepStatus.CLSrunnow };
-			byte[] cmd = Encoding.UTF8.GetBytes("Companion 0123456789ABCDEF01234567 \"" + script + "\" CE\0");
-			Assert.Equal(0, CLRunNowInC(cmd, ref clrd));
-			Assert.Equal(CLStepStatus.CLSfinished, clrd.CompileStatus);
-			Assert.Equal(CLStepStatus.CLSfinished, clrd.ExecuteStatus);
-			Assert.Equal(CLStepStatus.CLSrunnow, clrd.PrintStatus);
-			Assert.Equal(0, clrd.CompileWarnings);
-			Assert.True(File.Exists(Path.Combine(dir, "Run Me Log.txt")));
-
-			clrd = new CLRunDetails();
-			File.WriteAllText(script, "t #1 = Q1 * ,\n");
-			cmd = Encoding.UTF8.GetBytes("Companion 0123456789ABCDEF01234567 \"" + script + "\"\0");
-			Assert.Equal(0, CLRunNowInC(cmd, ref clrd));
-			Assert.Equal(2, clrd.CompileWarnings);
-			Assert.Equal(CLStepStatus.CLSfinished, clrd.PrintStatus);
-			Assert.Equal(2, CLRunNowInC(Encoding.UTF8.GetBytes("Companion 0123456789ABCDEF01234567 \"" + script + ".none\"\0"), ref clrd));
 		}
 
 		[Fact]

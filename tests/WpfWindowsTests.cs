@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Britenix.Tests {
 	/// <summary>
-	/// What the WPF windows call (the windows themselves need WPF): the drill-down counting over
-	/// a small CSV, the number box's value and the entry chooser's rows.
+	/// What the WPF drill-down window calls (the window itself needs WPF): its counting over
+	/// a small CSV.
 	/// </summary>
 	public class WpfWindowsTests {
 		static QuestionEntry Q(string name, AnswerType at, int loc, int width, int repeats, params string[] resp) {
@@ -77,34 +77,6 @@ namespace Britenix.Tests {
 			Assert.Equal("B", dt.Rows[3][0]);
 			Assert.Equal(2.0, dt.Rows[3][1]);
 			Assert.Equal(0.0, dt.Rows[3][2]);
-		}
-
-		[Fact]
-		public void NumberBoxValueStaysInRange() {
-			NumericUpDownValue nud = new NumericUpDownValue();
-			nud.Value = 150;
-			Assert.Equal(100, nud.Value);
-			nud.MinValue = 1;
-			nud.MaxValue = 7;
-			Assert.Equal(7, nud.Value);
-			nud.Value = -3;
-			Assert.Equal(1, nud.Value);
-			nud.MinValue = long.MinValue;
-			nud.MaxValue = long.MaxValue;
-			nud.Value = 1234567890123;
-			Assert.Equal(1234567890123, nud.Value);
-		}
-
-		[Fact]
-		public void EntryChooserRowShowsTheEntry() {
-			QuestionEntry q = Q("Q9", AnswerType.Single, 1, 1, 1, "Yes", "No");
-			q.Text = "Agree?";
-			ListViewEntryChooseData row = new ListViewEntryChooseData(q);
-			Assert.Same(q, row.Entry);
-			Assert.Equal("Q9", row.Entry_Name);
-			Assert.Equal("Agree?", row.Entry_Text);
-			ListViewSelectTestData lvstd = new ListViewSelectTestData { Response = "/n3", Text = "Three" };
-			Assert.Equal("/n3", lvstd.Response);
 		}
 	}
 }

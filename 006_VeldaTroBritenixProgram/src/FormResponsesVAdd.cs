@@ -39,7 +39,7 @@ namespace VeldaTro.Britenix.Program
             {
                 foreach (string line in textBoxTexts.Lines.Select(l => l.Trim()).Where(l => l.Length > 0))
                 {
-                    rcToAdd.Add(new VariableResponse { Text = line });
+                    rcToAdd.Add(new VariableResponse { Text = line, dtc = new DefTestCollection() });
                 }
                 DialogResult = rcToAdd.Count > 0 ? DialogResult.OK : DialogResult.Cancel;
                 Close();

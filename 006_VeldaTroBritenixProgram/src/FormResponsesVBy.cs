@@ -44,7 +44,7 @@ namespace VeldaTro.Britenix.Program
             {
                 for (decimal v = numericUpDownFrom.Value; v <= numericUpDownTo.Value; v += numericUpDownBy.Value)
                 {
-                    rcToAdd.Add(new VariableResponse { Text = textBoxPrefix.Text + v.ToString() });
+                    rcToAdd.Add(new VariableResponse { Text = textBoxPrefix.Text + v.ToString(), dtc = new DefTestCollection() });
                 }
                 DialogResult = rcToAdd.Count > 0 ? DialogResult.OK : DialogResult.Cancel;
                 Close();
