@@ -1,7 +1,8 @@
 namespace VeldaTro.Britenix.Program
 {
     /// <summary>
-    /// Each settings Clear method only has defaults for the first five kinds.
+    /// Each settings Clear method only has defaults for the first five kinds; the export window
+    /// names them Normal/Portable Excel, Normal CSV and List CSV.
     /// </summary>
     public enum ExportOverall
     {
@@ -12,14 +13,10 @@ namespace VeldaTro.Britenix.Program
         , DataListing
         , Spreadsheet
         , Classic
-        , NormalExcel
-        , NormalCSV
         , NormalCSVnoHdr
         , NormalText
-        , PortableExcel
         , PortableCSVnoHdr
         , PortableText
-        , ListCSV
         , RawListCSV
         , Text
         , EchoText
@@ -41,6 +38,10 @@ namespace VeldaTro.Britenix.Program
         , Export_Fine_val_txt
         , Export_Fine_val_xlsx
         , Export_Fine_xlsx
+        , NormalExcel = ReadableOpenXML
+        , NormalCSV = ReadableCSV
+        , PortableExcel = PortableOpenXML
+        , ListCSV = DataListing
     }
 }
 
