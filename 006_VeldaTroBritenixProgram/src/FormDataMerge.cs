@@ -2076,6 +2076,9 @@ namespace VeldaTro.Britenix.Program
             CompanionTools.FixForCSVData( pdMain, this );
             drb.SetSessionZZZ();
 
+            // The merged copy is written, as in MergeSaveAsRaw.
+            DataTable dt = drb.DataTable;
+            drb.DataTable = drb.DtModified;
             if ( sfd.CftSpread == CSVFileType.OpenXML )
             {
                 HandleCSV.DataSaveOpenXML( pdMain.Pdp, drb, DataSelected.All, strOpenFile );
@@ -2085,6 +2088,7 @@ namespace VeldaTro.Britenix.Program
             {
                 HandleCSV.DataSaveCSV( mainClass, drb, DataSelected.All, true, sfd );
             }
+            drb.DataTable = dt;
             Close();
             return ( true );
         }

@@ -65,13 +65,9 @@ namespace VeldaTro.Britenix.Program
             formDO.ShowDialog(this);
         }
 
-        private static string Quote(string s)
-        {
-            return s.IndexOfAny(new[] { ',', '"', '\n' }) >= 0 ? "\"" + s.Replace("\"", "\"\"") + "\"" : s;
-        }
-
         /// <summary>
-        /// Columns are matched by name; the columns of the first file set the layout.
+        /// Each file's records go out as data CSV (serial and entry texts); the columns of the
+        /// first file set the layout and the others are matched to it by name.
         /// </summary>
         private void buttonOK_Click(object sender, EventArgs e)
         {
@@ -82,21 +78,25 @@ namespace VeldaTro.Britenix.Program
                 if (sfd.ShowDialog(this) != DialogResult.OK) return;
                 file = sfd.FileName;
             }
-            List<string> cols = icfil[0].drb.DataTable.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToList();
-            int rows = 0;
-            using (StreamWriter sw = new StreamWriter(file, false, Encoding.UTF8))
+            SpreadFileDetails sfdOut = new SpreadFileDetails(false) { StrFullFileName = file };
+            sfdOut.DlLogSpread = new DataLog(AllTexts.INF_Log_Save, file, 10000L);
+            sfdOut.ElLogSpread = new EntryLog(AllTexts.INF_Log_Save, file);
+            icfil[0].drb.OutputCSVData(DataSelected.All, false, sfdOut);
+            DataTable dtAll = sfdOut.DtInUse;
+            foreach (InputCombineFileInfo icfi in icfil.Skip(1))
             {
-                sw.WriteLine(string.Join(",", cols.Select(Quote)));
-                foreach (InputCombineFileInfo icfi in icfil)
+                SpreadFileDetails sfdNext = new SpreadFileDetails(false);
+                icfi.drb.OutputCSVData(DataSelected.All, false, sfdNext);
+                foreach (DataRow dr in sfdNext.DtInUse.Rows)
                 {
-                    DataTable dt = icfi.drb.DataTable;
-                    foreach (DataRow dr in dt.Rows)
-                    {
-                        sw.WriteLine(string.Join(",", cols.Select(c => dt.Columns.Contains(c) ? Quote(Convert.ToString(dr[c])) : "")));
-                        rows++;
-                    }
+                    DataRow drAll = dtAll.NewRow();
+                    foreach (DataColumn dc in dtAll.Columns)
+                        if (sfdNext.DtInUse.Columns.Contains(dc.ColumnName)) drAll[dc.ColumnName] = dr[dc.ColumnName];
+                    dtAll.Rows.Add(drAll);
                 }
             }
+            long rows = HandleSpread.SaveDataToCSV(sfdOut, CSVSaveType.ResponseTexts);
+            sfdOut.CloseAll();
             labelStatus.Text = rows.ToString() + " " + AllTexts.INF_File_Records + " " + file;
         }
     }

@@ -15,7 +15,7 @@ namespace VeldaTro.Britenix.Portable.Library
         CSVPlus,
         CSVSimple,
         CSVFull,
-        Triples,
+        Triples = CSVFull,
         XLSX,
         OpenXML = XLSX,
         XLS,
