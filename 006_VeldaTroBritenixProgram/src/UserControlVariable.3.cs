@@ -106,9 +106,7 @@ namespace VeldaTro.Britenix.Program
                 {
                     this.labelVariableResponseType.Enabled = true;
                     this.comboBoxVariableResponseType.Enabled = true;
-                    // Example: an answer type of value 3 selects item 2. The combo items must stay
-                    // in enum order. A value outside 1..5 makes SelectedIndex throw, and the outer
-                    // catch then skips the rest of the refresh.
+                    // The item of the answer type in ComboAnswerTypes; a type not offered selects none.
                     this.comboBoxVariableResponseType.SelectedIndex = Array.IndexOf(ComboAnswerTypes, eui.euib.VeShowing.AnswerType);		// As 1..5 ;
                 }
 

@@ -425,8 +425,7 @@ namespace VeldaTro.Britenix.Program
 				switch (entryPart)
 					{
 					case EntryParts.AnswerType:
-						// The combo box is zero-based while AnswerType starts at one, so index 0
-						// maps to the first answer type.
+						// The combo's items are in the order of ComboAnswerTypes.
 						eui.euib.VeShowing.AnswerType = ComboAnswerTypes[comboBoxVariableResponseType.SelectedIndex];
 						break;
 

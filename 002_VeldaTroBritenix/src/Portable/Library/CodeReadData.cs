@@ -98,7 +98,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 string name = dtIn.Columns[c].ColumnName.Trim();
                 if (serialCol < 0 && (Same(name, serialHeader) || Same(name, AllTexts.CON_Serial_Name) || Same(name, "Serial")
-                    || (sfd.HeaderLine == 0 && c == 0)))
+                    || (sfd.HeaderLine == 0 && c + 1 == (sfd.PdpForTripleS != null ? sfd.PdpForTripleS.columnCSVSerial : 1))))
                 {
                     serialCol = c;
                     continue;
@@ -106,7 +106,9 @@ namespace VeldaTro.Britenix.Portable.Library
                 for (int i = 0; i < drb.ColumnsInData.Length && target[c] == 0; i++)
                 {
                     Entry e = drb.EntryCollection[i];
-                    if (drb.ColumnsInData[i] > 0 && (Same(name, e.CSVHeader) || Same(name, e.Name)))
+                    // A Triple-S CSV file is headerless: its entries are placed by column number.
+                    if (drb.ColumnsInData[i] > 0 && (Same(name, e.CSVHeader) || Same(name, e.Name)
+                        || (sfd.PdpForTripleS != null && e is QuestionEntry qe && qe.ColumnCSV == c + 1)))
                     {
                         target[c] = drb.ColumnsInData[i];
                         entries[c] = e;
