@@ -32,6 +32,8 @@ namespace VeldaTro.Britenix.Program
 
         private void ShowFile()
         {
+            // Data made in memory and not saved yet (an export) is shown as it is.
+            if (sfd?.DtInUse != null && !File.Exists(sfd.StrFullFileName)) { dataGridViewRaw.DataSource = sfd.DtInUse; return; }
             string file = sfd == null ? null : sfd.StrFullFileName;
             if (string.IsNullOrEmpty(file) || !File.Exists(file))
             {
