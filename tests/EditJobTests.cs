@@ -537,5 +537,83 @@ namespace Britenix.Tests {
 				Assert.Equal(DefStatus.Full, eui.euib.Dtc.DefinitionStatus);
 			}
 		}
+
+		[Fact]
+		public void InsertFromTextFillsTheNewQuestionWithTheTextAndItsResponses() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				d.Click("MenuInsertFromText_Click");
+				Assert.Contains(d.Seen, s => s.Contains("3009"));
+				Assert.Equal(4, Pdp(d).Entries.Count);
+
+				// Behind 3009: InsertQuestion(true, true) places the question and opens the form to start from text.
+				QuestionEntry qe = new QuestionEntry();
+				int loc = Pdp(d).LocationLastUsed() + 1;
+				Pdp(d).NextFreeDataLocation(1, ref loc);
+				qe.DataLocation = loc;
+				FormEntryUpdate f = null;
+				d.Keep.Add(typeof(FormEntryUpdate));
+				d.Run(() => {
+					Call(d, "PlaceNewEntry", true, qe);
+					f = new FormEntryUpdate(d.Main, d.Field<ProjectDistinct>("pdMain"), new FormEntryUpdate.EntryUpdateInfo(), true, true);
+					d.Main.AddOwnedForm(f);
+					f.Show();
+				});
+				Assert.Contains(d.Seen, s => s.Contains("3010"));
+				// Behind 3010: QuestionTextIn opens FormTextIn over the form.
+				FormTextIn t = null;
+				d.Keep.Add(typeof(FormTextIn));
+				d.Run(() => {
+					t = new FormTextIn(d.Main, f, d.Field<ProjectDistinct>("pdMain"));
+					f.AddOwnedForm(t);
+					t.Show();
+					Get<TextBox>(t, "textBoxText").Lines = new[] { "Favourite colour", " Red ", "", "Blue" };
+					Get<Button>(t, "buttonOK").PerformClick();
+				});
+				Assert.True(t.IsDisposed);
+				UserControl uc = Get<UserControl>(f, "usercontrolQ");
+				Assert.Equal("Favourite colour", Get<TextBox>(uc, "textBoxQuestionText").Text);
+				d.Run(() => {
+					Get<TextBox>(uc, "textBoxQuestionName").Text = "Q3";
+					f.Close();
+				});
+				Assert.True(f.IsDisposed);
+				Assert.Equal(5, Pdp(d).Entries.Count);
+				Assert.Equal("Q3", qe.Name);
+				Assert.Equal("Favourite colour", qe.Text);
+				Assert.Equal(new[] { "Red", "Blue" }, qe.ResponseList.Cast<Response>().Select(r => r.Text));
+			}
+		}
+
+		[Fact]
+		public void LicensedModulesListsNoneWithoutALicenceAndTheSelectedLicencesModules() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				Func<Form, string[]> modules = m => Get<ListView>(m, "listViewModules").Items.Cast<ListViewItem>()
+					.Select(i => i.Text + " " + i.SubItems[1].Text).ToArray();
+				string[] all = null;
+				WhenOpen<FormLicenceCheck>(d, f => {
+					WhenOpen<FormLicensedModules>(d, m => { all = modules(m); m.Close(); });
+					Handler(f, "buttonAll_Click");
+					f.Close();
+				});
+				d.Click("MenuToolsViewLicences_Click");
+				Assert.Empty(all);
+				Assert.Equal(32, d.Field<ModuleList>("dsModuleList").Module.Rows.Count);
+
+				// Details as read from two licence files; the list sorts them, latest Stops first.
+				LicenceDetailsCollection ldc = new LicenceDetailsCollection {
+					new LicenceDetails { sFileName = "old.lic", lv = LicenceValidities.Expired, Stops = new DateTime(2020, 1, 1), Numbers = new[] { 3009 } },
+					new LicenceDetails { sFileName = "new.lic", lv = LicenceValidities.Dated, Stops = new DateTime(2030, 1, 1), Numbers = new[] { 3044, 3010, 9999 } } };
+				string[] selected = null;
+				WhenOpen<FormLicenceCheck>(d, f => {
+					Get<ListView>(f, "listViewLicences").Items[0].Selected = true;
+					WhenOpen<FormLicensedModules>(d, m => { selected = modules(m); m.Close(); });
+					Handler(f, "buttonSelected_Click");
+					f.Close();
+				});
+				d.Run(() => new FormLicenceCheck(d.Main, ldc).ShowDialog());
+				Assert.Equal(new[] { "3010 Question texts input", "3044 Weighting" }, selected);
+				Assert.Empty(ldc.ValidNumbers);
+			}
+		}
 	}
 }

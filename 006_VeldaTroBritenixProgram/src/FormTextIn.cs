@@ -10,7 +10,7 @@ using VeldaTro.Britenix.Portable.Library;
 namespace VeldaTro.Britenix.Program
 {
     /// <summary>
-    /// Makes a new question in FormEntryUpdate from pasted text: the first line is its text, each further line a response.
+    /// Fills the new question shown in FormEntryUpdate from pasted text: the first line is its text, each further line a response.
     /// </summary>
     public partial class FormTextIn : Form
     {
@@ -35,10 +35,10 @@ namespace VeldaTro.Britenix.Program
         {
             string[] lines = textBoxText.Lines.Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
             if (lines.Length == 0) return;
-            Entry before = formEU.eui.euib.EntryShowing;
-            formEU.EntryUpdateAddQuestion();
+            // The callers (Insert > From text, New > Use text) have already made the question shown.
             QuestionEntry qe = formEU.eui.euib.QeShowing;
-            if (qe == null || ReferenceEquals(qe, before)) return;
+            if (qe == null) return;
+            formEU.eui.euib.ChangedThisEntry = true;
             qe.Text = lines[0];
             qe.ResponseList = new ResponseCollection();
             for (int i = 1; i < lines.Length; i++) qe.ResponseList.Add(new QuestionResponse { Text = lines[i], ResponseNumber = i });
