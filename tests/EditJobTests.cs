@@ -19,13 +19,13 @@ namespace Britenix.Tests {
 	/// show their message; the work behind the gate is driven as the handler does it.
 	/// </summary>
 	public class EditJobTests {
-		static object Call(ProgramDriver d, string method, params object[] args) {
+		internal static object Call(ProgramDriver d, string method, params object[] args) {
 			return typeof(Companion).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
 				.First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(d.Main, args);
 		}
 
 		/// <summary>A non-public field of a window or control.</summary>
-		static T Get<T>(object o, string name) {
+		internal static T Get<T>(object o, string name) {
 			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
 		}
 
@@ -37,18 +37,18 @@ namespace Britenix.Tests {
 		static string LicenceFolder =>
 			(string)typeof(FormLicencePacket).GetProperty("LicenceFolder", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
-		static ProjectDetailsPortable Pdp(ProgramDriver d) {
+		internal static ProjectDetailsPortable Pdp(ProgramDriver d) {
 			return d.Field<ProjectDistinct>("pdMain").Pdp;
 		}
 
 		/// <summary>Selects the entries of the main list at these rows, as the user does.</summary>
-		static void Select(ProgramDriver d, params int[] rows) {
+		internal static void Select(ProgramDriver d, params int[] rows) {
 			ListView list = d.Field<ListView>("listViewEntries");
 			foreach (ListViewItem lvi in list.Items)
 				lvi.Selected = rows.Contains(lvi.Index);
 		}
 
-		static string Names(ProgramDriver d) {
+		internal static string Names(ProgramDriver d) {
 			return string.Join(" ", Pdp(d).Entries.Select(e => e.Name));
 		}
 
@@ -88,7 +88,7 @@ namespace Britenix.Tests {
 		}
 
 		/// <summary>Opens a block tool as its gated handler does after the check, on the selected rows.</summary>
-		static T OpenTool<T>(ProgramDriver d, Func<ProjectDistinct, T> make, params int[] rows) where T : Form {
+		internal static T OpenTool<T>(ProgramDriver d, Func<ProjectDistinct, T> make, params int[] rows) where T : Form {
 			Select(d, rows);
 			T f = null;
 			d.Keep.Add(typeof(T));
@@ -102,7 +102,7 @@ namespace Britenix.Tests {
 		}
 
 		/// <summary>Places a new entry as Insert does and opens FormEntryUpdate on it as EntryUpdate(true, false) does.</summary>
-		static FormEntryUpdate OpenNew(ProgramDriver d, Entry entry) {
+		internal static FormEntryUpdate OpenNew(ProgramDriver d, Entry entry) {
 			FormEntryUpdate f = null;
 			d.Keep.Add(typeof(FormEntryUpdate));
 			d.Run(() => {
@@ -362,7 +362,7 @@ namespace Britenix.Tests {
 				QueVarEntry q2 = (QueVarEntry)Pdp(d).Entries[2], v1 = (QueVarEntry)Pdp(d).Entries[3];
 				Assert.Single(q2.FiltersApplied.BaseList);
 				Assert.Equal("F1", v1.FiltersApplied.BaseList.Single().BaseName);
-				Assert.Equal(FilterTypes.NotFilter, v1.FiltersApplied.BaseList.Single().FilterType);
+				Assert.Equal(FilterTypes.QuestionFalse, v1.FiltersApplied.BaseList.Single().FilterType);
 				Assert.False(((QueVarEntry)Pdp(d).Entries[0]).HasFiltersApplied);
 			}
 		}

@@ -339,11 +339,18 @@ namespace VeldaTro.Britenix.Program
             pdMain.Pdp.EhProjectChanged += Pdp_ProjectChanged;
             pdMain.Pdp.EhReloadRequested -= Pdp_ReloadRequested;
             pdMain.Pdp.EhReloadRequested += Pdp_ReloadRequested;
+            pdMain.Pdp.EhEntryChanged -= Pdp_EntryChanged;
+            pdMain.Pdp.EhEntryChanged += Pdp_EntryChanged;
         }
 
         private void Pdp_ProjectChanged(object sender, EventArgsBool e)
         {
             ChangedToStatus();
+        }
+
+        private void Pdp_EntryChanged(object sender, EventArgsEntryChanged e)
+        {
+            EntryList();
         }
 
         private void Pdp_ReloadRequested(object sender, EventArgs e)

@@ -52,7 +52,7 @@ namespace VeldaTro.Britenix.Program
                 if (qv.FiltersApplied == null) qv.FiltersApplied = new FiltersAppliedBlock();
                 if (qv.FiltersApplied.BaseList.Any(b => string.Compare(b.BaseName, name, true) == 0)) continue;
                 qv.KeepForUndo(EntryParts.FiltersApplied);
-                qv.FiltersApplied.AddBase(new BaseFilter(checkBoxNot.Checked ? FilterTypes.NotFilter : FilterTypes.Filter, name));
+                qv.FiltersApplied.AddBase(new BaseFilter(checkBoxNot.Checked ? FilterTypes.QuestionFalse : FilterTypes.QuestionTrue, name));
                 CompanionTools.EntryHasBeenChanged(pdMain, this, qv);
             }
             Close();

@@ -1983,7 +1983,7 @@ namespace VeldaTro.Britenix.Program
                         FilterEntry fe = (FilterEntry)eui.euib.EntryShowing;
                         // The filter definition is cloned into the working area. Edits made in the
                         // control then stay away from the stored filter until they are accepted.
-                        eui.euib.Dtc = fe.dtc.Clone();
+                        eui.euib.Dtc = fe.dtc?.Clone();
                         eui.euib.DefinitionText = fe.Text;
                         usercontrolFE.EntryUpdateShowFilterEntry(EntryParts.NotSpecified, true, true);
                     }

@@ -55,7 +55,7 @@ namespace VeldaTro.Britenix.Program
                 EntryGroup has = en.EntryGroupCollection.FirstOrDefault(eg => string.Compare(eg.strGroupName, g, true) == 0);
                 bool on = checkedListBoxEntries.GetItemChecked(i);
                 if (on == (has != null)) continue;
-                if (on) en.EntryGroupCollection.Add(new EntryGroup { strGroupName = g });
+                if (on) en.EntryGroupCollection.Add(pdMain.Pdp.GetEntryGroup(g, true));
                 else en.EntryGroupCollection.Remove(has);
                 CompanionTools.EntryHasBeenChanged(pdMain, this, en);
             }

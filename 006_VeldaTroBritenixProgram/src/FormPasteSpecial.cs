@@ -74,7 +74,7 @@ namespace VeldaTro.Britenix.Program
                     else
                     {
                         pdMain.Pdp.RemoveEntryBase1(base1Old);
-                        if (h > base1Old) h--;
+                        h = base1Old;
                     }
                 }
                 if (h <= 0)

@@ -38,6 +38,15 @@ namespace VeldaTro.Britenix.Program
         private void buttonOK_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(textBoxSearch.Text)) return;
+            if (checkBoxRegular.Checked)
+            {
+                try { new Regex(textBoxSearch.Text); }
+                catch (ArgumentException ex)
+                {
+                    MessageBox.Show(ex.Message, AllTexts.INF_Banner_User, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+            }
             bri.StrSearch = textBoxSearch.Text;
             bri.StrReplace = textBoxReplace.Text;
             bri.IgnoreCase = checkBoxIgnoreCase.Checked;

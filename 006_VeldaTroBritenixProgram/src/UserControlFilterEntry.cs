@@ -76,6 +76,7 @@ namespace VeldaTro.Britenix.Program
         private void Changed(EntryParts ep)
         {
             if (showing > 0 || Fe == null || eui.euib.InEntryShow) return;
+            eui.euib.ChangedThisEntry = true;
             Fe.KeepForUndo(ep);
             switch (ep)
             {
