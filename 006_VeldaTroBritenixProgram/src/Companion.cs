@@ -240,6 +240,7 @@ namespace VeldaTro.Britenix.Program
               this.Cursor = crsrWas;
               return false;
             }
+            pdMain.Pdp.HasChanged = false;
 
             RecentList.AddToRecentList(psMain, sFilePath);
 

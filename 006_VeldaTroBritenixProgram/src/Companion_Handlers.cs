@@ -663,8 +663,7 @@ namespace VeldaTro.Britenix.Program
 
         private void FileOpen()
         {
-            if (FileClose())
-                ChooseAndOpenProject();
+            ChooseAndOpenProject(closeCurrent: true);
         }
 
         /// <summary>

@@ -19,11 +19,11 @@ namespace VeldaTro.Britenix.Program
         /// <summary>
         /// Asks for a project through FormProjectOpen and opens it; false when none was chosen.
         /// </summary>
-        private bool ChooseAndOpenProject(bool inputOnly = false, bool analysisOnly = false, bool reflectOnly = false)
+        private bool ChooseAndOpenProject(bool inputOnly = false, bool analysisOnly = false, bool reflectOnly = false, bool closeCurrent = false)
         {
             sProjectToOpen = null;
             FormProjectOpen fpo = new FormProjectOpen(this, psMain.ProjectFolder, inputOnly, analysisOnly, reflectOnly);
-            if (fpo.ShowDialog(this) != DialogResult.OK || string.IsNullOrWhiteSpace(sProjectToOpen))
+            if (fpo.ShowDialog(this) != DialogResult.OK || string.IsNullOrWhiteSpace(sProjectToOpen) || (closeCurrent && !FileClose()))
                 return false;
             return OpenProjectFile(sProjectToOpen);
         }

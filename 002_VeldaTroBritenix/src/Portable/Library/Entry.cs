@@ -58,7 +58,8 @@ namespace VeldaTro.Britenix.Portable.Library {
 		[XmlIgnore]
 		public string TextWithoutName {
 			get {
-				if (Text == null || string.IsNullOrEmpty(Name) || !Text.StartsWith(Name, StringComparison.OrdinalIgnoreCase))
+				if (Text == null || string.IsNullOrEmpty(Name) || !Text.StartsWith(Name, StringComparison.OrdinalIgnoreCase)
+					|| (Text.Length > Name.Length && " .:-".IndexOf(Text[Name.Length]) < 0))
 					return Text;
 				return Text.Substring(Name.Length).TrimStart(' ', '.', ':', '-');
 			}

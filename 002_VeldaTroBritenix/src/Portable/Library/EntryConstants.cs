@@ -8,7 +8,7 @@ namespace VeldaTro.Britenix.Portable.Library
     public static class EntryConstants
     {
         public const string ProgramVersionShort = "2.0";
-        public const string ProgramVersionFull = "2.0.0";
+        public static readonly string ProgramVersionFull = typeof(EntryConstants).Assembly.GetName().Version.ToString();
 
         public const string SerialName = "Serial";
         public const string SerialNameOld = "SerialNo";
