@@ -448,7 +448,12 @@ namespace VeldaTro.Britenix.Program
             if ((HasNoEntries()) || (NeedsSaving()) || (NotFitForData())) { return; }
             if ((!CheckValidValue((int)HandleHelps.SubjectCodes.CL_Normal))) { return; }
             SetSelectedList(false);
+            AnalysisTablesShow(summary);
+        }
 
+        // The tables window is reached in a method apart, so the checks above run where WPF is missing (Mono).
+        void AnalysisTablesShow(bool summary)
+        {
             WpfTablesWindow helpTables = new WpfTablesWindow(this, pdMain, psMain, summary);
             WindowInteropHelper helper2 = new WindowInteropHelper(helpTables) { Owner = this.Handle };
             System.Windows.Forms.Integration.ElementHost.EnableModelessKeyboardInterop(helpTables);

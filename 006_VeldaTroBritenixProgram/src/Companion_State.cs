@@ -112,7 +112,7 @@ namespace VeldaTro.Britenix.Program
                     string sProject = Path.ChangeExtension(startFile, ".qdf");
                     if (File.Exists(sProject) ? OpenProjectFile(sProject) : ChooseAndOpenProject())
                     {
-                        pdMain.Pdp.TablesFullPath = startFile;
+                        pdMain.Pdp.TablesFullPath = Path.GetFullPath(startFile);
                         AnalysisTablesOpen(false);
                     }
                     break;

@@ -683,6 +683,11 @@ namespace VeldaTro.Britenix.Program
 
                 if (summaryWanted)
                     qtfFile.FileName = "topline";
+                else if (tdc == null && Pdp.TablesFullPath != null && !IsReflectPresent(Pdp.TablesFullPath))
+                {   // on the window's first open, the project's tables file (the one given at the start) is opened without asking
+                    qtfFile.FileName = Pdp.TablesFullPath;
+                    break;
+                }
                 if (qtfFile.ShowDialog() != true)
                 {   // have chosen cancel
                     if (summaryWanted)

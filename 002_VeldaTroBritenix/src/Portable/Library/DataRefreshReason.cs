@@ -14,7 +14,7 @@ namespace VeldaTro.Britenix.Portable.Library
         ConvertingToFileFormat,
         CATIsample,
         SampleRefresh,
-        SampleRecreate,
-        RawSample
+        RawSample,
+        SampleRecreate = CATIsample
     }
 }

@@ -7,14 +7,12 @@ namespace VeldaTro.Britenix.Portable.Library
     {
         NULL_NotSet = 0,
         Unknown,
-        Nothing,
         Standard,
         Grid,
         NewGrid,
         Arithmetic,
         Transform,
         ManipTab,
-        ManipSyntax,
         SyntaxTables,
         SyntaxManip,
         SpecialHeader,
@@ -31,6 +29,8 @@ namespace VeldaTro.Britenix.Portable.Library
         Morecols,
         Cols,
         CCLL,
-        CCLM
+        CCLM,
+        Nothing = SyntaxTables,
+        ManipSyntax = SyntaxManip
     }
 }
