@@ -8,7 +8,8 @@ namespace VeldaTro.Britenix.Program
 {
     /// <summary>
     /// The input (interview) window: asks the questions and variables of the project, or those
-    /// chosen to test, one at a time and keeps the answers as texts in the current record.
+    /// chosen to test, one at a time and keeps the answers in the current record (through
+    /// InputInterview, which also starts, checks and writes the records of data input).
     /// </summary>
     public partial class WpfInputMain : Window
     {
@@ -16,13 +17,16 @@ namespace VeldaTro.Britenix.Program
         public bool closeRequested;
 
         private readonly StartUpInputDetails sdi;
-        private readonly List<int> entriesAsked = new List<int>();
+        private readonly InputInterview interview;
+        private readonly List<int> entriesAsked;
         private int current = -1;
 
         public WpfInputMain(StartUpInputDetails sdiIn)
         {
             InitializeComponent();
             sdi = sdiIn;
+            interview = new InputInterview(sdi);
+            entriesAsked = interview.EntriesAsked;
             FontFamily = WpfHandleProjectSettings.GetFontFamilyGeneralWpf(sdi.Ps);
             FontSize = WpfHandleProjectSettings.GetFontSizeGeneralScaledWpf(sdi.Ps);
         }
@@ -38,18 +42,12 @@ namespace VeldaTro.Britenix.Program
                 Height = sdi.WindowPosition.Height;
             }
             TextAnswer.IsReadOnly = sdi.Iwo != null && !sdi.Iwo.UpdateAllowed;
+            if (sdi.Iwo.UsingDataInput)
+                interview.StartRecord();
             if (sdi.Iwi != null)
                 TextSerial.Text = AllTexts.INF_Serial_Number + " " + sdi.Iwi.SerialCurrent;
-            for (int i = 0; i < sdi.Pdp.Entries.Count; i++)
-            {
-                Entry en = sdi.Pdp.Entries[i];
-                if (!en.IsQuestionOrVariable)
-                    continue;
-                if (sdi.Iwo != null && sdi.Iwo.SelectedOnly && sdi.Iwo.EcToTest != null && !sdi.Iwo.EcToTest.Contains(en))
-                    continue;
-                entriesAsked.Add(i);
-                ListEntries.Items.Add(en.Name);
-            }
+            foreach (int i in entriesAsked)
+                ListEntries.Items.Add(sdi.Pdp.Entries[i].Name);
             int start = sdi.Imiu == InputModeInUse.ContinueFromHere ? entriesAsked.IndexOf(sdi.IndexBase1AtStart - 1) : 0;
             ShowEntry(start < 0 ? 0 : start);
         }
@@ -61,53 +59,45 @@ namespace VeldaTro.Britenix.Program
             current = index;
             Entry en = sdi.Pdp.Entries[entriesAsked[index]];
             TextQuestion.Text = en.Name + "  " + en.Text;
-            InputRecordInfo.EntryValue ev = GetValue(entriesAsked[index]);
+            InputRecordInfo.EntryValue ev = interview.GetValue(entriesAsked[index]);
             TextAnswer.Text = ev == null || ev.ievCurrent == null ? "" : ev.ievCurrent.ToString();
             TextError.Text = "";
             ListEntries.SelectedIndex = index;
             TextAnswer.Focus();
         }
 
-        /// <summary>The record's value of the entry, null when the record has no place for it.</summary>
-        private InputRecordInfo.EntryValue GetValue(int indexEntry)
-        {
-            InputRecordInfo iri = sdi.Iwi?.IriCurrent;
-            int[] cols = sdi.Drb?.ColumnsInData;
-            if (iri?.IeiDataValues == null || cols == null || indexEntry >= cols.Length)
-                return null;
-            int col = cols[indexEntry];
-            if (col < 0 || col >= iri.IeiDataValues.Length)
-                return null;
-            return iri.IeiDataValues[col] ?? (iri.IeiDataValues[col] = new InputRecordInfo.EntryValue());
-        }
-
-        private void KeepAnswer()
+        /// <summary>Keeps the answer shown; false (the fault shown) when it is refused.</summary>
+        private bool KeepAnswer()
         {
             if (current < 0)
-                return;
-            InputRecordInfo.EntryValue ev = GetValue(entriesAsked[current]);
-            if (ev == null)
-                return;
-            string strOld = ev.ievCurrent == null ? "" : ev.ievCurrent.ToString();
-            if (strOld == TextAnswer.Text)
-                return;
-            ev.ievCurrent = TextAnswer.Text.Length == 0 ? null : TextAnswer.Text;
-            sdi.ChangedData = true;
+                return true;
+            TextError.Text = interview.KeepAnswer(entriesAsked[current], TextAnswer.Text);
+            return TextError.Text.Length == 0;
         }
 
         private void ButtonNext_Click(object sender, RoutedEventArgs e)
         {
-            KeepAnswer();
-            if (current + 1 < entriesAsked.Count)
-                ShowEntry(current + 1);
+            if (!KeepAnswer())
+                return;
+            int next = interview.NextAsked(current, 1);
+            if (next < entriesAsked.Count)
+                ShowEntry(next);
+            else if (sdi.Iwo.UsingDataInput)
+            {
+                // The interview is over: its record is written and the next interview starts.
+                interview.EndRecord();
+                interview.StartRecord();
+                TextSerial.Text = AllTexts.INF_Serial_Number + " " + sdi.Iwi.SerialCurrent;
+                ShowEntry(interview.NextAsked(-1, 1));
+            }
             else
                 Close();
         }
 
         private void ButtonBack_Click(object sender, RoutedEventArgs e)
         {
-            KeepAnswer();
-            ShowEntry(current - 1);
+            if (KeepAnswer())
+                ShowEntry(interview.NextAsked(current, -1));
         }
 
         private void ButtonClose_Click(object sender, RoutedEventArgs e)
@@ -121,8 +111,10 @@ namespace VeldaTro.Britenix.Program
         {
             if (ListEntries.SelectedIndex >= 0 && ListEntries.SelectedIndex != current)
             {
-                KeepAnswer();
-                ShowEntry(ListEntries.SelectedIndex);
+                if (KeepAnswer())
+                    ShowEntry(ListEntries.SelectedIndex);
+                else
+                    ListEntries.SelectedIndex = current;
             }
         }
 

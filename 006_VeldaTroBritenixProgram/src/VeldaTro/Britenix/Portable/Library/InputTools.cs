@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Text;
-using System.Windows;
+using MessageBox = System.Windows.Forms.MessageBox; // WinForms boxes: the WPF ones stop these methods where WPF is missing (Mono).
+using MessageBoxButton = System.Windows.Forms.MessageBoxButtons;
+using MessageBoxImage = System.Windows.Forms.MessageBoxIcon;
+using MessageBoxResult = System.Windows.Forms.DialogResult;
 using System.Linq;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

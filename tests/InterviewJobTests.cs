@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
+using Xunit;
+
+namespace Britenix.Tests {
+	/// <summary>
+	/// Job 17, test interviews and input update: what the interview window (WpfInputMain) does with
+	/// its records, through InputInterview as the window calls it, handed the StartUpInputDetails
+	/// that DataInputData makes on the driver's project.
+	/// </summary>
+	public class InterviewJobTests {
+		/// <summary>
+		/// The details DataInputData hands the window for the project's input options, after the
+		/// checks its callers make first (which build the filters' definitions).
+		/// </summary>
+		static StartUpInputDetails Details(ProgramDriver d, bool update) {
+			foreach (string check in new[] { "HasNoEntries", "NeedsSaving", "NotFitForData" })
+				Assert.False((bool)typeof(Companion).GetMethod(check, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d.Main, null), check);
+			ProjectDistinct pd = d.Field<ProjectDistinct>("pdMain");
+			StartUpInputDetails sdi = new StartUpInputDetails {
+				IriAll = new List<InputRecordInfo>(), Ps = d.Field<ProjectSettings>("psMain"), PpiList = pd.ppiList, Pdp = pd.Pdp,
+				Iwo = new InputWindowOptions(pd.Pdp.ifo, true) { UsingDataInput = true },
+				// Made without its constructor: that makes a list of window entries, whose WPF brush Mono can't load.
+				Iwi = (InputWindowInfo)FormatterServices.GetUninitializedObject(typeof(InputWindowInfo)),
+				Dec = DataGeneral.DataEditChecksNormal(pd.Pdp.RejectUnallocated),
+				EpZZZ = new EntryPositionsZZZ(pd.Pdp)
+			};
+			if (update)
+				sdi.Iwo.Ifo.StrDataFileName = pd.Pdp.ifo.StrInputFileName;
+			sdi.Iwo.Isd = DataStartup.SetStartupInfo(null);
+			sdi.Drb = new DataRecordBlock(pd.Pdp) { dlLog = new DataLog(AllTexts.INF_Test_Input, AllTexts.INF_Test_Input, 100L) };
+			sdi.Drb.MakeDataSet();
+			return sdi;
+		}
+
+		/// <summary>
+		/// One interview as the window runs it: each answer kept before moving on to the next entry
+		/// asked; gives the entries asked with their answers, "!" after a refused one.
+		/// </summary>
+		static string Interview(InputInterview ii, StartUpInputDetails sdi, params string[] answers) {
+			ii.StartRecord();
+			List<string> asked = new List<string>();
+			int position = ii.NextAsked(-1, 1);
+			foreach (string answer in answers) {
+				string fault = ii.KeepAnswer(ii.EntriesAsked[position], answer);
+				asked.Add(sdi.Pdp.Entries[ii.EntriesAsked[position]].Name + "=" + answer + (fault.Length > 0 ? "!" : ""));
+				if (fault.Length == 0)
+					position = ii.NextAsked(position, 1);
+			}
+			Assert.Equal(ii.EntriesAsked.Count, position);
+			ii.EndRecord();
+			return string.Join(" ", asked);
+		}
+
+		[Fact]
+		public void TestInterviewsAreCheckedAndWrittenToANewDataFile() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
+				// As TestDataInputFromMain sets them after the input options.
+				ifo.IsTestMode = true;
+				ifo.Diwt = DataInputWhereTo.FTPServer;
+				StartUpInputDetails sdi = Details(d, false);
+				InputInterview ii = new InputInterview(sdi);
+				Assert.Equal("Q1=3! Q1=1 Q2=45 V1=2", Interview(ii, sdi, "3", "1", "45", "2"));
+				Assert.True(sdi.ChangedData);
+				Assert.Equal("Q1=2 V1=1", Interview(ii, sdi, "2", "1"));
+				string file = sdi.Drb.sfd.StrFullFileName;
+				Assert.Equal(d.Folder, Path.GetDirectoryName(file));
+				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "1,1,45,2", "2,2,,1" }, File.ReadAllLines(file));
+			}
+		}
+
+		[Fact]
+		public void InputUpdateAddsRecordsToTheChosenDataFile() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				string file = Path.Combine(d.Folder, "old.csv");
+				File.WriteAllText(file, "Serial,Q1,Q2,V1\r\n7,1,30,2\r\n");
+				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
+				// As InputUpdateData sets them for the file chosen.
+				ifo.IsTestMode = false;
+				ifo.Diwt = DataInputWhereTo.ThisComputer;
+				ifo.StrInputFileName = file;
+				StartUpInputDetails sdi = Details(d, true);
+				Assert.Equal("Q1=2 V1=! V1=1", Interview(new InputInterview(sdi), sdi, "2", "", "1"));
+				Assert.True(sdi.ChangedData);
+				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "7,1,30,2", "8,2,,1" }, File.ReadAllLines(file));
+			}
+		}
+	}
+}
