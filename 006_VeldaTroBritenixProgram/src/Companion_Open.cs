@@ -256,6 +256,9 @@ namespace VeldaTro.Britenix.Program
             FormDataOpen fdo = new FormDataOpen(this, pdMain, dfdlGeneral, DataReadRequest.PromptForNamedFile, dfo);
             fdo.DataOpenNewFile += OpenDataFileGeneral_NewFile;
             fdo.DataOpenFinished += OpenDataFileGeneral_Finished;
+            // The job is done once the handler above returns: the viewing claim FormDataOpen took
+            // for it is given back, so Data > Empty list can let the file go.
+            fdo.DataOpenFinished += (s, e) => dfdc[dfdlGeneral[0]].HowManyViewing--;
             AddOwnedForm(fdo);
             fdo.Show();
         }

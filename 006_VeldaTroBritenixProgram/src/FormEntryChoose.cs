@@ -62,7 +62,7 @@ namespace VeldaTro.Britenix.Program
                 if (!Fits(en)) continue;
                 ListViewItem lvi = new ListViewItem(en.Name, (int)en.EntryType);
                 lvi.SubItems.Add(en.Text);
-                lvi.Tag = en;
+                lvi.Tag = i + 1;
                 listViewEntryChoose.Items.Add(lvi);
                 if (strSelect != null && string.Compare(en.Name, strSelect, true) == 0)
                 {

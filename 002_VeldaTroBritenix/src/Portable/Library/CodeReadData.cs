@@ -144,7 +144,10 @@ namespace VeldaTro.Britenix.Portable.Library
                     string text = drIn[c].ToString();
                     object o = DataConvert.TextToData(text, entries[c]);
                     if (o == null)
+                    {
                         el.AddWarning((int)rowNumber, entries[c].Name, text, AllTexts.ERR_Data_NotRecognised);
+                        drb.dlOpenScanLog.AddItem(DataLogItemTypes.OutofRange, new RawSerialDetail(serial, GetCell.GetIntFromDR(dr[2])), entries[c], text);
+                    }
                     else
                         dr[target[c]] = o;
                 }

@@ -305,7 +305,7 @@ namespace VeldaTro.Britenix.Portable.Library
             if (s.Length == 0)
             {
                 proposedValue = DBNull.Value;
-                if ((dec & DataEditChecks.Empty) != 0 && !isFiltered && !(qve?.BlankAllowed ?? true) && !e.IsZZZ)
+                if ((dec & DataEditChecks.Empty) != 0 && !isFiltered && !(qve?.BlankAllowed ?? true) && !e.IsZZZ && e.HasAnswerInData)
                 {
                     Empty++;
                     fault = DataLogItemTypes.NoItem;
@@ -401,6 +401,9 @@ namespace VeldaTro.Britenix.Portable.Library
                 if (col <= 0) continue;
                 drqc.Entry = EntryCollection[i];
                 object value = drqc.DataRow[col];
+                // A text the open could not convert is checked as it was in the file.
+                if (value == DBNull.Value)
+                    value = dlOpenScanLog.Items.Find(x => x.EntryName == drqc.Entry.Name && x.RawSerialDetail?.ToString() == drqc.RawSerialDetail?.ToString())?.Text ?? value;
                 DataLogItemTypes status = DataLogItemTypes.None;
                 CheckQuestion(drqc, ref value, ref status);
                 if (status == DataLogItemTypes.None) continue;
