@@ -30,7 +30,7 @@ namespace Britenix.Tests {
 		}
 
 		/// <summary>Calls a window's own handler, as its menu item or button does.</summary>
-		static void Handler(Form f, string name) {
+		internal static void Handler(Form f, string name) {
 			f.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { f, EventArgs.Empty });
 		}
 
@@ -53,7 +53,7 @@ namespace Britenix.Tests {
 		}
 
 		/// <summary>Once a modal window of type T opens during the next Run, fills it in with act.</summary>
-		static void WhenOpen<T>(ProgramDriver d, Action<T> act) where T : Form {
+		internal static void WhenOpen<T>(ProgramDriver d, Action<T> act) where T : Form {
 			d.Keep.Add(typeof(T));
 			Timer t = new Timer { Interval = 50 };
 			t.Tick += (s, e) => {

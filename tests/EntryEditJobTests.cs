@@ -130,5 +130,55 @@ namespace Britenix.Tests {
 				Assert.Same(v1, Pdp(d).Entries[3]);
 			}
 		}
+
+		[Fact]
+		public void NotFilterAddedInTheEntryWindowIsListedAndSavedAsNot() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				FormEntryUpdate f = OpenOn(d, 3);
+				WhenOpen<FormEntryChoose>(d, fc => {
+					Get<ListView>(fc, "listViewEntryChoose").Items.Cast<ListViewItem>().Single(i => i.Text == "F1").Selected = true;
+					Get<Button>(fc, "buttonOK").PerformClick();
+				});
+				string label = null;
+				d.Run(() => {
+					Handler(f, "menuAppliedNotQuestion_Click");
+					label = Get<ListView>(Get<UserControl>(f, "usercontrolV"), "listViewFiltersApplied").Items[0].SubItems[1].Text;
+					f.Close();
+				});
+				Assert.Equal(AllTexts.INF_Logic_Not + " " + AllTexts.INF_Base_Question, label);
+				StringWriter sw = new StringWriter();
+				QDFParsingClass.SaveEntryToQDF(Pdp(d), sw, Pdp(d).Entries[3]);
+				Assert.Contains("B Q F [F1]", sw.ToString());
+			}
+		}
+
+		[Fact]
+		public void ResponseFilterReadFromQdfShowsInTheResponseInputTool() {
+			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("R Female", "R Female\nB [F1]"))) {
+				FormEntryUpdate f = OpenOn(d, 0);
+				d.Keep.Add(typeof(FormToolResponseInput));
+				d.Run(() => {
+					Handler(f, "menuResponsesView_Click");
+					Handler(f, "menuToolsInputSetting_Click");
+					Get<ListView>(Get<UserControl>(f, "usercontrolQ"), "listViewQuestionResponsesFull").Items[1].Selected = true;
+				});
+				FormToolResponseInput t = Application.OpenForms.OfType<FormToolResponseInput>().Single();
+				Assert.Equal("F1", Get<TextBox>(t, "textBoxFilter").Text);
+			}
+		}
+
+		/// <summary>Opens FormEntryUpdate on the entry at this row of the main list, as Edit > Update does.</summary>
+		static FormEntryUpdate OpenOn(ProgramDriver d, int row) {
+			Select(d, row);
+			d.Keep.Add(typeof(FormEntryUpdate));
+			FormEntryUpdate f = null;
+			d.Run(() => {
+				Call(d, "SetSelectedList", true);
+				f = new FormEntryUpdate(d.Main, d.Field<ProjectDistinct>("pdMain"), new FormEntryUpdate.EntryUpdateInfo(), false, false);
+				d.Main.AddOwnedForm(f);
+				f.Show();
+			});
+			return f;
+		}
 	}
 }
