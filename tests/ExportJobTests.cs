@@ -144,7 +144,7 @@ namespace Britenix.Tests {
 					Call(f, "buttonRemove_Click", f, EventArgs.Empty);
 					d.Run(() => Call(f, "buttonFinish_Click", f, EventArgs.Empty));
 					FormRawCSV raw = Application.OpenForms.OfType<FormRawCSV>().Single();
-					Assert.Equal("Serial,Q1_1,Q3,V1\n1,Male,red car,\n2,Female,blue,\n3,Male,red car,", Table((DataTable)Get<DataGridView>(raw, "dataGridViewRaw").DataSource));
+					Assert.Equal("Serial,Q1,Q3,V1_1\n1,Male,red car,-\n2,Female,blue,-\n3,Male,red car,-", Table((DataTable)Get<DataGridView>(raw, "dataGridViewRaw").DataSource));
 					raw.Close();
 
 					string xlsx = Path.Combine(d.Folder, "Wave1 out.xlsx");
@@ -152,7 +152,7 @@ namespace Britenix.Tests {
 					Get<RadioButton>(f, "radioButtonReadableOpenXML").Checked = true;
 					Assert.Equal("Serial Q1 Q3 V1", Listed());
 					Answering(d, () => Call(f, "buttonFinish_Click", f, EventArgs.Empty), xlsx);
-					Assert.Equal("Serial|Q1_1|Q3|V1\n1|Male|red car\n2|Female|blue\n3|Male|red car", Sheet(xlsx));
+					Assert.Equal("Serial|Q1|Q3|V1_1\n1|Male|red car|-\n2|Female|blue|-\n3|Male|red car|-", Sheet(xlsx));
 				}
 				finally { f.Close(); }
 				Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), x => x is FormDataExport || x is FormRawCSV);

@@ -156,7 +156,7 @@ namespace VeldaTro.Britenix.Program
           row[1] = entry.ToStringType();
           // Info and program entries carry no answer type, so their Answer cell stays DBNull.
           if (entry.EntryType != EntryTypes.Info && entry.EntryType != EntryTypes.Program)
-            row[2] = entry.AnswerType.ToString();
+            row[2] = Entry.AnswerTypeName(entry.AnswerType);
           // Responses is filled only for entries that answer from a list. Other rows leave it
           // DBNull.
           if (entry.HasResponseFromList)
@@ -248,7 +248,7 @@ namespace VeldaTro.Britenix.Program
               if (questionEntry != null)
               {
                 textWriter.WriteLine(entry.NameAndText);
-                textWriter.WriteLine(questionEntry.EntryType + " (" + questionEntry.AnswerType + ")");
+                textWriter.WriteLine(questionEntry.EntryType + " (" + Entry.AnswerTypeName(questionEntry.AnswerType) + ")");
                 if (!string.IsNullOrWhiteSpace(entrySettings))
                   textWriter.WriteLine("{" + entrySettings + "}");
                 if (questionEntry.HasResponseFromList)
@@ -289,7 +289,7 @@ namespace VeldaTro.Britenix.Program
                 var variableEntry = entry as VariableEntry;
                 if (variableEntry != null)
                 {
-                  textWriter.WriteLine(variableEntry.EntryType + " (" + variableEntry.AnswerType + ")");
+                  textWriter.WriteLine(variableEntry.EntryType + " (" + Entry.AnswerTypeName(variableEntry.AnswerType) + ")");
                   if (!string.IsNullOrWhiteSpace(entrySettings))
                     textWriter.WriteLine("{" + entrySettings + "}");
                   textWriter.WriteLine(entry.NameAndText);

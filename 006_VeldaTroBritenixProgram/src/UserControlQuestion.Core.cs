@@ -72,7 +72,7 @@ namespace VeldaTro.Britenix.Program
             int maxType = Enum.GetValues(typeof(AnswerType)).Cast<int>().Max();
             for (int v = 1; v <= maxType; v++)
             {
-                comboBoxQuestionResponseType.Items.Add(Enum.GetName(typeof(AnswerType), v) ?? v.ToString());
+                comboBoxQuestionResponseType.Items.Add(Entry.AnswerTypeName((AnswerType)v));
             }
             if (Pdp.NamesUpper) textBoxQuestionName.CharacterCasing = CharacterCasing.Upper;
 

@@ -230,6 +230,7 @@ namespace VeldaTro.Britenix.Program
                     dgvc.CellTemplate.ValueType = typeof(int);
                     break;
                 case AnswerType.STRING:
+                case AnswerType.CASEID:
                     dgvc.ValueType = typeof(string);
                     dgvc.CellTemplate.ValueType = typeof(string);
                     break;

@@ -53,7 +53,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 case AnswerType.Integer:
                 case AnswerType.Long:
                 case AnswerType.Rank:
-                case AnswerType.Binary:
+                case AnswerType.Logical:
                     return typeof(long);
                 case AnswerType.Number:
                     return typeof(double);

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using System.Xml.Serialization;
 
 namespace VeldaTro.Britenix.Portable.Library {
@@ -65,6 +67,14 @@ namespace VeldaTro.Britenix.Portable.Library {
 		}
 
 		public Entry() { }
+
+		/// <summary>
+		/// The one name an answer type is shown under: the first declared of the names that share
+		/// its value, the one the project file is saved with (Enum.ToString may give any of them).
+		/// </summary>
+		public static string AnswerTypeName(AnswerType at) {
+			return typeof(AnswerType).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => (AnswerType)f.GetValue(null) == at).Name;
+		}
 
 		public virtual int NumberOfResponses() { return 0; }
 

@@ -22,7 +22,7 @@ namespace VeldaTro.Britenix.Portable.Library {
 		[XmlIgnore]
 		public override bool HasAnswerInData { get { return StoreInData && base.HasAnswerInData; } }
 
-		public VariableEntry() { }
+		public VariableEntry() { AnswerType = AnswerType.Multiple; }
 
 		protected override Entry CloneForUndo() {
 			VariableEntry ve = (VariableEntry)base.CloneForUndo();
