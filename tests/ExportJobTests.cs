@@ -116,8 +116,11 @@ namespace Britenix.Tests {
 				}
 			};
 			t.Start();
+			// The program's settings folder is made beside the request, not in the user's.
+			string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.GetDirectoryName(args[0]));
 			try { typeof(Companion).Assembly.GetType("VeldaTro.Britenix.Program.Program").GetMethod("Main", Any).Invoke(null, new object[] { args }); }
-			finally { t.Stop(); t.Dispose(); }
+			finally { t.Stop(); t.Dispose(); Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config); }
 			return seen;
 		}
 

@@ -85,7 +85,7 @@ namespace Britenix.Tests {
 				Companion second = null;
 				d.Keep.Add(typeof(Companion));
 				try {
-					d.Run(() => { second = new Companion(Companion.StartCompanionOptions.OpenProject, packed); second.Show(); });
+					d.Run(() => { second = ProgramDriver.NewCompanion(Companion.StartCompanionOptions.OpenProject, packed, d.Folder); second.Show(); });
 					ProjectDistinct pd2 = (ProjectDistinct)typeof(Companion).GetField("pdMain", Any).GetValue(second);
 					Assert.Equal(Names(d), pd2.Pdp.Entries.Cast<Entry>().Select(e => e.Name).ToArray());
 					Assert.Equal(packed, pd2.Pdp.FullPath);

@@ -53,13 +53,28 @@ Z
 		/// <summary>Windows of these types are left open for the job's own checks.</summary>
 		public readonly List<Type> Keep = new List<Type>();
 
-		public ProgramDriver(string projectText = Qdf, string name = "test.qdf") {
+		public ProgramDriver(string projectText = Qdf, string name = "test.qdf", Companion.StartCompanionOptions option = Companion.StartCompanionOptions.OpenProject) {
 			Folder = Path.Combine(Path.GetTempPath(), "britenix-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Folder);
 			string file = Path.Combine(Folder, name);
 			File.WriteAllText(file, projectText);
-			Main = new Companion(Companion.StartCompanionOptions.OpenProject, file);
+			Main = NewCompanion(option, file, Folder);
 			Run(() => { Main.Show(); Application.DoEvents(); });
+		}
+
+		/// <summary>
+		/// Makes the main window as Program.Main does, with the program's settings folder (under
+		/// ApplicationData) made in the folder settings, not the user's.
+		/// </summary>
+		public static Companion NewCompanion(Companion.StartCompanionOptions option, string file, string settings) {
+			string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+			try {
+				return new Companion(option, file);
+			}
+			finally {
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+			}
 		}
 
 		/// <summary>Runs a job; a timer closes what it opens, modal or not.</summary>

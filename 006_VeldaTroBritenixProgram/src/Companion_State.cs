@@ -62,10 +62,11 @@ namespace VeldaTro.Britenix.Program
             }
             catch (FileNotFoundException)
             {
-                // No WPF assemblies (Mono): the WinForms defaults, with the fonts named.
+                // No WPF assemblies (Mono): the WinForms defaults, with the fonts named, under the saved settings.
                 psMain = HandleProjectSettings.Create();
                 psMain.FontGeneralAsString = SystemFonts.MessageBoxFont.FontFamily.Name + ",9";
                 psMain.FontListViewAsString = psMain.FontGeneralAsString;
+                psMain = WpfHandleProjectSettings.LoadSettings(psMain);
             }
             pdMain = new ProjectDistinct(Environment.UserName);
             startOption = option;
@@ -113,7 +114,14 @@ namespace VeldaTro.Britenix.Program
                     if (File.Exists(sProject) ? OpenProjectFile(sProject) : ChooseAndOpenProject())
                     {
                         pdMain.Pdp.TablesFullPath = startFile;
-                        AnalysisTablesOpen(false);
+                        try
+                        {
+                            AnalysisTablesOpen(false);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                     break;
                 case StartCompanionOptions.Export:
@@ -126,7 +134,15 @@ namespace VeldaTro.Britenix.Program
                     break;
                 case StartCompanionOptions.CLWindow:
                     sProjectToOpen = startFile;
-                    CLWindowStart(startFile);
+                    try
+                    {
+                        if (CheckValidValue(EntryData.EN_ScriptingAvailable | EntryData.EN_EntryBuilderAvailable))
+                            CLWindowStart(startFile);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                     return;
                 default:
                     if (string.IsNullOrEmpty(startFile))

@@ -1,4 +1,3 @@
-using Microsoft.Win32;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -6,6 +5,7 @@ using System.Text;
 using MessageBox = System.Windows.Forms.MessageBox;
 using MessageBoxButton = System.Windows.Forms.MessageBoxButtons;
 using MessageBoxImage = System.Windows.Forms.MessageBoxIcon;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace VeldaTro.Britenix.Portable.Library
 {
@@ -30,7 +30,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     RestoreDirectory = true,
                     Multiselect = true
                 };
-                if (dlg.ShowDialog() != true) return;
+                if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
                 string[] sFileNames = dlg.FileNames;
                 StringBuilder sb = new StringBuilder();
                 foreach (string sDataFile in sFileNames)

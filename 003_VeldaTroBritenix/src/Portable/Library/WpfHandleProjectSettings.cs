@@ -5,6 +5,9 @@ namespace VeldaTro.Britenix.Portable.Library
     using System.Text;
     using System.Windows;
     using System.Windows.Media;
+    using MessageBox = System.Windows.Forms.MessageBox; // WinForms box: LoadSettings(ps) also runs where WPF is missing (Mono).
+    using MessageBoxButton = System.Windows.Forms.MessageBoxButtons;
+    using MessageBoxImage = System.Windows.Forms.MessageBoxIcon;
     using System.Xml;
     using System.Xml.Serialization;
     using VeldaTro.Britenix.Library;
@@ -509,7 +512,16 @@ namespace VeldaTro.Britenix.Portable.Library
         {
             // Starts from the defaults so that any field missing from the file keeps its default
             // value.
-            ProjectSettings ps = WpfHandleProjectSettings.Create();               // Get defaults
+            return LoadSettings(WpfHandleProjectSettings.Create());               // Get defaults
+        }
+
+        /// <summary>
+        /// Load settings over the defaults given
+        /// </summary>
+        /// <param name="ps">Defaults</param>
+        /// <returns>Values</returns>
+        public static ProjectSettings LoadSettings(ProjectSettings ps)
+        {
             // The settings paths are saved here because the file being loaded could change them;
             // they are put back at the end.
             string settingsPath = ps.SettingsFolder;
