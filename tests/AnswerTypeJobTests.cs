@@ -128,7 +128,7 @@ namespace Britenix.Tests {
 					+ "<EntryListExport><ethi/><dc>NoConstant</dc><ColumnsToUse>1</ColumnsToUse><strEntryName>Q2</strEntryName></EntryListExport>"
 					+ "</elec><StrDataFile>Wave1.csv</StrDataFile></DataExportDetails>");
 				// Program.Main given the request and the project, as Data > Export saves it to run.
-				typeof(Companion).Assembly.GetType("VeldaTro.Britenix.Program.Program").GetMethod("Main", Any).Invoke(null, new object[] { new[] { request, project } });
+				ExportJobTests.RunMain(request, project);
 				string[] lines = File.ReadAllLines(data + " " + AllTexts.INF_Data_ExportedAuto + ".csv");
 				Assert.Equal(new[] { "Corner,Market,", "Mall,,", "Corner,Market,Mall", "-,,", "Market,," }, lines.Skip(1).Select(l => l.Substring(l.IndexOf(',') + 1)).ToArray());
 			}

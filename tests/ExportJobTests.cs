@@ -106,7 +106,7 @@ namespace Britenix.Tests {
 		}
 
 		/// <summary>Runs Program.Main on the arguments, closing and noting any window but the main one.</summary>
-		static List<string> RunMain(params string[] args) {
+		internal static List<string> RunMain(params string[] args) {
 			List<string> seen = new List<string>();
 			Timer t = new Timer { Interval = 200 };
 			t.Tick += (s, e) => {
@@ -116,8 +116,11 @@ namespace Britenix.Tests {
 				}
 			};
 			t.Start();
+			// The program's settings folder is made beside the request, not in the user's.
+			string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.GetDirectoryName(args[0]));
 			try { typeof(Companion).Assembly.GetType("VeldaTro.Britenix.Program.Program").GetMethod("Main", Any).Invoke(null, new object[] { args }); }
-			finally { t.Stop(); t.Dispose(); }
+			finally { t.Stop(); t.Dispose(); Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config); }
 			return seen;
 		}
 

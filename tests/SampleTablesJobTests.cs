@@ -96,11 +96,12 @@ namespace Britenix.Tests {
 				d.Keep.Add(typeof(Companion));
 				try {
 					Environment.CurrentDirectory = d.Folder;
-					d.Run(() => { second = new Companion(Companion.StartCompanionOptions.OpenTables, "test.qtf"); second.Show(); });
+					d.Run(() => { second = ProgramDriver.NewCompanion(Companion.StartCompanionOptions.OpenTables, "test.qtf", d.Folder); second.Show(); });
 					Environment.CurrentDirectory = cwd;
 					ProjectDistinct pd2 = (ProjectDistinct)typeof(Companion).GetField("pdMain", Any).GetValue(second);
 					Assert.Equal(Path.Combine(d.Folder, "test.qtf"), pd2.Pdp.TablesFullPath);
 					Assert.Equal(4, pd2.Pdp.Entries.Count);
+					Assert.True(second.Visible);
 					Assert.Contains(d.Seen, s => s.Contains(ValidValueMessages.MessageFor((int)HandleHelps.SubjectCodes.CL_Normal)));
 				}
 				finally {
