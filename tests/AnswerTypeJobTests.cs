@@ -9,6 +9,8 @@ using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Program;
 using Xunit;
+using static Britenix.Tests.EditJobTests;
+using static Britenix.Tests.ExportJobTests;
 
 namespace Britenix.Tests {
 	/// <summary>
@@ -19,49 +21,6 @@ namespace Britenix.Tests {
 	/// </summary>
 	public class AnswerTypeJobTests {
 		const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
-		static readonly Type DialogForm = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
-		static readonly Type BoxForm = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
-
-		/// <summary>
-		/// Runs a job answering its file dialogs with the files in turn and its message boxes with
-		/// Yes when they name yesTo, else No (or close); the data reading window stays until it has read.
-		/// </summary>
-		static void Answering(ProgramDriver d, string yesTo, Action job, params string[] files) {
-			Queue<string> answers = new Queue<string>(files);
-			Type[] kept = { DialogForm, BoxForm, typeof(FormDataOpen) };
-			d.Keep.AddRange(kept);
-			Timer t = new Timer { Interval = 100 };
-			t.Tick += (s, e) => {
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Visible).ToList()) {
-					if (f is FormDataOpen) {
-						if (Get<Button>(f, "buttonCancel").Text == "Close")
-							f.Close();
-					}
-					else if (f.GetType() == BoxForm) {
-						string text = string.Join(" ", BoxForm.GetFields(Any).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f)));
-						d.Seen.Add("MessageBox: " + text);
-						string[] wanted = text.Contains(yesTo) ? new[] { "Yes", "OK" } : new[] { "No" };
-						Button answer = f.Controls.OfType<Button>().FirstOrDefault(b => wanted.Contains(b.Text.Replace("&", "")));
-						if (answer != null) answer.PerformClick(); else f.Close();
-					}
-					else if (f.GetType() == DialogForm) {
-						if (answers.Count == 0) { f.Close(); continue; }
-						FileDialog fd = (FileDialog)DialogForm.GetField("owner", Any).GetValue(f);
-						((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd)).Text = answers.Dequeue();
-						Button open = (Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(fd);
-						f.BeginInvoke((Action)open.PerformClick);
-					}
-				}
-			};
-			t.Start();
-			try { d.Run(job); }
-			finally { t.Stop(); t.Dispose(); foreach (Type k in kept) d.Keep.Remove(k); }
-			Assert.Empty(answers);
-		}
-
-		static T Get<T>(object o, string field) {
-			return (T)o.GetType().GetField(field, Any).GetValue(o);
-		}
 
 		static object Call(ProgramDriver d, string method, params object[] args) {
 			object ret = null;

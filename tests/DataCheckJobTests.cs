@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Program;
 using Xunit;
+using static Britenix.Tests.EditJobTests;
+using static Britenix.Tests.ExportJobTests;
 
 namespace Britenix.Tests {
 	/// <summary>
@@ -15,7 +17,6 @@ namespace Britenix.Tests {
 	/// </summary>
 	public class DataCheckJobTests {
 		const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-		static readonly Type DialogForm = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
 
 		const string Qdf =
 @"C Q [CHECK] Check test
@@ -52,92 +53,30 @@ Z
 		/// <summary>Record 2 has Q1 out of range, record 3 an invalid Q2 code, record 4 a Q3 that is no number.</summary>
 		const string Csv = "Serial,Q1,Q2,Q3\r\n1,1,1;2,25\r\n2,4,2,30\r\n3,2,2;9,40\r\n4,1,3,abc\r\n5,2,1,50\r\n";
 
-		/// <summary>Answers each file dialog the job raises with the next file given.</summary>
-		static Timer AnswerFiles(ProgramDriver d, params string[] files) {
-			d.Keep.Add(DialogForm);
-			d.Keep.Add(typeof(FormDataOpen));
-			Queue<string> names = new Queue<string>(files);
-			HashSet<Form> answered = new HashSet<Form>();
-			Timer t = new Timer { Interval = 50 };
-			t.Tick += (s, e) => {
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType() == DialogForm && f.Visible && answered.Add(f)).ToList()) {
-					FileDialog fd = (FileDialog)DialogForm.GetField("owner", Any).GetValue(f);
-					if (names.Count == 0) {
-						f.DialogResult = DialogResult.Cancel;
-						continue;
-					}
-					typeof(FileDialog).GetField("fileNames", Any).SetValue(fd, new[] { names.Dequeue() });
-					typeof(FileDialog).GetField("disable_form_closed_event", Any).SetValue(fd, true);
-					f.DialogResult = DialogResult.OK;
-				}
-				// A read with a log waits for its Close.
-				foreach (FormDataOpen fdo in Application.OpenForms.OfType<FormDataOpen>().ToList())
-					if (((Button)typeof(FormDataOpen).GetField("buttonCancel", Any).GetValue(fdo)).Text == "Close")
-						fdo.Close();
-			};
-			t.Start();
-			return t;
-		}
-
-		/// <summary>
-		/// Runs a job answering its file dialogs (open or save) with the files in turn; a data read
-		/// that keeps its log open is closed.
-		/// </summary>
-		static void Answering(ProgramDriver d, Action job, params string[] files) {
-			Queue<string> answers = new Queue<string>(files);
-			Type[] kept = { DialogForm, typeof(FormDataOpen) };
-			d.Keep.AddRange(kept);
-			Timer t = new Timer { Interval = 100 };
-			t.Tick += (s, e) => {
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Visible).ToList()) {
-					if (f is FormDataOpen) {
-						if (((Button)typeof(FormDataOpen).GetField("buttonCancel", Any).GetValue(f)).Text == "Close")
-							f.Close();
-					}
-					else if (f.GetType() == DialogForm) {
-						if (answers.Count == 0) { f.Close(); continue; }
-						FileDialog fd = (FileDialog)DialogForm.GetField("owner", Any).GetValue(f);
-						((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd)).Text = answers.Dequeue();
-						Button open = (Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(fd);
-						f.BeginInvoke((Action)open.PerformClick);
-					}
-				}
-			};
-			t.Start();
-			try { d.Run(job); }
-			finally { t.Stop(); t.Dispose(); foreach (Type k in kept) d.Keep.Remove(k); }
-		}
-
-		static T Get<T>(object o, string field) {
-			return (T)o.GetType().GetField(field, Any).GetValue(o);
-		}
-
 		[Fact]
 		public void CheckCountsTheFaultyRecordsAndLogsTheBadValue() {
 			using (ProgramDriver d = new ProgramDriver(Qdf, "check.qdf")) {
 				string file = Path.Combine(d.Folder, "data.csv");
 				File.WriteAllText(file, Csv);
 				d.Keep.Add(typeof(FormCheckData));
-				using (AnswerFiles(d, file)) {
-					// Data > Check behind its gate (3021), as DataCheckData opens it.
-					d.Run(() => {
-						FormCheckData fcd = new FormCheckData(d.Main, d.Field<ProjectDistinct>("pdMain"));
-						d.Main.AddOwnedForm(fcd);
-						fcd.Show();
-						fcd.FileToCheckOpen();
-					});
-					FormCheckData check = Application.OpenForms.OfType<FormCheckData>().Single();
-					try {
-						d.Run(() => check.GetType().GetMethod("buttonCheck_Click", Any).Invoke(check, new object[] { check, EventArgs.Empty }));
-						string log = string.Join("\n", Get<DataRecordBlock>(check, "drb").dlLog.Items.Select(i => i.ToString(false)));
-						Assert.Equal("3", Get<TextBox>(check, "textBoxFaulty").Text);
-						Assert.Equal("0", Get<TextBox>(check, "textBoxDataEmpty").Text);
-						Assert.Contains("Q3: Value is out of range (abc)", log);
-					}
-					finally {
-						d.Keep.Clear();
-						d.Run(() => check.Close());
-					}
+				// Data > Check behind its gate (3021), as DataCheckData opens it.
+				Answering(d, () => {
+					FormCheckData fcd = new FormCheckData(d.Main, d.Field<ProjectDistinct>("pdMain"));
+					d.Main.AddOwnedForm(fcd);
+					fcd.Show();
+					fcd.FileToCheckOpen();
+				}, file);
+				FormCheckData check = Application.OpenForms.OfType<FormCheckData>().Single();
+				try {
+					d.Run(() => check.GetType().GetMethod("buttonCheck_Click", Any).Invoke(check, new object[] { check, EventArgs.Empty }));
+					string log = string.Join("\n", Get<DataRecordBlock>(check, "drb").dlLog.Items.Select(i => i.ToString(false)));
+					Assert.Equal("3", Get<TextBox>(check, "textBoxFaulty").Text);
+					Assert.Equal("0", Get<TextBox>(check, "textBoxDataEmpty").Text);
+					Assert.Contains("Q3: Value is out of range (abc)", log);
+				}
+				finally {
+					d.Keep.Clear();
+					d.Run(() => check.Close());
 				}
 			}
 		}

@@ -31,11 +31,11 @@ namespace Britenix.Tests {
 		/// Runs a job answering its file dialogs with files in turn and its yes/no questions with No
 		/// (Yes to those naming yesTo); the data reading window stays until it has read.
 		/// </summary>
-		static void Answering(ProgramDriver d, Action job, params string[] files) {
+		internal static void Answering(ProgramDriver d, Action job, params string[] files) {
 			Answering(d, "\0", job, files);
 		}
 
-		static void Answering(ProgramDriver d, string yesTo, Action job, params string[] files) {
+		internal static void Answering(ProgramDriver d, string yesTo, Action job, params string[] files) {
 			Queue<string> answers = new Queue<string>(files);
 			Type[] kept = { DialogForm, BoxForm, typeof(FormDataOpen) };
 			d.Keep.AddRange(kept);

@@ -32,7 +32,7 @@ namespace Britenix.Tests {
 		/// Runs a job whose file dialogs get the paths in order (typed in and confirmed); a dialog
 		/// beyond them is cancelled. Other windows close as in ProgramDriver.Run.
 		/// </summary>
-		static void Answer(ProgramDriver d, Action job, params string[] paths) {
+		internal static void Answer(ProgramDriver d, Action job, params string[] paths) {
 			Queue<string> left = new Queue<string>(paths);
 			Type dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
 			HashSet<Form> given = new HashSet<Form>();

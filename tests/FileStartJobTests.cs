@@ -8,6 +8,7 @@ using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Program;
 using Xunit;
+using static Britenix.Tests.FileJobTests;
 
 namespace Britenix.Tests {
 	/// <summary>
@@ -18,34 +19,6 @@ namespace Britenix.Tests {
 		static readonly BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
 		static ProjectDistinct Pd(ProgramDriver d) => d.Field<ProjectDistinct>("pdMain");
-
-		/// <summary>Runs a job whose file dialogs get the paths in order, typed in and confirmed.</summary>
-		static void Answer(ProgramDriver d, Action job, params string[] paths) {
-			Queue<string> left = new Queue<string>(paths);
-			Type dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
-			HashSet<Form> given = new HashSet<Form>();
-			Timer answer = new Timer { Interval = 30 };
-			answer.Tick += (s, e) => {
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType() == dialogForm && f.Visible && given.Add(f)).ToList()) {
-					object fd = dialogForm.GetField("owner", Any).GetValue(f);
-					ComboBox name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd);
-					Button ok = (Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(fd);
-					string path = left.Dequeue();
-					f.BeginInvoke(new Action(() => { name.Text = path; ok.PerformClick(); }));
-				}
-			};
-			d.Keep.Add(dialogForm);
-			answer.Start();
-			try {
-				d.Run(job);
-			}
-			finally {
-				answer.Stop();
-				answer.Dispose();
-				d.Keep.Remove(dialogForm);
-			}
-			Assert.Empty(left);
-		}
 
 		[Fact]
 		public void DefinitionExportsKeepLabelsWholeAndDropOnlyARepeatedName() {

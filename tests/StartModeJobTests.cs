@@ -5,10 +5,11 @@ using System.Windows.Forms;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Program;
 using Xunit;
+using static Britenix.Tests.FileJobTests;
 
 namespace Britenix.Tests {
 	/// <summary>
-	/// The start modes (a CL script, a tables file), the WinForms jobs whose code showed WPF boxes and
+	/// The start with a CL script, the WinForms jobs whose code showed WPF boxes and
 	/// dialogs (Save's archive copy, Answers > Extract input file, Raw > Encoding check), and the settings
 	/// kept from one start to the next where WPF is missing.
 	/// </summary>
@@ -16,11 +17,6 @@ namespace Britenix.Tests {
 		const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
 		static ProjectDistinct Pd(ProgramDriver d) => d.Field<ProjectDistinct>("pdMain");
-
-		/// <summary>Runs a job whose file dialogs get the paths in order, as FileJobTests answers them.</summary>
-		static void Answer(ProgramDriver d, Action job, params string[] paths) {
-			typeof(FileJobTests).GetMethod("Answer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { d, job, paths });
-		}
 
 		[Fact]
 		public void ClScriptStartWithoutLicenceShowsTheScriptEditorsMessageAndOpensNoClWindow() {
