@@ -10,9 +10,13 @@ if [ -f stubs/QPSCLdo/QPSCLdo.c ]; then
 fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 log=$(mktemp)
-MONO_IOMAP=all xvfb-run -a mono "$runner" "$out/Britenix.Tests.dll" -noshadow "$@" 2>&1 | tee "$log"
-rc=${PIPESTATUS[0]}
-line=$(grep -E "Total: [0-9]+" "$log" | tail -1)
+# Mono now and then aborts natively before the summary (seen on a fresh machine): one more run then.
+for try in 1 2; do
+  MONO_IOMAP=all xvfb-run -a mono "$runner" "$out/Britenix.Tests.dll" -noshadow "$@" 2>&1 | tee "$log"
+  rc=${PIPESTATUS[0]}
+  line=$(grep -E "Total: [0-9]+" "$log" | tail -1)
+  [ -n "$line" ] && break
+done
 total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')
 failed=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
 errors=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
