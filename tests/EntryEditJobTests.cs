@@ -87,15 +87,7 @@ namespace Britenix.Tests {
 		[Fact]
 		public void MainListShowsTheNameChangedInFormEntryUpdate() {
 			using (ProgramDriver d = new ProgramDriver()) {
-				Select(d, 2);
-				d.Keep.Add(typeof(FormEntryUpdate));
-				FormEntryUpdate f = null;
-				d.Run(() => {
-					Call(d, "SetSelectedList", true);
-					f = new FormEntryUpdate(d.Main, d.Field<ProjectDistinct>("pdMain"), new FormEntryUpdate.EntryUpdateInfo(), false, false);
-					d.Main.AddOwnedForm(f);
-					f.Show();
-				});
+				FormEntryUpdate f = OpenOn(d, 2);
 				d.Run(() => {
 					Get<TextBox>(Get<UserControl>(f, "usercontrolQ"), "textBoxQuestionName").Text = "Q2X";
 					f.Close();

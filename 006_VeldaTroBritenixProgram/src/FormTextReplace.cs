@@ -38,21 +38,18 @@ namespace VeldaTro.Britenix.Program
         private void buttonOK_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(textBoxSearch.Text)) return;
-            if (checkBoxRegular.Checked)
-            {
-                try { new Regex(textBoxSearch.Text); }
-                catch (ArgumentException ex)
-                {
-                    MessageBox.Show(ex.Message, AllTexts.INF_Banner_User, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
-            }
             bri.StrSearch = textBoxSearch.Text;
             bri.StrReplace = textBoxReplace.Text;
             bri.IgnoreCase = checkBoxIgnoreCase.Checked;
             bri.IsRegular = checkBoxRegular.Checked;
             string pattern = bri.IsRegular ? bri.StrSearch : Regex.Escape(bri.StrSearch);
-            Regex rx = new Regex(pattern, bri.IgnoreCase ? RegexOptions.IgnoreCase : RegexOptions.None);
+            Regex rx;
+            try { rx = new Regex(pattern, bri.IgnoreCase ? RegexOptions.IgnoreCase : RegexOptions.None); }
+            catch (ArgumentException ex)
+            {
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_User, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             int changed = 0;
             for (int i = 0; i < pdMain.Pdp.EntryListInfoSelected.Count; i++)
             {
