@@ -48,7 +48,7 @@ namespace VeldaTro.Britenix.Program
                 TextSerial.Text = AllTexts.INF_Serial_Number + " " + sdi.Iwi.SerialCurrent;
             foreach (int i in entriesAsked)
                 ListEntries.Items.Add(sdi.Pdp.Entries[i].Name);
-            int start = sdi.Imiu == InputModeInUse.ContinueFromHere ? entriesAsked.IndexOf(sdi.IndexBase1AtStart - 1) : 0;
+            int start = sdi.Imiu == InputModeInUse.ContinueFromHere ? entriesAsked.IndexOf(sdi.IndexBase1AtStart - 1) : interview.NextAsked(-1, 1);
             ShowEntry(start < 0 ? 0 : start);
         }
 
