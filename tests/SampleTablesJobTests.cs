@@ -111,5 +111,32 @@ namespace Britenix.Tests {
 				}
 			}
 		}
+
+		[Fact]
+		public void TablesLoadedFromAFileRunWithTheirRowColumnAndWeightEntries() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				// Analysis > Run tables: TablesFile.LoadQTF (WPF) parses the file, its
+				// CheckClassicTables checks it, then the script is made.
+				ProjectDetailsPortable pdp = d.Field<ProjectDistinct>("pdMain").Pdp;
+				TablesDetailsClassic tdc = new TablesDetailsClassic { StrCreatorProject = pdp.ProjectName, Ftiut = FileTypeInUseTables.TablesClassic };
+				tdc.TcList.Add(new TableClassic(pdp, pdp.FindEntry("Q1")) { StrName = "1", StrColName = "V1", StrWeight = "Q2" });
+				tdc.TcList.Add(new TableClassic(pdp, pdp.FindEntry("Q2")) { StrName = "2", StrColName = "Q1" });
+				tdc.TcList.Add(new TableClassic(pdp, pdp.FindEntry("Q1")) { StrName = "3", StrColName = "NOPE" });
+				StringWriter qtf = new StringWriter();
+				QTFParsingClass.SaveToTablesFile(pdp, qtf, tdc);
+
+				TablesDetailsClassic read = new TablesDetailsClassic { StrFullPath = Path.Combine(d.Folder, "topline.qtf") };
+				EntryLog el = new EntryLog("load", read.StrFullPath);
+				QTFParsingClass.LoadFromTablesFile(pdp, el, new StringReader(qtf.ToString()), read);
+				Assert.False(CheckTablesClass.CheckBuildTablesAll(el, pdp, read));
+				Assert.Contains(el.Lines, l => l.Contains("NOPE"));
+				CreateSTP.SaveScriptAsString(el, Path.ChangeExtension(read.StrFullPath, ".stpx"), pdp, PurposeCLRun.Tables, read, out string script);
+				string[] t = script.Split('\n').Where(l => l.TrimStart().StartsWith("t #")).ToArray();
+				Assert.True(t.Length == 3, script);
+				Assert.Contains("$Q1 * $V1 + $Q2,", t[0]);
+				Assert.Contains("$Q2", t[1]);
+				Assert.Contains("* $Q1,", t[1]);
+			}
+		}
 	}
 }

@@ -223,7 +223,23 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Checks the global formats and, for every table, its formats and arithmetic.
+        /// Finds the entry strName names; a name the project lacks, or whose entry is not of the
+        /// kind fits asks for, is a fault and gives a null entry.
+        /// </summary>
+        private static bool CheckTableEntry(EntryLog el, ProjectDetailsPortable Pdp, string strWhat, string strName, Func<Entry, bool> fits, out Entry entry)
+        {
+            entry = Pdp.FindEntry(strName);
+            if (entry != null && fits(entry))
+                return true;
+            el.AddFault(strWhat, (entry == null ? AllTexts.ERR_Entry_Missing : AllTexts.ERR_Entry_ResponseType) + " " + strName);
+            entry = null;
+            return false;
+        }
+
+        /// <summary>
+        /// Checks the global formats and, for every table, its formats and arithmetic, and joins
+        /// the column, row and weight names of every table that is not syntax or special to the
+        /// project's entries.
         /// </summary>
         public static bool CheckBuildTablesAll(EntryLog el, ProjectDetailsPortable Pdp, TablesDetailsClassic tdc)
         {
@@ -231,6 +247,30 @@ namespace VeldaTro.Britenix.Portable.Library
             foreach (TableClassic tc in tdc.TcList)
             {
                 string strWhat = AllTexts.INF_Table_Table + " " + tc.StrName;
+                if (!tc.IsSyntaxOrSpecial)
+                {
+                    // The column takes an entry with responses from a list, the row (not for old
+                    // grids) an entry with an answer in the data, the weight one with a value too.
+                    Entry entry;
+                    if (!string.IsNullOrWhiteSpace(tc.StrColName))
+                    {
+                        ok &= CheckTableEntry(el, Pdp, strWhat, tc.StrColName, e => e.HasResponseFromList, out entry);
+                        if (entry != null)
+                            tc.EntryCol = entry;
+                    }
+                    if (!string.IsNullOrWhiteSpace(tc.StrRowName) && !tc.IsOldGrid)
+                    {
+                        ok &= CheckTableEntry(el, Pdp, strWhat, tc.StrRowName, e => e.HasAnswerInData, out entry);
+                        if (entry != null)
+                            tc.ChangeRowEntry(Pdp, entry);
+                    }
+                    if (!string.IsNullOrWhiteSpace(tc.StrWeight))
+                    {
+                        ok &= CheckTableEntry(el, Pdp, strWhat, tc.StrWeight, e => e.HasAnswerInData && e.HasResponseAsValue, out entry);
+                        if (entry != null)
+                            tc.EntryWeight = entry;
+                    }
+                }
                 ok &= CheckFormats(el, Pdp, strWhat, tc.IsOverlay ? TableWhereFormat.Overlay : TableWhereFormat.Main, 0, tc.FsList);
                 if (tc.IsArithmetic && tc.TacArithmetic != null)
                 {
