@@ -38,13 +38,13 @@ namespace Britenix.Tests {
 		}
 
 		/// <summary>
-		/// One interview as the window runs it: each answer kept before moving on to the next entry
-		/// asked; gives the entries asked with their answers, "!" after a refused one.
+		/// One interview as the window runs it: from the entry its load starts at, each answer kept
+		/// before moving on to the next entry asked; gives the entries asked with their answers, "!" after a refused one.
 		/// </summary>
 		static string Interview(InputInterview ii, StartUpInputDetails sdi, params string[] answers) {
 			ii.StartRecord();
 			List<string> asked = new List<string>();
-			int position = ii.NextAsked(-1, 1);
+			int position = ii.FirstAsked();
 			foreach (string answer in answers) {
 				string fault = ii.KeepAnswer(ii.EntriesAsked[position], answer);
 				asked.Add(sdi.Pdp.Entries[ii.EntriesAsked[position]].Name + "=" + answer + (fault.Length > 0 ? "!" : ""));
@@ -88,6 +88,42 @@ namespace Britenix.Tests {
 				Assert.Equal("Q1=2 V1=! V1=1", Interview(new InputInterview(sdi), sdi, "2", "", "1"));
 				Assert.True(sdi.ChangedData);
 				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "7,1,30,2", "8,2,,1" }, File.ReadAllLines(file));
+			}
+		}
+
+		[Fact]
+		public void ATestAfterAnUpdateWritesItsOwnFile() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				string file = Path.Combine(d.Folder, "old.csv");
+				File.WriteAllText(file, "Serial,Q1,Q2,V1\r\n7,1,30,2\r\n");
+				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
+				ifo.StrInputFileName = file;
+				StartUpInputDetails sdi = Details(d, true);
+				Interview(new InputInterview(sdi), sdi, "2", "1");
+				ifo.IsTestMode = true;
+				ifo.Diwt = DataInputWhereTo.FTPServer;
+				sdi = Details(d, false);
+				Assert.Equal("Q1=1 Q2=45 V1=2", Interview(new InputInterview(sdi), sdi, "1", "45", "2"));
+				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "7,1,30,2", "8,2,,1" }, File.ReadAllLines(file));
+				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "1,1,45,2" }, File.ReadAllLines(sdi.Drb.sfd.StrFullFileName));
+			}
+		}
+
+		/// <summary>
+		/// Test selected on Q2, as DataInputData makes it: Q2, filtered out on a new record, is passed
+		/// over; a blank is refused in words.
+		/// </summary>
+		[Fact]
+		public void ASelectedEntryFilteredOutIsPassedOver() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				EntryCollection entries = d.Field<ProjectDistinct>("pdMain").Pdp.Entries;
+				StartUpInputDetails sdi = Details(d, false);
+				sdi.Iwo.SelectedOnly = true;
+				sdi.Iwo.EcToTest = entries.GetDependantEntries(new EntryCollection { entries[2] });
+				InputInterview ii = new InputInterview(sdi);
+				ii.StartRecord();
+				Assert.Equal("Value is empty", ii.KeepAnswer(3, ""));
+				Assert.Equal("V1=1", Interview(ii, sdi, "1"));
 			}
 		}
 	}

@@ -33,6 +33,10 @@ namespace VeldaTro.Britenix.Program
                     continue;
                 EntriesAsked.Add(i);
             }
+            // The data file chosen belongs to an update alone: a test, on the same project's input
+            // options after an update, writes its own file.
+            if (sdi.Iwo.Ifo.IsTestMode)
+                sdi.Iwo.Ifo.StrDataFileName = null;
             string strFile = sdi.Iwo.Ifo.StrDataFileName;
             if (sdi.Iwo.UsingDataInput && File.Exists(strFile))
             {
@@ -86,6 +90,16 @@ namespace VeldaTro.Britenix.Program
             while (position >= 0 && position < EntriesAsked.Count && sdi.Iwo.UsingDataInput
                 && sdi.Drb.IsFiltered(new DataRecordQuestionCheck(sdi.Dec, sdi.Pdp.Entries[EntriesAsked[position]], null, sdi.Iwi.IriCurrent.DataRow, null), ref dlit));
             return position;
+        }
+
+        /// <summary>
+        /// The position the window starts at: the entry it was opened on (IndexBase1AtStart, when it
+        /// continues from there) if that is asked, else the first NextAsked gives; Count when none is.
+        /// </summary>
+        public int FirstAsked()
+        {
+            int start = sdi.Imiu == InputModeInUse.ContinueFromHere ? EntriesAsked.IndexOf(sdi.IndexBase1AtStart - 1) : -1;
+            return start >= 0 ? start : NextAsked(-1, 1);
         }
 
         /// <summary>

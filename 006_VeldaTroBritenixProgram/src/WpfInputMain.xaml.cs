@@ -48,8 +48,11 @@ namespace VeldaTro.Britenix.Program
                 TextSerial.Text = AllTexts.INF_Serial_Number + " " + sdi.Iwi.SerialCurrent;
             foreach (int i in entriesAsked)
                 ListEntries.Items.Add(sdi.Pdp.Entries[i].Name);
-            int start = sdi.Imiu == InputModeInUse.ContinueFromHere ? entriesAsked.IndexOf(sdi.IndexBase1AtStart - 1) : interview.NextAsked(-1, 1);
-            ShowEntry(start < 0 ? 0 : start);
+            int start = interview.FirstAsked();
+            if (start < entriesAsked.Count)
+                ShowEntry(start);
+            else
+                ButtonNext_Click(this, null);   // nothing can be asked: the interview ends as Next ends it
         }
 
         private void ShowEntry(int index)

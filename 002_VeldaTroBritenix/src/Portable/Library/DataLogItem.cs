@@ -30,6 +30,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 case DataLogItemTypes.None:
                 case DataLogItemTypes.Okay:
                     return "";
+                case DataLogItemTypes.NoItem: return "Value is empty";
                 case DataLogItemTypes.OutofRange: return "Value is out of range";
                 case DataLogItemTypes.Filtered: return "Not asked because of a filter";
                 case DataLogItemTypes.InternalFailure: return "Internal failure";
