@@ -65,9 +65,10 @@ namespace Britenix.Tests {
 				ifo.Diwt = DataInputWhereTo.FTPServer;
 				StartUpInputDetails sdi = Details(d, false);
 				InputInterview ii = new InputInterview(sdi);
-				Assert.Equal("Q1=3! Q1=1 Q2=45 V1=2", Interview(ii, sdi, "3", "1", "45", "2"));
+				// V1, defined by tests, is not asked: its value comes from the answers.
+				Assert.Equal("Q1=3! Q1=1 Q2=45", Interview(ii, sdi, "3", "1", "45"));
 				Assert.True(sdi.ChangedData);
-				Assert.Equal("Q1=2 V1=1", Interview(ii, sdi, "2", "1"));
+				Assert.Equal("Q1=2", Interview(ii, sdi, "2"));
 				string file = sdi.Drb.sfd.StrFullFileName;
 				Assert.Equal(d.Folder, Path.GetDirectoryName(file));
 				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "1,1,45,2", "2,2,,1" }, File.ReadAllLines(file));
@@ -85,9 +86,27 @@ namespace Britenix.Tests {
 				ifo.Diwt = DataInputWhereTo.ThisComputer;
 				ifo.StrInputFileName = file;
 				StartUpInputDetails sdi = Details(d, true);
-				Assert.Equal("Q1=2 V1=! V1=1", Interview(new InputInterview(sdi), sdi, "2", "", "1"));
+				Assert.Equal("Q1=! Q1=2", Interview(new InputInterview(sdi), sdi, "", "2"));
 				Assert.True(sdi.ChangedData);
 				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "7,1,30,2", "8,2,,1" }, File.ReadAllLines(file));
+			}
+		}
+
+		[Fact]
+		public void InputUpdateWritesAFixedFormatFileBackInTheProjectsLayout() {
+			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("Q B\nQ [Q1]", "C S 1L4\nQ B\nQ [Q1]"))) {
+				string file = Path.Combine(d.Folder, "old.asc");
+				File.WriteAllText(file, "0007     130\r\n");
+				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
+				// As InputUpdateData sets them for an .asc file.
+				ifo.IsTestMode = false;
+				ifo.Diwt = DataInputWhereTo.ThisComputer;
+				ifo.Idft = InputDataFileType.FixedByte;
+				ifo.StrInputFileName = file;
+				StartUpInputDetails sdi = Details(d, true);
+				Assert.Equal("Q1=2", Interview(new InputInterview(sdi), sdi, "2"));
+				Assert.True(sdi.ChangedData);
+				Assert.Equal(new[] { "0007     130", "0008     2" }, File.ReadAllLines(file));
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using VeldaTro.Britenix.Portable.Library;
 
 namespace VeldaTro.Britenix.Program
@@ -27,7 +28,8 @@ namespace VeldaTro.Britenix.Program
             for (int i = 0; i < sdi.Pdp.Entries.Count; i++)
             {
                 Entry en = sdi.Pdp.Entries[i];
-                if (!en.IsQuestionOrVariable)
+                // A variable defined by tests (valued at EndRecord) or by arithmetic (left to the CL engine) is not asked.
+                if (!en.IsQuestionOrVariable || en is VariableEntry ve && (ve.dac?.Count > 0 || TestsOf(ve).Any()))
                     continue;
                 if (sdi.Iwo != null && sdi.Iwo.SelectedOnly && sdi.Iwo.EcToTest != null && !sdi.Iwo.EcToTest.Contains(en))
                     continue;
@@ -122,14 +124,33 @@ namespace VeldaTro.Britenix.Program
             return "";
         }
 
+        /// <summary>The responses of the variable defined by tests.</summary>
+        private static IEnumerable<VariableResponse> TestsOf(VariableEntry ve)
+        {
+            return ve.ResponseList == null ? Enumerable.Empty<VariableResponse>() : ve.ResponseList.OfType<VariableResponse>().Where(vr => vr.dtc?.Count > 0);
+        }
+
         /// <summary>
-        /// Ends the interview: adds its record and writes the data file, the chosen one on an update,
-        /// else the one named from the input's start-up details, made as a new CSV the first time.
-        /// ChangedData is set when written.
+        /// Ends the interview: gives each variable defined by tests the response(s) whose definition
+        /// the record passes, adds the record and writes the data file, the chosen one on an update
+        /// (in the project's layout when fixed-format), else the one named from the input's start-up
+        /// details, made as a new CSV the first time. ChangedData is set when written.
         /// </summary>
         public void EndRecord()
         {
-            sdi.Drb.DataTable.Rows.Add(sdi.Iwi.IriCurrent.DataRow);
+            DataRow dr = sdi.Iwi.IriCurrent.DataRow;
+            for (int i = 0; i < sdi.Drb.ColumnsInData.Length; i++)
+            {
+                if (sdi.Drb.ColumnsInData[i] <= 0 || !(sdi.Pdp.Entries[i] is VariableEntry ve) || !TestsOf(ve).Any())
+                    continue;
+                bool found = false;
+                DataLogItemTypes dlit = DataLogItemTypes.None;
+                int[] codes = TestsOf(ve).Where(vr => sdi.Drb.IsDefinitionTrue(new DataRecordQuestionCheck(dr, null), "", vr.dtc, ref found, ref dlit)).Select(vr => vr.ResponseNumber).ToArray();
+                if (ve.AnswerType == AnswerType.Single)
+                    codes = codes.Take(1).ToArray();
+                dr[sdi.Drb.ColumnsInData[i]] = codes.Length == 0 ? (object)DBNull.Value : DataConvert.PutMultiToData(codes);
+            }
+            sdi.Drb.DataTable.Rows.Add(dr);
             if (sdi.Drb.sfd != null)
             {
                 sdi.Drb.OutputCSVData(DataSelected.All, false, sdi.Drb.sfd);
@@ -139,6 +160,17 @@ namespace VeldaTro.Britenix.Program
             {
                 InputTools.CreateNewDataFileFTP(sdi);
                 sdi.ChangedData |= sdi.Drb.sfd != null;
+            }
+            else if (sdi.Iwo.Ifo.Idft == InputDataFileType.FixedByte || sdi.Iwo.Ifo.Idft == InputDataFileType.FixedChar)
+            {
+                // Written back in the project's layout, as the plain Triple-S export writes its .asc.
+                RawDataDetails rdd = new RawDataDetails(sdi.Pdp);
+                DataLog dl = new DataLog(AllTexts.INF_Log_Save, sdi.Iwo.Ifo.StrDataFileName, 10000);
+                if (rdd.RawDataOpenWrite(sdi.Iwo.Ifo.StrDataFileName, dl, false, out _))
+                {
+                    new HistoryFileLine(sdi.Iwo.Ifo.StrDataFileName, AllTexts.CON_Data_Save).HistoryFileAdd();
+                    sdi.ChangedData |= OutputRaw.OutputRawData(sdi.Drb.DataTable, sdi.Drb.ColumnsInData, DataSelected.All, rdd, dl) > 0;
+                }
             }
             else
                 sdi.ChangedData |= InputTools.CreateNewDataFile(sdi, sdi.Iwo.Ifo.StrDataFileName) && sdi.Drb.sfd != null;
