@@ -65,9 +65,10 @@ namespace Britenix.Tests {
 				ifo.Diwt = DataInputWhereTo.FTPServer;
 				StartUpInputDetails sdi = Details(d, false);
 				InputInterview ii = new InputInterview(sdi);
-				Assert.Equal("Q1=3! Q1=1 Q2=45 V1=2", Interview(ii, sdi, "3", "1", "45", "2"));
+				// V1, defined by tests, is not asked: its value comes from the answers.
+				Assert.Equal("Q1=3! Q1=1 Q2=45", Interview(ii, sdi, "3", "1", "45"));
 				Assert.True(sdi.ChangedData);
-				Assert.Equal("Q1=2 V1=1", Interview(ii, sdi, "2", "1"));
+				Assert.Equal("Q1=2", Interview(ii, sdi, "2"));
 				string file = sdi.Drb.sfd.StrFullFileName;
 				Assert.Equal(d.Folder, Path.GetDirectoryName(file));
 				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "1,1,45,2", "2,2,,1" }, File.ReadAllLines(file));
@@ -85,7 +86,7 @@ namespace Britenix.Tests {
 				ifo.Diwt = DataInputWhereTo.ThisComputer;
 				ifo.StrInputFileName = file;
 				StartUpInputDetails sdi = Details(d, true);
-				Assert.Equal("Q1=2 V1=! V1=1", Interview(new InputInterview(sdi), sdi, "2", "", "1"));
+				Assert.Equal("Q1=! Q1=2", Interview(new InputInterview(sdi), sdi, "", "2"));
 				Assert.True(sdi.ChangedData);
 				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "7,1,30,2", "8,2,,1" }, File.ReadAllLines(file));
 			}
@@ -99,11 +100,11 @@ namespace Britenix.Tests {
 				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
 				ifo.StrInputFileName = file;
 				StartUpInputDetails sdi = Details(d, true);
-				Interview(new InputInterview(sdi), sdi, "2", "1");
+				Interview(new InputInterview(sdi), sdi, "2");
 				ifo.IsTestMode = true;
 				ifo.Diwt = DataInputWhereTo.FTPServer;
 				sdi = Details(d, false);
-				Assert.Equal("Q1=1 Q2=45 V1=2", Interview(new InputInterview(sdi), sdi, "1", "45", "2"));
+				Assert.Equal("Q1=1 Q2=45", Interview(new InputInterview(sdi), sdi, "1", "45"));
 				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "7,1,30,2", "8,2,,1" }, File.ReadAllLines(file));
 				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "1,1,45,2" }, File.ReadAllLines(sdi.Drb.sfd.StrFullFileName));
 			}
@@ -111,7 +112,7 @@ namespace Britenix.Tests {
 
 		/// <summary>
 		/// Test selected on Q2, as DataInputData makes it: Q2, filtered out on a new record, is passed
-		/// over; a blank is refused in words.
+		/// over, and nothing is asked; a blank is refused in words.
 		/// </summary>
 		[Fact]
 		public void ASelectedEntryFilteredOutIsPassedOver() {
@@ -122,8 +123,26 @@ namespace Britenix.Tests {
 				sdi.Iwo.EcToTest = entries.GetDependantEntries(new EntryCollection { entries[2] });
 				InputInterview ii = new InputInterview(sdi);
 				ii.StartRecord();
-				Assert.Equal("Value is empty", ii.KeepAnswer(3, ""));
-				Assert.Equal("V1=1", Interview(ii, sdi, "1"));
+				Assert.Equal("Value is empty", ii.KeepAnswer(2, ""));
+				Assert.Equal("", Interview(ii, sdi));
+			}
+		}
+
+		[Fact]
+		public void InputUpdateWritesAFixedFormatFileBackInTheProjectsLayout() {
+			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("Q B\nQ [Q1]", "C S 1L4\nQ B\nQ [Q1]"))) {
+				string file = Path.Combine(d.Folder, "old.asc");
+				File.WriteAllText(file, "0007     130\r\n");
+				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
+				// As InputUpdateData sets them for an .asc file.
+				ifo.IsTestMode = false;
+				ifo.Diwt = DataInputWhereTo.ThisComputer;
+				ifo.Idft = InputDataFileType.FixedByte;
+				ifo.StrInputFileName = file;
+				StartUpInputDetails sdi = Details(d, true);
+				Assert.Equal("Q1=2", Interview(new InputInterview(sdi), sdi, "2"));
+				Assert.True(sdi.ChangedData);
+				Assert.Equal(new[] { "0007     130", "0008     2" }, File.ReadAllLines(file));
 			}
 		}
 	}
