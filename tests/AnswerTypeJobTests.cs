@@ -160,13 +160,14 @@ namespace Britenix.Tests {
 		[Fact]
 		public void ViewSelectedReportsEachTypeUnderOneName() {
 			using (ProgramDriver d = new ProgramDriver()) {
-				Select(d, "Q1", "Q2", "V1");
+				Select(d, "Q1", "F1", "Q2", "V1");
 				string views = Path.Combine(d.Folder, "views.txt");
 				Answering(d, "\0", () => d.Click("MenuItemViewSelected_Click"), views);
-				string text = File.ReadAllText(views);
-				Assert.Contains("Question (IntegerStore)", text);
-				Assert.Contains("Question (Integer)", text);
-				Assert.Contains("Variable (Multiple)", text);
+				string[] lines = File.ReadAllLines(views);
+				Assert.Contains("Question (IntegerStore)", lines);
+				Assert.Contains("Filter", lines);
+				Assert.Contains("Question (Integer)", lines);
+				Assert.Contains("Variable (Multiple)", lines);
 			}
 		}
 	}

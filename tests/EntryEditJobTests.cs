@@ -98,6 +98,16 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void NewFilterDroppedUntouchedLeavesTheMainList() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				FormEntryUpdate f = OpenNew(d, new FilterEntry());
+				d.Run(() => f.Close());
+				Assert.True(f.IsDisposed);
+				Assert.Equal("Q1 F1 Q2 V1", string.Join(" ", d.Field<ListView>("listViewEntries").Items.Cast<ListViewItem>().Select(i => i.Text)));
+			}
+		}
+
+		[Fact]
 		public void PasteSpecialReplacePutsEachCopyWhereTheEntryItReplacesWas() {
 			using (ProgramDriver d = new ProgramDriver()) {
 				Select(d, 0, 3);

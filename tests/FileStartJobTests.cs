@@ -22,18 +22,20 @@ namespace Britenix.Tests {
 
 		[Fact]
 		public void DefinitionExportsKeepLabelsWholeAndDropOnlyARepeatedName() {
-			// GEN's text starts with its letters; Q2's repeats its name.
-			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("Q1", "GEN").Replace("[Q2] Age", "[Q2] Q2. Age"))) {
+			// CITY's text starts with its name in other case, Q2's repeats its name, TOWN's is only its name.
+			string qdf = ProgramDriver.Qdf.Replace("Q1", "CITY").Replace("Gender", "City of birth").Replace("[Q2] Age", "[Q2] Q2. Age").Replace("[V1] Groups", "[TOWN] TOWN");
+			using (ProgramDriver d = new ProgramDriver(qdf)) {
 				string data = Path.Combine(d.Folder, "test.csv"), sps = Path.Combine(d.Folder, "test.sps"), run = Path.Combine(d.Folder, "test.run");
-				File.WriteAllText(data, "Serial,GEN,Q2\r\n1,1,30\r\n");
+				File.WriteAllText(data, "Serial,CITY,Q2,TOWN\r\n1,1,30,1\r\n");
 				d.Keep.Add(typeof(FormLog));
 				d.Run(() => typeof(Companion).GetMethod("ExportWithDataFinal", Any).Invoke(d.Main, new object[] { Pd(d).Pdp, WhyOpeningDataFile.ExportSPSSnoData, sps, data }));
 				HandleExports.SaveToQuantumFile(new EntryLog(AllTexts.INF_Log_Save, run), run, Pd(d).Pdp);
 
 				string[] syntax = File.ReadAllLines(sps), quantum = File.ReadAllLines(run);
-				Assert.Contains("  GEN 'Gender'", syntax);
+				Assert.Contains("  CITY 'City of birth'", syntax);
 				Assert.Contains("  Q2 'Age'", syntax);
-				Assert.Contains("ttlGender", quantum);
+				Assert.Contains("  TOWN 'TOWN'", syntax);
+				Assert.Contains("ttlCity of birth", quantum);
 				Assert.Contains("ttlAge", quantum);
 			}
 		}

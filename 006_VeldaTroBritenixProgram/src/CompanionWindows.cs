@@ -224,7 +224,7 @@ namespace VeldaTro.Britenix.Program
           var programEntry = entry as ProgramEntry;
           if (programEntry != null)
           {
-            textWriter.WriteLine(entry.EntryType + " (" + programEntry.ProgramEntryType + ") " + programEntry.Name);
+            textWriter.WriteLine(entry.ToStringType() + " (" + programEntry.ProgramEntryType + ") " + programEntry.Name);
           }
           else
           {
@@ -233,9 +233,9 @@ namespace VeldaTro.Britenix.Program
             {
               textWriter.WriteLine(entry.NameAndText);
               if (filterEntry.FilterEntryType == FilterEntryTypes.VerbatimFilter)
-                textWriter.WriteLine(entry.EntryType + " (" + filterEntry.FilterEntryType + ")");
+                textWriter.WriteLine(entry.ToStringType() + " (" + filterEntry.FilterEntryType + ")");
               else
-                textWriter.WriteLine(entry.EntryType.ToString());
+                textWriter.WriteLine(entry.ToStringType());
               if (!string.IsNullOrWhiteSpace(entrySettings))
                 textWriter.WriteLine("{" + entrySettings + "}");
               // The definition line is indented nine spaces so it lines up under the text after a
@@ -248,7 +248,7 @@ namespace VeldaTro.Britenix.Program
               if (questionEntry != null)
               {
                 textWriter.WriteLine(entry.NameAndText);
-                textWriter.WriteLine(questionEntry.EntryType + " (" + Entry.AnswerTypeName(questionEntry.AnswerType) + ")");
+                textWriter.WriteLine(questionEntry.ToStringType() + " (" + Entry.AnswerTypeName(questionEntry.AnswerType) + ")");
                 if (!string.IsNullOrWhiteSpace(entrySettings))
                   textWriter.WriteLine("{" + entrySettings + "}");
                 if (questionEntry.HasResponseFromList)
@@ -289,7 +289,7 @@ namespace VeldaTro.Britenix.Program
                 var variableEntry = entry as VariableEntry;
                 if (variableEntry != null)
                 {
-                  textWriter.WriteLine(variableEntry.EntryType + " (" + Entry.AnswerTypeName(variableEntry.AnswerType) + ")");
+                  textWriter.WriteLine(variableEntry.ToStringType() + " (" + Entry.AnswerTypeName(variableEntry.AnswerType) + ")");
                   if (!string.IsNullOrWhiteSpace(entrySettings))
                     textWriter.WriteLine("{" + entrySettings + "}");
                   textWriter.WriteLine(entry.NameAndText);

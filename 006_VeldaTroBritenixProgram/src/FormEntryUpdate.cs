@@ -2283,6 +2283,8 @@ namespace VeldaTro.Britenix.Program
                     }
                     catch { }
                     CompanionTools.ProjectHasBeenChanged(pdMain, this);
+                    // The main list is drawn again without the removed entry.
+                    pdMain.Pdp.EntryChangedPostEvent(this, eui.euib.EliShowing.EntryGet);
                     // If removing the entry emptied the project, there is nothing left to show, so
                     // the dialog closes without a further check.
                     if (pdMain.Pdp.Entries.Count <= 0)
@@ -2325,6 +2327,7 @@ namespace VeldaTro.Britenix.Program
                         }
                         catch { }
                         CompanionTools.ProjectHasBeenChanged(pdMain, this);
+                        pdMain.Pdp.EntryChangedPostEvent(this, eui.euib.EliShowing.EntryGet);
                         if (pdMain.Pdp.Entries.Count <= 0)
                         { 
                             this.closeInProgress = true;

@@ -55,15 +55,17 @@ namespace VeldaTro.Britenix.Portable.Library {
 		[XmlIgnore]
 		public string NameAndTextCL { get { return Name + ": " + Text; } }
 		/// <summary>
-		/// The text without the entry name in front of it, when the text repeats the name.
+		/// The text without the entry name in front of it, when the text repeats the name as written
+		/// and more follows it.
 		/// </summary>
 		[XmlIgnore]
 		public string TextWithoutName {
 			get {
-				if (Text == null || string.IsNullOrEmpty(Name) || !Text.StartsWith(Name, StringComparison.OrdinalIgnoreCase)
+				if (Text == null || string.IsNullOrEmpty(Name) || !Text.StartsWith(Name, StringComparison.Ordinal)
 					|| (Text.Length > Name.Length && " .:-".IndexOf(Text[Name.Length]) < 0))
 					return Text;
-				return Text.Substring(Name.Length).TrimStart(' ', '.', ':', '-');
+				string rest = Text.Substring(Name.Length).TrimStart(' ', '.', ':', '-');
+				return rest.Length > 0 ? rest : Text;
 			}
 		}
 
