@@ -250,7 +250,8 @@ namespace VeldaTro.Britenix.Portable.Library
                 if (!tc.IsSyntaxOrSpecial)
                 {
                     // The column takes an entry with responses from a list, the row (not for old
-                    // grids) an entry with an answer in the data, the weight one with a value too.
+                    // grids) an entry with an answer in the data, the weight one with a value too; a row
+                    // already joined (tables made in the window) keeps its settings.
                     Entry entry;
                     if (!string.IsNullOrWhiteSpace(tc.StrColName))
                     {
@@ -261,7 +262,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     if (!string.IsNullOrWhiteSpace(tc.StrRowName) && !tc.IsOldGrid)
                     {
                         ok &= CheckTableEntry(el, Pdp, strWhat, tc.StrRowName, e => e.HasAnswerInData, out entry);
-                        if (entry != null)
+                        if (entry != null && tc.EntryRow != entry)
                             tc.ChangeRowEntry(Pdp, entry);
                     }
                     if (!string.IsNullOrWhiteSpace(tc.StrWeight))
