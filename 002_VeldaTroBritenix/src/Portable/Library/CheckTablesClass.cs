@@ -223,17 +223,19 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Finds the entry strName names; a name the project lacks, or whose entry is not of the
-        /// kind fits asks for, is a fault and gives a null entry.
+        /// The entry strName names, null for no name; a name the project lacks, or whose entry is
+        /// not of the kind fits asks for, is a fault: it gives null and makes ok false.
         /// </summary>
-        private static bool CheckTableEntry(EntryLog el, ProjectDetailsPortable Pdp, string strWhat, string strName, Func<Entry, bool> fits, out Entry entry)
+        private static Entry CheckTableEntry(EntryLog el, ProjectDetailsPortable Pdp, string strWhat, string strName, Func<Entry, bool> fits, ref bool ok)
         {
-            entry = Pdp.FindEntry(strName);
+            if (string.IsNullOrWhiteSpace(strName))
+                return null;
+            Entry entry = Pdp.FindEntry(strName);
             if (entry != null && fits(entry))
-                return true;
+                return entry;
             el.AddFault(strWhat, (entry == null ? AllTexts.ERR_Entry_Missing : AllTexts.ERR_Entry_ResponseType) + " " + strName);
-            entry = null;
-            return false;
+            ok = false;
+            return null;
         }
 
         /// <summary>
@@ -252,25 +254,11 @@ namespace VeldaTro.Britenix.Portable.Library
                     // The column takes an entry with responses from a list, the row (not for old
                     // grids) an entry with an answer in the data, the weight one with a value too; a row
                     // already joined (tables made in the window) keeps its settings.
-                    Entry entry;
-                    if (!string.IsNullOrWhiteSpace(tc.StrColName))
-                    {
-                        ok &= CheckTableEntry(el, Pdp, strWhat, tc.StrColName, e => e.HasResponseFromList, out entry);
-                        if (entry != null)
-                            tc.EntryCol = entry;
-                    }
-                    if (!string.IsNullOrWhiteSpace(tc.StrRowName) && !tc.IsOldGrid)
-                    {
-                        ok &= CheckTableEntry(el, Pdp, strWhat, tc.StrRowName, e => e.HasAnswerInData, out entry);
-                        if (entry != null && tc.EntryRow != entry)
-                            tc.ChangeRowEntry(Pdp, entry);
-                    }
-                    if (!string.IsNullOrWhiteSpace(tc.StrWeight))
-                    {
-                        ok &= CheckTableEntry(el, Pdp, strWhat, tc.StrWeight, e => e.HasAnswerInData && e.HasResponseAsValue, out entry);
-                        if (entry != null)
-                            tc.EntryWeight = entry;
-                    }
+                    tc.EntryCol = CheckTableEntry(el, Pdp, strWhat, tc.StrColName, e => e.HasResponseFromList, ref ok) ?? tc.EntryCol;
+                    Entry entryRow = tc.IsOldGrid ? null : CheckTableEntry(el, Pdp, strWhat, tc.StrRowName, e => e.HasAnswerInData, ref ok);
+                    if (entryRow != null && tc.EntryRow != entryRow)
+                        tc.ChangeRowEntry(Pdp, entryRow);
+                    tc.EntryWeight = CheckTableEntry(el, Pdp, strWhat, tc.StrWeight, e => e.HasAnswerInData && e.HasResponseAsValue, ref ok) ?? tc.EntryWeight;
                 }
                 ok &= CheckFormats(el, Pdp, strWhat, tc.IsOverlay ? TableWhereFormat.Overlay : TableWhereFormat.Main, 0, tc.FsList);
                 if (tc.IsArithmetic && tc.TacArithmetic != null)
