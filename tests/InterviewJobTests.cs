@@ -38,6 +38,20 @@ namespace Britenix.Tests {
 		}
 
 		/// <summary>
+		/// An update of the file written in the driver's folder, its options set as InputUpdateData
+		/// sets them for the file chosen.
+		/// </summary>
+		static StartUpInputDetails Update(ProgramDriver d, string name, string contents, out string file) {
+			file = Path.Combine(d.Folder, name);
+			File.WriteAllText(file, contents);
+			InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
+			ifo.IsTestMode = false;
+			ifo.Diwt = DataInputWhereTo.ThisComputer;
+			ifo.StrInputFileName = file;
+			return Details(d, true);
+		}
+
+		/// <summary>
 		/// One interview as the window runs it: from the entry its load starts at, each answer kept
 		/// before moving on to the next entry asked; gives the entries asked with their answers, "!" after a refused one.
 		/// </summary>
@@ -78,14 +92,7 @@ namespace Britenix.Tests {
 		[Fact]
 		public void InputUpdateAddsRecordsToTheChosenDataFile() {
 			using (ProgramDriver d = new ProgramDriver()) {
-				string file = Path.Combine(d.Folder, "old.csv");
-				File.WriteAllText(file, "Serial,Q1,Q2,V1\r\n7,1,30,2\r\n");
-				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
-				// As InputUpdateData sets them for the file chosen.
-				ifo.IsTestMode = false;
-				ifo.Diwt = DataInputWhereTo.ThisComputer;
-				ifo.StrInputFileName = file;
-				StartUpInputDetails sdi = Details(d, true);
+				StartUpInputDetails sdi = Update(d, "old.csv", "Serial,Q1,Q2,V1\r\n7,1,30,2\r\n", out string file);
 				Assert.Equal("Q1=! Q1=2", Interview(new InputInterview(sdi), sdi, "", "2"));
 				Assert.True(sdi.ChangedData);
 				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "7,1,30,2", "8,2,,1" }, File.ReadAllLines(file));
@@ -95,12 +102,9 @@ namespace Britenix.Tests {
 		[Fact]
 		public void ATestAfterAnUpdateWritesItsOwnFile() {
 			using (ProgramDriver d = new ProgramDriver()) {
-				string file = Path.Combine(d.Folder, "old.csv");
-				File.WriteAllText(file, "Serial,Q1,Q2,V1\r\n7,1,30,2\r\n");
-				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
-				ifo.StrInputFileName = file;
-				StartUpInputDetails sdi = Details(d, true);
+				StartUpInputDetails sdi = Update(d, "old.csv", "Serial,Q1,Q2,V1\r\n7,1,30,2\r\n", out string file);
 				Interview(new InputInterview(sdi), sdi, "2");
+				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
 				ifo.IsTestMode = true;
 				ifo.Diwt = DataInputWhereTo.FTPServer;
 				sdi = Details(d, false);
@@ -131,15 +135,9 @@ namespace Britenix.Tests {
 		[Fact]
 		public void InputUpdateWritesAFixedFormatFileBackInTheProjectsLayout() {
 			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("Q B\nQ [Q1]", "C S 1L4\nQ B\nQ [Q1]"))) {
-				string file = Path.Combine(d.Folder, "old.asc");
-				File.WriteAllText(file, "0007     130\r\n");
-				InputFileOptions ifo = d.Field<ProjectDistinct>("pdMain").Pdp.ifo;
 				// As InputUpdateData sets them for an .asc file.
-				ifo.IsTestMode = false;
-				ifo.Diwt = DataInputWhereTo.ThisComputer;
-				ifo.Idft = InputDataFileType.FixedByte;
-				ifo.StrInputFileName = file;
-				StartUpInputDetails sdi = Details(d, true);
+				d.Field<ProjectDistinct>("pdMain").Pdp.ifo.Idft = InputDataFileType.FixedByte;
+				StartUpInputDetails sdi = Update(d, "old.asc", "0007     130\r\n", out string file);
 				Assert.Equal("Q1=2", Interview(new InputInterview(sdi), sdi, "2"));
 				Assert.True(sdi.ChangedData);
 				Assert.Equal(new[] { "0007     130", "0008     2" }, File.ReadAllLines(file));
