@@ -138,5 +138,27 @@ namespace Britenix.Tests {
 				Assert.Contains("* $Q1,", t[1]);
 			}
 		}
+
+		[Fact]
+		public void TablesLoadedFromAFileTakeAVariableNotStoredInTheDataAsTheirRow() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				// V1 is worked out by tests and has no place in the data (no L line).
+				ProjectDetailsPortable pdp = d.Field<ProjectDistinct>("pdMain").Pdp;
+				TablesDetailsClassic tdc = new TablesDetailsClassic { StrCreatorProject = pdp.ProjectName, Ftiut = FileTypeInUseTables.TablesClassic };
+				tdc.TcList.Add(new TableClassic(pdp, pdp.FindEntry("V1")) { StrName = "1", StrColName = "Q1" });
+				StringWriter qtf = new StringWriter();
+				QTFParsingClass.SaveToTablesFile(pdp, qtf, tdc);
+
+				TablesDetailsClassic read = new TablesDetailsClassic { StrFullPath = Path.Combine(d.Folder, "groups.qtf") };
+				EntryLog el = new EntryLog("load", read.StrFullPath);
+				QTFParsingClass.LoadFromTablesFile(pdp, el, new StringReader(qtf.ToString()), read);
+				// TablesFile.CheckClassicTables checks with a log of its own.
+				EntryLog check = new EntryLog("check", read.StrFullPath);
+				Assert.True(CheckTablesClass.CheckBuildTablesAll(check, pdp, read), string.Join("\n", check.Lines));
+				Assert.False(check.HasContents);
+				CreateSTP.SaveScriptAsString(el, Path.ChangeExtension(read.StrFullPath, ".stpx"), pdp, PurposeCLRun.Tables, read, out string script);
+				Assert.Contains("$V1 * $Q1,", script);
+			}
+		}
 	}
 }

@@ -89,6 +89,7 @@ namespace VeldaTro.Britenix.Program
         private void Tdc_EhReloadTablesRequested(object sender, EventArgs e)
         {
             TablesFile.LoadQTF(this, Pdp, psMain, false, tdc);
+            TablesFile.CheckClassicTables(this, Pdp, psMain, true, tdc);
         }
 
         private void Window_Closing(object sender, CancelEventArgs e)

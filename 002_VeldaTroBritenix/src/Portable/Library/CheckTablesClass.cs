@@ -251,14 +251,15 @@ namespace VeldaTro.Britenix.Portable.Library
                 string strWhat = AllTexts.INF_Table_Table + " " + tc.StrName;
                 if (!tc.IsSyntaxOrSpecial)
                 {
-                    // The column takes an entry with responses from a list, the row (not for old
-                    // grids) an entry with an answer in the data, the weight one with a value too; a row
-                    // already joined (tables made in the window) keeps its settings.
+                    // As in the tables window, the column takes an entry with responses from a list,
+                    // the row (not for old grids) one with responses from a list, a value or a text
+                    // answer, the weight one answered as a value; a row already joined (tables made in
+                    // the window) keeps its settings.
                     tc.EntryCol = CheckTableEntry(el, Pdp, strWhat, tc.StrColName, e => e.HasResponseFromList, ref ok) ?? tc.EntryCol;
-                    Entry entryRow = tc.IsOldGrid ? null : CheckTableEntry(el, Pdp, strWhat, tc.StrRowName, e => e.HasAnswerInData, ref ok);
+                    Entry entryRow = tc.IsOldGrid ? null : CheckTableEntry(el, Pdp, strWhat, tc.StrRowName, e => e.HasResponseFromList || e.HasResponseAsValue || e.AnswerType == AnswerType.TXT, ref ok);
                     if (entryRow != null && tc.EntryRow != entryRow)
                         tc.ChangeRowEntry(Pdp, entryRow);
-                    tc.EntryWeight = CheckTableEntry(el, Pdp, strWhat, tc.StrWeight, e => e.HasAnswerInData && e.HasResponseAsValue, ref ok) ?? tc.EntryWeight;
+                    tc.EntryWeight = CheckTableEntry(el, Pdp, strWhat, tc.StrWeight, e => e.HasResponseAsValue, ref ok) ?? tc.EntryWeight;
                 }
                 ok &= CheckFormats(el, Pdp, strWhat, tc.IsOverlay ? TableWhereFormat.Overlay : TableWhereFormat.Main, 0, tc.FsList);
                 if (tc.IsArithmetic && tc.TacArithmetic != null)
