@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Program;
 using Xunit;
@@ -15,10 +18,10 @@ namespace Britenix.Tests {
 	public class InterviewJobTests {
 		/// <summary>
 		/// The details DataInputData hands the window for the project's input options, after the
-		/// checks its callers make first (which build the filters' definitions).
+		/// checks its callers make first (which build the filters' definitions) unless the caller made them.
 		/// </summary>
-		static StartUpInputDetails Details(ProgramDriver d, bool update) {
-			foreach (string check in new[] { "HasNoEntries", "NeedsSaving", "NotFitForData" })
+		static StartUpInputDetails Details(ProgramDriver d, bool update, bool checks = true) {
+			foreach (string check in checks ? new[] { "HasNoEntries", "NeedsSaving", "NotFitForData" } : new string[0])
 				Assert.False((bool)typeof(Companion).GetMethod(check, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d.Main, null), check);
 			ProjectDistinct pd = d.Field<ProjectDistinct>("pdMain");
 			StartUpInputDetails sdi = new StartUpInputDetails {
@@ -129,6 +132,41 @@ namespace Britenix.Tests {
 				ii.StartRecord();
 				Assert.Equal("Value is empty", ii.KeepAnswer(2, ""));
 				Assert.Equal("", Interview(ii, sdi));
+			}
+		}
+
+		/// <summary>
+		/// Answers > Use input file on a package made as Answers > Make input file makes it, chosen
+		/// through the chooser's input button: the interview the window then runs asks Q1 and Q2 only.
+		/// </summary>
+		[Fact]
+		public void AnInputFileInUseAsksOnlyTheQuestions() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				ProjectDetailsPortable pdp = d.Field<ProjectDistinct>("pdMain").Pdp;
+				string data = Path.Combine(d.Folder, "in.csv");
+				pdp.ifo = new InputFileOptions { Diwt = DataInputWhereTo.ThisComputer, StrDataFileName = data };
+				pdp.SetTempValues();
+				string input = Path.Combine(d.Folder, "in.qpsmrinp");
+				Assert.True(CreateInput.CreateInputFile(pdp, input));
+				d.Keep.Add(typeof(FormProjectOpen));
+				Timer chooser = new Timer { Interval = 50 };
+				chooser.Tick += (s, e) => {
+					FormProjectOpen fpo = Application.OpenForms.OfType<FormProjectOpen>().FirstOrDefault(f => f.Visible);
+					if (fpo == null) return;
+					chooser.Stop();
+					Button open = (Button)typeof(FormProjectOpen).GetField("buttonOpenInput", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fpo);
+					fpo.BeginInvoke(new Action(() => open.PerformClick()));
+				};
+				chooser.Start();
+				// The handler goes as far as DataInputData, whose WPF window Mono can't load.
+				TargetInvocationException stop = Assert.Throws<TargetInvocationException>(() => FileJobTests.Answer(d, () => d.Click("MenuItemInputUse_Click"), input));
+				Assert.IsType<TypeLoadException>(stop.InnerException);
+				chooser.Dispose();
+				d.Keep.Remove(typeof(FormProjectOpen));
+				StartUpInputDetails sdi = Details(d, false, false);
+				Assert.Equal(FileTypeInUse.QPSMRinput, sdi.Pdp.ftiu);
+				Assert.Equal("Q1=1 Q2=45", Interview(new InputInterview(sdi), sdi, "1", "45"));
+				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "1,1,45,2" }, File.ReadAllLines(data));
 			}
 		}
 

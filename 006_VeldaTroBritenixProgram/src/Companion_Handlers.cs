@@ -698,7 +698,7 @@ namespace VeldaTro.Britenix.Program
         {
             if (!FileClose()) return;
             if (!ChooseAndOpenProject(true, false, false)) return;
-            if (pdMain.Pdp.ftiu == FileTypeInUse.QPSMRinput)
+            if (pdMain.Pdp.ftiu == FileTypeInUse.QPSMRinput && !NotFitForData())
                 DataInputData(pdMain.Pdp.ifo, false, DataInputMode.Add);
         }
 
