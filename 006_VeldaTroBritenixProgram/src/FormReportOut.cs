@@ -49,7 +49,7 @@ namespace VeldaTro.Britenix.Program
             for (int i = 0; i < pdp.Entries.Count; i++)
             {
                 Entry en = pdp.Entries[i];
-                sb.AppendLine(en.Name + "  [" + en.EntryType.ToString() + "]  " + en.Text);
+                sb.AppendLine(en.Name + "  [" + en.ToStringType() + "]  " + en.Text);
                 if (en is QueVarEntry qv)
                 {
                     if (qv.HasFiltersApplied)
