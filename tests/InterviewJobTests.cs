@@ -143,8 +143,7 @@ namespace Britenix.Tests {
 		public void AnInputFileInUseAsksOnlyTheQuestions() {
 			using (ProgramDriver d = new ProgramDriver()) {
 				ProjectDetailsPortable pdp = d.Field<ProjectDistinct>("pdMain").Pdp;
-				string data = Path.Combine(d.Folder, "in.csv");
-				pdp.ifo = new InputFileOptions { Diwt = DataInputWhereTo.ThisComputer, StrDataFileName = data };
+				pdp.ifo = new InputFileOptions { Diwt = DataInputWhereTo.FTPServer };
 				pdp.SetTempValues();
 				string input = Path.Combine(d.Folder, "in.qpsmrinp");
 				Assert.True(CreateInput.CreateInputFile(pdp, input));
@@ -166,7 +165,8 @@ namespace Britenix.Tests {
 				StartUpInputDetails sdi = Details(d, false, false);
 				Assert.Equal(FileTypeInUse.QPSMRinput, sdi.Pdp.ftiu);
 				Assert.Equal("Q1=1 Q2=45", Interview(new InputInterview(sdi), sdi, "1", "45"));
-				Assert.Equal(new[] { "Serial,Q1,Q2,V1", "1,1,45,2" }, File.ReadAllLines(data));
+				// A server package's data file is made next to the package.
+				Assert.Contains(Directory.GetFiles(d.Folder, "*.csv"), f => File.ReadAllLines(f).SequenceEqual(new[] { "Serial,Q1,Q2,V1", "1,1,45,2" }));
 			}
 		}
 

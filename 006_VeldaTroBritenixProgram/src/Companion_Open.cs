@@ -148,6 +148,7 @@ namespace VeldaTro.Britenix.Program
             if (!ok) return false;
             CompanionTools.CloseTheQDF(pdMain);
             pdMain.Pdp = Pdp;
+            GeneralProject.SetProjectFullPath(pdMain.Pdp, sFilePath);
             WatchProject();
             pdMain.ppiList = ppiList;
             pdMain.Pdp.ftiu = FileTypeInUse.QPSMRinput;
