@@ -170,22 +170,5 @@ namespace Britenix.Tests {
 				Assert.Contains("Variable (Multiple)", lines);
 			}
 		}
-
-		[Fact]
-		public void PrintQuestionnaireReportsEachTypeUnderOneName() {
-			using (ProgramDriver d = new ProgramDriver()) {
-				// Project > Print questionnaire behind its gate (3014), as ProjectQuestionnaire opens its report.
-				d.Keep.Add(typeof(FormReportOut));
-				ProjectDistinct pd = d.Field<ProjectDistinct>("pdMain");
-				ReportDetails ri = new ReportDetails { ClassObjectToReport = pd.Pdp, ExtraTypes = General.GetExtraTypes(), rt = ReportType.Questionnaire };
-				FormReportOut fro = null;
-				d.Run(() => { fro = new FormReportOut(d.Main, pd, ri); fro.Show(); });
-				string[] lines = Get<TextBox>(fro, "textBoxReport").Text.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-				d.Run(() => fro.Close());
-				Assert.Contains("Q1  [Question]  Gender", lines);
-				Assert.Contains("F1  [Filter]  Men only", lines);
-				Assert.Contains("V1  [Variable]  Groups", lines);
-			}
-		}
 	}
 }

@@ -67,6 +67,23 @@ namespace Britenix.Tests {
 			Assert.Empty(left);
 		}
 
+		/// <summary>Runs job, clicking the given button of the project chooser once it shows.</summary>
+		internal static void Choosing(ProgramDriver d, string button, Action job) {
+			d.Keep.Add(typeof(FormProjectOpen));
+			Timer chooser = new Timer { Interval = 50 };
+			chooser.Tick += (s, e) => {
+				FormProjectOpen fpo = Application.OpenForms.OfType<FormProjectOpen>().FirstOrDefault(f => f.Visible);
+				if (fpo == null) return;
+				chooser.Stop();
+				Button open = Private<Button>(fpo, button);
+				fpo.BeginInvoke(new Action(() => open.PerformClick()));
+			};
+			chooser.Start();
+			job();
+			chooser.Dispose();
+			d.Keep.Remove(typeof(FormProjectOpen));
+		}
+
 		static T Private<T>(object o, string field) => (T)o.GetType().GetField(field, Any).GetValue(o);
 
 		/// <summary>The lines of the log windows left open (kept through d.Keep), which are closed.</summary>
@@ -99,19 +116,7 @@ namespace Britenix.Tests {
 				// File > Open: the chooser's "open project" button and its file dialog.
 				string other = Path.Combine(d.Folder, "other.qdf");
 				File.WriteAllText(other, "C Q [OTHER] Other\nQ B\nQ [A1] Only one\nT S\nL 10L1\nR Yes\nR No\nQ E\nZ\n");
-				d.Keep.Add(typeof(FormProjectOpen));
-				Timer chooser = new Timer { Interval = 50 };
-				chooser.Tick += (s, e) => {
-					FormProjectOpen fpo = Application.OpenForms.OfType<FormProjectOpen>().FirstOrDefault(f => f.Visible);
-					if (fpo == null) return;
-					chooser.Stop();
-					Button open = Private<Button>(fpo, "buttonOpenProject");
-					fpo.BeginInvoke(new Action(() => open.PerformClick()));
-				};
-				chooser.Start();
-				Answer(d, () => d.Click("MenuFileOpen_Click"), other);
-				chooser.Dispose();
-				d.Keep.Remove(typeof(FormProjectOpen));
+				Choosing(d, "buttonOpenProject", () => Answer(d, () => d.Click("MenuFileOpen_Click"), other));
 				Assert.Equal(new[] { "A1" }, Names(d));
 				Assert.Equal(other, Pd(d).Pdp.FullPath);
 				Assert.Single(d.Field<ListView>("listViewEntries").Items.Cast<ListViewItem>());
@@ -461,6 +466,11 @@ namespace Britenix.Tests {
 				d.Run(() => fro.Close());
 				Assert.Contains("Gender", report);
 				Assert.Contains("Female", report);
+				// Each entry's type under the name the entry list gives it.
+				string[] lines = report.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+				Assert.Contains("Q1  [Question]  Gender", lines);
+				Assert.Contains("F1  [Filter]  Men only", lines);
+				Assert.Contains("V1  [Variable]  Groups", lines);
 
 				string cwd = Environment.CurrentDirectory;
 				Environment.CurrentDirectory = d.Folder;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Windows.Forms;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Program;
 using Xunit;
@@ -147,21 +146,10 @@ namespace Britenix.Tests {
 				pdp.SetTempValues();
 				string input = Path.Combine(d.Folder, "in.qpsmrinp");
 				Assert.True(CreateInput.CreateInputFile(pdp, input));
-				d.Keep.Add(typeof(FormProjectOpen));
-				Timer chooser = new Timer { Interval = 50 };
-				chooser.Tick += (s, e) => {
-					FormProjectOpen fpo = Application.OpenForms.OfType<FormProjectOpen>().FirstOrDefault(f => f.Visible);
-					if (fpo == null) return;
-					chooser.Stop();
-					Button open = (Button)typeof(FormProjectOpen).GetField("buttonOpenInput", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fpo);
-					fpo.BeginInvoke(new Action(() => open.PerformClick()));
-				};
-				chooser.Start();
 				// The handler goes as far as DataInputData, whose WPF window Mono can't load.
-				TargetInvocationException stop = Assert.Throws<TargetInvocationException>(() => FileJobTests.Answer(d, () => d.Click("MenuItemInputUse_Click"), input));
+				TargetInvocationException stop = null;
+				FileJobTests.Choosing(d, "buttonOpenInput", () => stop = Assert.Throws<TargetInvocationException>(() => FileJobTests.Answer(d, () => d.Click("MenuItemInputUse_Click"), input)));
 				Assert.IsType<TypeLoadException>(stop.InnerException);
-				chooser.Dispose();
-				d.Keep.Remove(typeof(FormProjectOpen));
 				StartUpInputDetails sdi = Details(d, false, false);
 				Assert.Equal(FileTypeInUse.QPSMRinput, sdi.Pdp.ftiu);
 				Assert.Equal("Q1=1 Q2=45", Interview(new InputInterview(sdi), sdi, "1", "45"));
