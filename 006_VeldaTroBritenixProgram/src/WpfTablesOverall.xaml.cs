@@ -88,6 +88,9 @@ namespace VeldaTro.Britenix.Program
 
         private void Tdc_EhReloadTablesRequested(object sender, EventArgs e)
         {
+            // The file's tables and global details replace those held, as a fresh load gives them.
+            tdc.TcList.Clear();
+            tdc.Tdg = new TablesDetailsGlobal { OutputTXT = tdc.Tdg.OutputTXT };
             TablesFile.LoadQTF(this, Pdp, psMain, false, tdc);
             TablesFile.CheckClassicTables(this, Pdp, psMain, true, tdc);
         }
