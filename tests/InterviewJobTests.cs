@@ -155,6 +155,10 @@ namespace Britenix.Tests {
 				Assert.Equal("Q1=1 Q2=45", Interview(new InputInterview(sdi), sdi, "1", "45"));
 				// A server package's data file is made next to the package.
 				Assert.Contains(Directory.GetFiles(d.Folder, "*.csv"), f => File.ReadAllLines(f).SequenceEqual(new[] { "Serial,Q1,Q2,V1", "1,1,45,2" }));
+				// The package is not the project's file: Project > Refresh clears the project as with no file, without reading the package.
+				d.Seen.Clear();
+				d.Click("MenuItemProjectRefresh_Click");
+				Assert.Empty(d.Seen);
 			}
 		}
 

@@ -148,7 +148,7 @@ namespace VeldaTro.Britenix.Program
             if (!ok) return false;
             CompanionTools.CloseTheQDF(pdMain);
             pdMain.Pdp = Pdp;
-            GeneralProject.SetProjectFullPath(pdMain.Pdp, sFilePath);
+            pdMain.Pdp.ProjectDirectory = Path.GetDirectoryName(Path.GetFullPath(sFilePath));
             WatchProject();
             pdMain.ppiList = ppiList;
             pdMain.Pdp.ftiu = FileTypeInUse.QPSMRinput;
