@@ -471,6 +471,8 @@ namespace Britenix.Tests {
 				Assert.Contains("Q1  [Question]  Gender", lines);
 				Assert.Contains("F1  [Filter]  Men only", lines);
 				Assert.Contains("V1  [Variable]  Groups", lines);
+				// Q2's filter under its type's first name, not an alias of the same value.
+				Assert.Contains("    QuestionTrue F1", lines);
 
 				string cwd = Environment.CurrentDirectory;
 				Environment.CurrentDirectory = d.Folder;
