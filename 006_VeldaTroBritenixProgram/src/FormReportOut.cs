@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using VeldaTro.Britenix.Portable.Library;
@@ -54,7 +53,7 @@ namespace VeldaTro.Britenix.Program
                 if (en is QueVarEntry qv)
                 {
                     if (qv.HasFiltersApplied)
-                        sb.AppendLine("    " + string.Join(", ", qv.FiltersApplied.BaseList.Select(b => typeof(FilterTypes).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => (FilterTypes)f.GetValue(null) == b.FilterType).Name + " " + b.BaseName)));
+                        sb.AppendLine("    " + string.Join(", ", qv.FiltersApplied.BaseList.Select(b => Entry.FirstDeclaredName(b.FilterType) + " " + b.BaseName)));
                     if (qv.ResponseList != null)
                         foreach (Response r in qv.ResponseList) sb.AppendLine("    " + r.ResponseNumber.ToString().PadLeft(4) + "  " + r.Text);
                 }

@@ -76,7 +76,15 @@ namespace VeldaTro.Britenix.Portable.Library {
 		/// its value, the one the project file is saved with (Enum.ToString may give any of them).
 		/// </summary>
 		public static string AnswerTypeName(AnswerType at) {
-			return typeof(AnswerType).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => (AnswerType)f.GetValue(null) == at).Name;
+			return FirstDeclaredName(at);
+		}
+
+		/// <summary>
+		/// The first declared of the names that share an enum value, as AnswerTypeName and the
+		/// printed filter types give them.
+		/// </summary>
+		public static string FirstDeclaredName<T>(T value) where T : Enum {
+			return typeof(T).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => f.GetValue(null).Equals(value)).Name;
 		}
 
 		public virtual int NumberOfResponses() { return 0; }
