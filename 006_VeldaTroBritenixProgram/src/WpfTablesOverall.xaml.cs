@@ -88,9 +88,11 @@ namespace VeldaTro.Britenix.Program
 
         private void Tdc_EhReloadTablesRequested(object sender, EventArgs e)
         {
-            // The file's tables and global details replace those held, as a fresh load gives them.
+            // The file's tables, title, creator and global details replace those held, as a fresh load gives them.
             tdc.TcList.Clear();
             tdc.Tdg = new TablesDetailsGlobal { OutputTXT = tdc.Tdg.OutputTXT };
+            tdc.StrGlobalName = null;
+            tdc.StrCreatorProject = null;
             TablesFile.LoadQTF(this, Pdp, psMain, false, tdc);
             TablesFile.CheckClassicTables(this, Pdp, psMain, true, tdc);
         }
