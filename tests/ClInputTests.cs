@@ -108,6 +108,15 @@ Z
 			Assert.Contains("Q1", text);
 			Assert.Contains("finish control,", text);
 		}
+
+		[Fact]
+		public void SaveCLDeclaresTheRecordLength() {
+			ProjectDistinct pd = new ProjectDistinct();
+			QDFParsingClass.LoadFromProjectFile(new EntryLog("test"), new StringReader("C Q [TEST] Record length\nC L 80\nQ B\nQ [Q1] Gender\nT S\nL 10L1\nR Male\nR Female\nQ E\nZ\n"), pd);
+			string file = Path.Combine(NewFolder(), "TEST.stpx");
+			HandleCreateSTP.SaveScriptAsString(new EntryLog("save", file), file, pd.Pdp, PurposeCLRun.ClRunTables, new TablesDetailsClassic(), out string script);
+			Assert.Contains("card characters 80,", script);
+		}
 		[Fact]
 		public void SampleIndexRecordsTheSampledSerials() {
 			string dir = NewFolder();

@@ -287,7 +287,7 @@ namespace VeldaTro.Britenix.Library
 						}
 						else
 						{
-							CLLineOut(sbWholeSTP, "card characters" + Pdp.RecordLength.ToString() + ",");
+							CLLineOut(sbWholeSTP, "card characters " + Pdp.RecordLength.ToString() + ",");
 						}
 					}
 
