@@ -103,6 +103,20 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void QdfKeepsTheRecordLengthOfBinaryDataAndTheCLWidth() {
+			ProjectDetailsPortable pdp = MakeProject().Pdp;
+			pdp.BinaryDataFormat = true;
+			pdp.NamesUpper = false;
+			pdp.MaxCharsCL = 100;
+			StringWriter sw = new StringWriter();
+			QDFParsingClass.SaveToProjectFile(sw, pdp, 0);
+			ProjectDistinct pdRead = new ProjectDistinct("tester");
+			QDFParsingClass.LoadFromProjectFile(new EntryLog("test"), new StringReader(sw.ToString()), pdRead);
+			Assert.Equal(80, pdRead.Pdp.RecordLength);
+			Assert.Equal(100, pdRead.Pdp.MaxCharsCL);
+		}
+
+		[Fact]
 		public void QpsmrprSavedAndReadBackHasTheSameEntries() {
 			// Fails fast here, rather than in the message box of LoadQPSMRpr, if the model types cannot be listed.
 			Assert.NotEmpty(General.GetExtraTypes());

@@ -2688,19 +2688,20 @@ namespace VeldaTro.Britenix.Library
                 // Only 3 is written, so a missing "C K" line reads back as the default digits.
                 if (Pdp.DigitsForCard == 3)
                     twQDF.WriteLine("C K " + Pdp.DigitsForCard.ToString());
-                // A record length of 80 is not written for binary data; every other positive
+                // A record length of 80 is not written for card data; every other positive
                 // length is written.
                 if (Pdp.RecordLength > 0)
-                    if (!Pdp.BinaryDataFormat || Pdp.RecordLength != 80)
+                    if (!Pdp.CardDataFormat || Pdp.RecordLength != 80)
                         twQDF.WriteLine("C L " + Pdp.RecordLength.ToString());
                 if (Pdp.MinimumToShow > 0)
                     twQDF.WriteLine("C M " + Pdp.MinimumToShow.ToString());
-                // The "C N" line is written only if some flag is set. When it is written,
-                // "(MCLC<n>)" is added unless the value is 250.
+                // The "C N" line is written only if some flag is set or the value is not 250. When
+                // it is written, "(MCLC<n>)" is added unless the value is 250.
                 if (Pdp.NamesUpper || Pdp.NoExportUnallocated || Pdp.NoExportEmpty || Pdp.NoScanBeforeSave ||
                     Pdp.IndividualForNew || Pdp.PasteAsMulti || Pdp.PreferTextTables || Pdp.TablesNoBOM || Pdp.ZeroFillResponses ||
                     Pdp.MultiFixedResponses || Pdp.ClassicInput || Pdp.AllowEmptyTexts || Pdp.IgnoreCarryForward || Pdp.IgnoreAmbiguous ||
-                    Pdp.IgnoreReject || Pdp.OldStyleLabelsSTP || Pdp.MarkerSep || Pdp.MaxCharsIdentifiers == 0)
+                    Pdp.IgnoreReject || Pdp.OldStyleLabelsSTP || Pdp.MarkerSep || Pdp.MaxCharsIdentifiers == 0 ||
+                    Pdp.UniText || Pdp.MaxCharsCL != 250)
                 {
                     string work = "C N";
                     if (Pdp.AllowEmptyTexts)
