@@ -130,6 +130,14 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void QpsmrprReadLeavesTheFileFree() {
+			string path = Path.Combine(Path.GetTempPath(), "britenix_project_free.qpsmrpr");
+			Assert.True(CompanionTools.SaveQPSMRpr(path, MakeProject()));
+			Assert.True(CompanionTools.LoadQPSMRpr(path, out ProjectDistinct _));
+			using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+		}
+
+		[Fact]
 		public void TripleSExportWritesEveryVariable() {
 			ProjectDistinct pd = MakeProject();
 			string path = Path.Combine(Path.GetTempPath(), "britenix_project_test.sss");

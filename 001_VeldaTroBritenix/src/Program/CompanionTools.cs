@@ -1196,7 +1196,7 @@ namespace VeldaTro.Britenix.Program
             {
                 fsSource = new FileStream(strFullName, FileMode.Open, FileAccess.Read);
                 gzsSource = new System.IO.Compression.GZipStream(fsSource, System.IO.Compression.CompressionMode.Decompress);
-                xmlrSource = System.Xml.XmlReader.Create(gzsSource);
+                xmlrSource = System.Xml.XmlReader.Create(gzsSource, new XmlReaderSettings { CloseInput = true });
                 XmlSerializer xsSource = new XmlSerializer(typeof(ProjectDetailsPortable), General.GetExtraTypes());
                 pdCheck.Pdp = (ProjectDetailsPortable)xsSource.Deserialize(xmlrSource);
                 pdCheck.Pdp.EntryLocsGlobalChanged();
@@ -1531,6 +1531,7 @@ namespace VeldaTro.Britenix.Program
                 catch (Exception exReadCode)
                 {
                     MessageBox.Show(exReadCode.Message + " " + exReadCode.InnerException.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return false;
                 }
                 msHeader = new MemoryStream(afh.DataSet);
                 gzsHeader = new GZipStream(msHeader, System.IO.Compression.CompressionMode.Decompress); 
