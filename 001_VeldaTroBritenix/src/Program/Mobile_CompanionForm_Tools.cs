@@ -351,12 +351,14 @@ namespace VeldaTro.Britenix.Program
                         {
                             Entry entry = drb.PdpForData.Entries[i];
                             // Telnum and Telnum_1 both map to TelNum, compared without regard to
-                            // case; if both are present, two TelNum columns are added and
-                            // DataTable.Columns.Add throws on the duplicate name.
+                            // case; if both are present, only the first one found is used.
                             if ((string.Compare(entry.Name, "Telnum", true) == 0)
                                 || (string.Compare(entry.Name, "Telnum_1", true) == 0))
                             {
-                                lisSampleFields.Add(new IntString(j, "TelNum"));
+                                if (!lisSampleFields.Exists(f => f.StrText == "TelNum"))
+                                {
+                                    lisSampleFields.Add(new IntString(j, "TelNum"));
+                                }
                             }
                             else if (string.Compare(entry.Name, "Telnum_2", true) == 0)
                             {
