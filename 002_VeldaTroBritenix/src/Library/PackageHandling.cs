@@ -39,7 +39,7 @@ namespace VeldaTro.Britenix.Library
 
             try
             {
-                using (var fileStream = new FileStream(sProjectToOpen, FileMode.Open))
+                using (var fileStream = new FileStream(sProjectToOpen, FileMode.Open, FileAccess.Read))
                 {
                     using (var archive = new ZipArchive(fileStream, ZipArchiveMode.Read))
                     {
@@ -189,7 +189,7 @@ namespace VeldaTro.Britenix.Library
             ifo = null;
             try
             {
-                using (var fileStream = new FileStream(sProjectToOpen, FileMode.Open))
+                using (var fileStream = new FileStream(sProjectToOpen, FileMode.Open, FileAccess.Read))
                 {
                     using (var archive = new ZipArchive(fileStream, ZipArchiveMode.Read))
                     {
