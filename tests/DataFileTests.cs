@@ -98,6 +98,15 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void Utf8FileLongerThanTheScanIsUtf8() {
+			// The scan of the first 1048576 bytes ends inside the last character.
+			string file = TempFile("long.csv");
+			File.WriteAllBytes(file, Encoding.UTF8.GetBytes("1,Zo\u00eb\r\n" + new string('a', 1048567) + "\u00e9"));
+			CheckEncoding.GetFileEncoding(file, out int _, out string _, out InputDataFileEncoding idfe);
+			Assert.Equal(InputDataFileEncoding.UTF8, idfe);
+		}
+
+		[Fact]
 		public void DefinitionsTestedAgainstRecords() {
 			ProjectDistinct pd = Project();
 			string file = TempFile("defs.csv");

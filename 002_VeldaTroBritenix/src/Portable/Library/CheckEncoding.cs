@@ -157,6 +157,27 @@ namespace VeldaTro.Britenix.Portable.Library
                 {
                     byte[] big_data = new byte[bytesToRead];
                     int big_len = fsCheck.Read(big_data, 0, bytesToRead);
+                    if (FileSize > big_len)
+                    {
+                        // A character cut at the end of the scanned block is left out of the test
+                        for (int k = 1; k <= 3 && k <= big_len; k++)
+                        {
+                            byte b = big_data[big_len - k];
+                            if (b >= 0xC0)
+                            {
+                                int need = b >= 0xF0 ? 4 : (b >= 0xE0 ? 3 : 2);
+                                if (need > k)
+                                {
+                                    big_len -= k;
+                                }
+                                break;
+                            }
+                            if (b < 0x80)
+                            {
+                                break;
+                            }
+                        }
+                    }
                     if (AreBytesUTF8(big_data, big_len, out bool allsmall))
                     {
                         // A buffer that is valid UTF-8 but has no byte above 127 leaves the UTF8
