@@ -27,9 +27,10 @@ namespace Britenix.Tests {
 		const string Home = "/home/britenix";
 		const string Header = "Serial,Q1,ZZZSEQ,ZZZDTS,ZZZTMS\n";
 
-		static string Project(string study, bool sftp) {
+		static string Project(string study, bool sftp, string folder = null) {
 			return "C Q [DL] Download test\nC X S " + study + "\nC I U " + (sftp ? "SSH%" : "")
-				+ Scramble.ScrambleText("localhost") + "%" + Scramble.ScrambleText("britenix") + "%" + Scramble.ScrambleTwo("britenix") + "\n"
+				+ Scramble.ScrambleText("localhost") + "%" + Scramble.ScrambleText("britenix") + "%" + Scramble.ScrambleTwo("britenix")
+				+ (folder == null ? "" : "%" + Scramble.ScrambleText(folder)) + "\n"
 				+ "Q B\nQ [Q1] Colour\nT S\nL 10L1\nR Red\nR Blue\nQ E\n"
 				+ "Q B\nQ [ZZZSEQ] Sequence\nT I\nL 11L4\nQ E\n"
 				+ "Q B\nQ [ZZZDTS] Date\nT Y\nL 15L10\nQ E\n"
@@ -122,6 +123,26 @@ namespace Britenix.Tests {
 		[RootFact]
 		public void DownloadsAllThenNewOverSftp() {
 			DownloadsAllThenNew(true);
+		}
+
+		[RootFact]
+		public void DownloadsFromTheSiteFolderOverSftp() {
+			StartServers();
+			string study = "DL" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+			// A site folder without a leading slash lies in the login directory, as upload makes it.
+			string site = Path.Combine(Home, "Data_" + study);
+			try {
+				Directory.CreateDirectory(site);
+				Sh("chown britenix:britenix '" + site + "'");
+				PutOnSite("Data_" + study + "/" + study + "_1.csv", "1,1,1,2026-12-01,10:00:00\n");
+				using (ProgramDriver d = new ProgramDriver(Project(study, true, "Data_" + study), "dl.qdf")) {
+					d.Click("MenuItemInputDownloadAll_Click");
+					Assert.Equal(new[] { study + "_1.csv" }, Directory.GetFiles(Path.Combine(d.Folder, "Download_" + study), "*.csv").Select(Path.GetFileName).ToArray());
+				}
+			}
+			finally {
+				Directory.Delete(site, true);
+			}
 		}
 	}
 }

@@ -40,8 +40,8 @@ namespace VeldaTro.Britenix.Portable.Library
                     return false;
                 }
             }
-            // SftpGetSiteList never returns null, even after an error, so the failure branch below
-            // is not reached by a connection error.
+            // SftpGetSiteList returns null after a connection error, so the failure branch below
+            // reports it.
             List<string> fileList = SftpGetSiteList(strExtension, strPurpose, strUrl, strUser, strPass, strFolder);
             if (fileList == null)
             {
@@ -64,9 +64,8 @@ namespace VeldaTro.Britenix.Portable.Library
         {
             try
             {
-                // A blank folder lists the login directory. A relative folder gets a leading slash
-                // and so becomes absolute from the server root, unlike the ./ paths used by upload
-                // and folder creation.
+                // A blank folder lists the login directory. A relative folder is listed from the
+                // login directory, like the ./ paths used by upload and folder creation.
                 string strDir = strFolder;
                 if (string.IsNullOrWhiteSpace(strFolder))
                 {
@@ -74,7 +73,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 }
                 else if (strFolder[0] != '/')
                 {
-                    strDir = "/" + strFolder;
+                    strDir = "./" + strFolder;
                 }
                 var directoryContent = client.ListDirectory(strDir);
                 foreach (var item in directoryContent)
@@ -133,7 +132,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 {
                     MessageBox.Show(e.InnerException.ToString(), AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
-                return files;
+                return null;
             }
             return files;
         }// end Sftp get list of files
@@ -283,9 +282,15 @@ namespace VeldaTro.Britenix.Portable.Library
                 using (var client = new SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
                     client.Connect();
-                    // The local file is created or truncated before the remote check. If the
-                    // remote file does not exist, an empty local file is left and true is still
-                    // returned.
+                    // The remote file is checked before the local file is created or truncated.
+                    // If the remote file does not exist, the local file is left as it was and
+                    // false is returned.
+                    if (!client.Exists(strFullFileFTP))
+                    {
+                        client.Disconnect();
+                        MessageBox.Show("SFTP file download failed: " + strFullFileFTP, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
+                        return false;
+                    }
                     FileStream fs1 = new FileStream(strFullFileLocal, FileMode.Create, FileAccess.Write);
                     if (fs1 != null)
                     {
