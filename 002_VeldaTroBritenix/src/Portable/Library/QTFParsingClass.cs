@@ -428,7 +428,7 @@ namespace VeldaTro.Britenix.Portable.Library
                         }
                         else
                         {
-                            tdcParse.Tdg.StrGlobalFooter = strNextLine.Remove(0, 6);
+                            tdcParse.Tdg.StrGlobalFooter = ParseGeneral.TextFromQDF(strNextLine.Remove(0, 6));
                         }
                     }
                     else if (strNextLine.Remove(0, 4).StartsWith("N"))
@@ -1173,8 +1173,8 @@ namespace VeldaTro.Britenix.Portable.Library
                         sb.Append(" R");
                     }
                     // The loader only treats "C A X X " as XTabML when it has a trailing space, so
-                    // with no flags this line, "C A X X", reads back as not matching.
-                    twQTF.WriteLine("C A X X" + sb.ToString());
+                    // with no flags a space is written after it.
+                    twQTF.WriteLine("C A X X" + (sb.Length > 0 ? sb.ToString() : " "));
                }
 
                 if (!string.IsNullOrWhiteSpace(tdcParse.StrCreatorProject))
