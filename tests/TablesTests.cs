@@ -55,6 +55,19 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void NewTableOfAValueRowListsItsValues() {
+			ProjectDetailsPortable pdp = Project();
+			QuestionEntry age = new QuestionEntry { Name = "AGE", Text = "Age", AnswerType = AnswerType.Integer, DataWidth = 2, DataRepeats = 1 };
+			TableClassic tc = new TableClassic(pdp, age);
+			Assert.Equal(100, tc.MaxRows);
+			Assert.Equal("RNA", tc.FsList.ToString());
+			// A table read from a file keeps the statistics only it was stored with.
+			TableClassic read = new TableClassic(TableClassicType.Standard) { StrRowName = "AGE" };
+			read.ChangeRowEntry(pdp, age);
+			Assert.True(read.IsStatsOnly);
+		}
+
+		[Fact]
 		public void SpreadOptionsRoundTripAsXml() {
 			SpreadOptionsSettings sos = new SpreadOptionsSettings { SizeLabel = 13, SpreadSingleSheet = true, StrFillColourLabel = "FF00FF00" };
 			XmlSerializer xs = new XmlSerializer(typeof(SpreadOptionsSettings));

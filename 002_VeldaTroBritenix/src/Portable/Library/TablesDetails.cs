@@ -1542,6 +1542,9 @@ namespace VeldaTro.Britenix.Portable.Library
                 this.MaxRows = 0;
                 return;
             }
+            // A table read from a file or the clipboard names its row before it has the entry; it
+            // keeps the rows it was stored with.
+            bool bWasValueOrText = this.IsRowAValueOrText || (this.EntryRow == null && !string.IsNullOrEmpty(this.StrRowName));
             this.EntryRow = entryRowNew;
             this.StrRowName = this.EntryRow.Name;
             bool bGridTable;
@@ -1619,7 +1622,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 // if the row is not yet a value nor text and this is not an overlay
                 // set rows as answers
-                if (!this.IsRowAValueOrText && !IsOverlay)
+                if (!bWasValueOrText && !IsOverlay)
                 {
                     // not an overlay that means this is new or has no rows
                     // hence a standard table
