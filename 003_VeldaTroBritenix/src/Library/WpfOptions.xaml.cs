@@ -340,7 +340,8 @@ namespace VeldaTro.Britenix.Library
 
 
         /// <summary>
-        /// Unlike the list font below, this size goes to the picker unscaled.
+        /// As with the list font below, this size is scaled by 72/96 before opening the picker,
+        /// so the picker gets the stored size in points.
         /// </summary>
         private void ButtonFontGeneralWpf_Click(object sender, RoutedEventArgs e)
         {
@@ -351,7 +352,7 @@ namespace VeldaTro.Britenix.Library
 
             try
             {
-                double sz = WpfHandleProjectSettings.GetFontSizeGeneralWpf(psNew);
+                double sz = WpfHandleProjectSettings.GetFontSizeGeneralWpf(psNew) * 72 / 96;
                 FontFamily fam = WpfHandleProjectSettings.GetFontFamilyGeneralWpf(psNew);
 
                 WpfFontPicker wfp = new WpfFontPicker(Pdp, psNew, fam, sz) { Owner = this };
@@ -392,7 +393,7 @@ namespace VeldaTro.Britenix.Library
 
             try
             {
-                // Scaled by 72/96 before opening the picker, so a stored 16 opens as 12. The size
+                // Scaled by 72/96 before opening the picker, so a stored 16 opens as 16. The size
                 // the picker returns is stored as is.
                 double sz = WpfHandleProjectSettings.GetFontSizeListViewWpf(psNew) * 72 / 96;
                 FontFamily fam = WpfHandleProjectSettings.GetFontFamilyListViewWpf(psNew);
