@@ -22,8 +22,8 @@ namespace VeldaTro.Britenix.Portable.Library
         public event EventHandler TimeClicked;
 
         /// <summary>
-        /// Backing value for the hour field; nothing here clamps it, so arrow keys or typed text
-        /// can push it below 0 or above 23.
+        /// Backing value for the hour field; StrHour and the arrow-key handler keep it within
+        /// 0 to 23.
         /// </summary>
         private int _hours { get; set; }
 
@@ -96,15 +96,14 @@ namespace VeldaTro.Britenix.Portable.Library
                     {
                         if (args.Key == Key.Up)
                         {
-                            // Changes only the backing field, so the bound TextBox is not
-                            // refreshed and TimeValueChanged is not raised; there is no
-                            // wrap-around.
-                            this._hours++;
+                            // Goes through StrHour so TimeValueChanged is raised; the hour wraps
+                            // from 23 to 0.
+                            this.StrHour = ((this._hours + 1) % 24).ToString();
                         }
 
                         if (args.Key == Key.Down)
                         {
-                            this._hours--;
+                            this.StrHour = ((this._hours + 23) % 24).ToString();
                         }
                     }
                     break;
@@ -112,12 +111,12 @@ namespace VeldaTro.Britenix.Portable.Library
                 case "min":
                     if (args.Key == Key.Up)
                     {
-                        this._mins++;
+                        this.StrMin = ((this._mins + 1) % 60).ToString();
                     }
 
                     if (args.Key == Key.Down)
                     {
-                        this._mins--;
+                        this.StrMin = ((this._mins + 59) % 60).ToString();
                     }
 
                     break;
@@ -125,15 +124,22 @@ namespace VeldaTro.Britenix.Portable.Library
                 case "sec":
                     if (args.Key == Key.Up)
                     {
-                        this._secs++;
+                        this.StrSec = ((this._secs + 1) % 60).ToString();
                     }
 
                     if (args.Key == Key.Down)
                     {
-                        this._secs--;
+                        this.StrSec = ((this._secs + 59) % 60).ToString();
                     }
 
                     break;
+            }
+
+            if (args.Key == Key.Up || args.Key == Key.Down)
+            {
+                this.strHours.GetBindingExpression(TextBox.TextProperty)?.UpdateTarget();
+                this.strMins.GetBindingExpression(TextBox.TextProperty)?.UpdateTarget();
+                this.strSecs.GetBindingExpression(TextBox.TextProperty)?.UpdateTarget();
             }
         }
 
@@ -151,14 +157,13 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 // Text that does not parse as an int, including an empty box after Clear, is
                 // ignored and the previous hour is kept.
-                if (int.TryParse(value, out int i))
+                if (int.TryParse(value, out int i) && i >= 0 && i <= 23)
                 {
                     if (this._hours != i)
                     {
                         this._hours = i;
-                        // Raised with no null check, so a handler must be subscribed before any
-                        // change arrives through the binding or through Value.
-                        this.TimeValueChanged(this, new EventArgs());
+                        // Raised only when a handler is subscribed.
+                        this.TimeValueChanged?.Invoke(this, new EventArgs());
                     }
                 }
             }
@@ -176,12 +181,12 @@ namespace VeldaTro.Britenix.Portable.Library
 
             set
             {
-                if (int.TryParse(value, out int i))
+                if (int.TryParse(value, out int i) && i >= 0 && i <= 59)
                 {
                     if (this._mins != i)
                     {
                         this._mins = i;
-                        this.TimeValueChanged(this, new EventArgs());
+                        this.TimeValueChanged?.Invoke(this, new EventArgs());
                     }
                 }
             }
@@ -199,12 +204,12 @@ namespace VeldaTro.Britenix.Portable.Library
 
             set
             {
-                if (int.TryParse(value, out int i))
+                if (int.TryParse(value, out int i) && i >= 0 && i <= 59)
                 {
                     if (this._secs != i)
                     {
                         this._secs = i;
-                        this.TimeValueChanged(this, new EventArgs());
+                        this.TimeValueChanged?.Invoke(this, new EventArgs());
                     }
                 }
             }
@@ -256,7 +261,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <param name="change">New state</param>
         public void CanEdit(bool change)
         {
-            // Only the text colour changes; the boxes still accept input whatever the state.
+            // The text colour follows the state, and input is blocked while not editable.
+            this.IsEnabled = change;
             if (!change)
             {
                 this.strHours.Foreground = new SolidColorBrush(Colors.Gray);
@@ -273,24 +279,24 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// TimeClicked is raised before the box is cleared, and with no null check. Clearing sets
+        /// TimeClicked, when subscribed, is raised before the box is cleared. Clearing sets
         /// the text to empty, which does not parse, so the stored hour stays as it was.
         /// </summary>
         private void BringFocusH_Click(object sender, MouseButtonEventArgs e)
         {
-            this.TimeClicked(this, new EventArgs());
+            this.TimeClicked?.Invoke(this, new EventArgs());
             this.strHours.Clear();
         }
 
         private void BringFocusM_Click(object sender, MouseButtonEventArgs e)
         {
-            this.TimeClicked(this, new EventArgs());
+            this.TimeClicked?.Invoke(this, new EventArgs());
             this.strMins.Clear();
         }
 
         private void BringFocusS_Click(object sender, MouseButtonEventArgs e)
         {
-            this.TimeClicked(this, new EventArgs());
+            this.TimeClicked?.Invoke(this, new EventArgs());
             this.strSecs.Clear();
         }
     }
