@@ -163,6 +163,20 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void ExcelNumbersAreWrittenWithADotUnderACommaDecimalCulture() {
+			DataTable dt = new DataTable("Scores");
+			dt.Columns.Add("Mean", typeof(double));
+			dt.Columns.Add("Typed", typeof(string));
+			dt.Rows.Add(1.5, "2,5");
+			string xlsx = Path.Combine(Path.GetTempPath(), "britenix_export_culture.xlsx");
+			System.Globalization.CultureInfo was = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try { Assert.Equal(1, VeldaTro.Britenix.Library.OpenXMLHandling.CreateExcelDocument(new VeldaTro.Britenix.Library.DataTableOptions { StringsToNumbers = true }, dt, xlsx)); }
+			finally { System.Threading.Thread.CurrentThread.CurrentCulture = was; }
+			Assert.Equal("Mean|Typed\n1.5|2.5", Sheet(xlsx));
+		}
+
+		[Fact]
 		public void ExportRequestGivenAtTheStartWritesBesideItsDataAndCloses() {
 			using (ProgramDriver d = Start(out string csv)) {
 				string project = Path.Combine(d.Folder, "survey.qdf");

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using MessageBox = System.Windows.Forms.MessageBox;
 using MessageBoxButton = System.Windows.Forms.MessageBoxButtons;
@@ -920,10 +921,9 @@ namespace VeldaTro.Britenix.Library
                         // written as text.
                         if (double.TryParse(strContent, out dCheck))
                         {
-                            // Round-tripping through double.ToString uses the current culture. A
-                            // comma-decimal culture would therefore write a comma into a numeric
-                            // cell, which the format does not accept.
-                            strContent = dCheck.ToString();
+                            // The value is written with the invariant culture, because the format
+                            // accepts only a dot as decimal separator in a numeric cell.
+                            strContent = dCheck.ToString(CultureInfo.InvariantCulture);
                             cell = MakeNumericCell(GetExcelCellName(colInt, rowInt), strContent);
                             contentRow.Append(cell);
                         }
@@ -950,7 +950,7 @@ namespace VeldaTro.Britenix.Library
                             // strContent is non-empty here because of the earlier check.
                             if (!(char.IsLetter(strContent[0])) && double.TryParse(strContent, out dCheck))
                             {
-                                strContent = dCheck.ToString();
+                                strContent = dCheck.ToString(CultureInfo.InvariantCulture);
                                 cell = MakeNumericCell(GetExcelCellName(colInt, rowInt), strContent);
                                 contentRow.Append(cell);
                             }
