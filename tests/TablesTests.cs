@@ -83,6 +83,19 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void BaseStatsStylesFollowTheWeightedDecimals() {
+			SpreadOptionsSettings sos = new SpreadOptionsSettings();
+			sos.Dps.WeightedFiguresDP.Add(1);
+			using (SpreadsheetDocument doc = VeldaTro.Britenix.Library.OpenXMLHandling.CreateExcelFile(TempFile("styles.xlsx"))) {
+				Stylesheet ss = doc.WorkbookPart.WorkbookStylesPart.Stylesheet;
+				VeldaTro.Britenix.Library.TableStyleIndices tsi = new VeldaTro.Britenix.Library.TableStyleIndices();
+				tsi.StylesFromOptionSettings(ss, sos);
+				CellFormat cf = (CellFormat)ss.CellFormats.ChildElements[tsi.IndexStyleSTATB[1][3]];
+				Assert.Equal("0.0", ss.NumberingFormats.Elements<NumberingFormat>().Single(n => n.NumberFormatId.Value == cf.NumberFormatId.Value).FormatCode.Value);
+			}
+		}
+
+		[Fact]
 		public void TablesCSVBecomesWorkbook() {
 			string csv = TempFile("tables.csv");
 			File.WriteAllLines(csv, new[] {

@@ -394,9 +394,9 @@ namespace VeldaTro.Britenix.Library
 		            IndexStyleNFPVNPCS.Add(new int[7]);
 		            IndexStyleNFPHNPCS.Add(new int[7]);
 	            }
-	            // STATB is sized by MeansDP while its element 0 uses the weighted-figures format.
-	            // The shading loop below writes only element 0 of STATB.
-	            for (int iStyle = 1; iStyle < Sos.Dps.MeansDP.Count; iStyle++)
+	            // STATB is sized by WeightedFiguresDP because it uses the weighted-figures format.
+	            // The shading loop below writes every element of STATB.
+	            for (int iStyle = 1; iStyle < Sos.Dps.WeightedFiguresDP.Count; iStyle++)
 	            {
 		            IndexStyleSTATB.Add(new int[7]);
 	            }
@@ -479,6 +479,8 @@ namespace VeldaTro.Britenix.Library
                     {
 			            IndexStyleNFW[iStyle][iIDC] = Estyles.AddOrGetOpenXMLStyle(xlStyleSheet, 
 				            new ExcelCellStyle(indexFontNormal, indexIDFillColor, listFormatWeightedFigures[iStyle], indexNumFrmGnlCentWrapCentCont));
+			            IndexStyleSTATB[iStyle][iIDC] = Estyles.AddOrGetOpenXMLStyle(xlStyleSheet, 
+				            new ExcelCellStyle(indexFontCONH, indexIDFillColor, listFormatWeightedFigures[iStyle], indexNumFrmGnlCentWrapCentCont));
 		            }
 
 					for (int iStyle = 1; iStyle < Sos.Dps.PercentagesDP.Count; iStyle++)

@@ -2067,7 +2067,7 @@ namespace VeldaTro.Britenix.Program
                 else
                 {
                     if (isBase)
-                        c.StyleIndex = (UInt32)Xti.Tsi.IndexStyleSTATB[dpw.StandardDeviationDP][(int)smfc];
+                        c.StyleIndex = (UInt32)Xti.Tsi.IndexStyleSTATB[dpw.WeightedFiguresDP][(int)smfc];
                     else if (isSD)
                         c.StyleIndex = (UInt32)Xti.Tsi.IndexStyleSTATD[dpw.StandardDeviationDP][(int)smfc];
                     else
