@@ -19,9 +19,7 @@ namespace VeldaTro.Britenix.Program
             // descends into a directory whose full name is exactly " "; in practice only the
             // starting directory is searched.
             List<string> filenames = SftpGetSiteList(strExtension, strPurpose, " ", strUrl, strUser, strPass);
-            // SftpGetSiteList returns an empty list rather than null when it fails, so this branch
-            // is not reached through that call; a connection failure shows its error and then
-            // reports a count of 0.
+            // SftpGetSiteList shows its error and returns null when it fails.
             if (filenames == null)
             {
                 MessageBox.Show(strPurpose + " SFTP site check failed", Portable.Library.AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
@@ -60,8 +58,8 @@ namespace VeldaTro.Britenix.Program
         }
 
         /// <summary>
-        /// On any exception the error is shown and the entries collected so far are returned,
-        /// possibly none. A caller cannot tell a failure from an empty site.
+        /// On any exception the error is shown and null is returned, so a caller can tell a
+        /// failure from an empty site.
         /// </summary>
         static internal List<string> SftpGetSiteList(string strExtension, string strPurpose, string strFolderSFTP, string strUrl, string strUser, string strPass)
         {
@@ -80,6 +78,7 @@ namespace VeldaTro.Britenix.Program
                 MessageBox.Show(strPurpose + Environment.NewLine + e.Message, Portable.Library.AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
                 if (e.InnerException != null)
                     MessageBox.Show(e.InnerException.ToString(), Portable.Library.AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
+                return null;
             }
             return lstSFTPfiles;
         }
@@ -189,16 +188,18 @@ namespace VeldaTro.Britenix.Program
                 using (var client = new Renci.SshNet.SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
                     client.Connect();
-                    // FileMode.Create empties any local file before the remote file is checked.
-                    // When the remote file is missing, the result is an empty local file and the
-                    // method still returns true.
+                    // The remote file is checked before FileMode.Create empties any local file.
+                    // When the remote file is missing, the local file is left as it is and the
+                    // method returns false.
+                    if (!client.Exists(strFileSFTP))
+                    {
+                        client.Disconnect();
+                        return false;
+                    }
                     FileStream fs = new FileStream(strFullFile, FileMode.Create, FileAccess.Write);
                     if (fs != null)
                     {
-                        if(client.Exists(strFileSFTP))
-                        {
-                            client.DownloadFile(strFileSFTP, fs);
-                        }
+                        client.DownloadFile(strFileSFTP, fs);
                         fs.Close();
                     }
                     client.Disconnect();
