@@ -40,7 +40,7 @@ namespace VeldaTro.Britenix.Program
         /// Converts one tables CSV into an xlsx workbook. The first line must be BE. Lines from
         /// JH/JF to EN are read in table blocks that run from TB to TE. Returns false when the file
         /// cannot be opened, is not a tables CSV, the log dialog is refused, or the workbook cannot
-        /// be created. Returns true after a cancel.
+        /// be created or written. Returns true after a cancel.
         /// </summary>
         public static bool ConvertCSV(Companion mainClass, ProjectSettings psMain, ProjectDetailsPortable Pdp, PurposeCLRun Pos, string strTablesCSVFile, TablesDetailsClassic tdc, BackgroundWorker BwConvertCSV, ref CLRunDetails CLRD)
         {
@@ -613,6 +613,15 @@ namespace VeldaTro.Britenix.Program
             catch (Exception e)
             {
                 MessageBox.Show(e.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                try
+                {
+                    HandleSpread.CloseCSV(SFD);
+                    XLTI.XlDocument.Close();
+                }
+                catch
+                {
+                }
+                return false;
             }
             finally
             {
