@@ -143,6 +143,7 @@ namespace VeldaTro.Britenix.Program
               {
                 bool testDuplicates = false;
                 colNameColumnIndex++;
+                string strOldName = tc.StrName;
                 if (isPasteSpecial)
                 {
                   tc.StrNewName = strTruncatedName + Portable.ExcelCellNames.GetExcelColumnName(colNameColumnIndex);
@@ -169,7 +170,7 @@ namespace VeldaTro.Britenix.Program
                   {
                     strTruncatedName = "_C_" + tableCount;
                     string truncatedColName = strTruncatedName + Portable.ExcelCellNames.GetExcelColumnName(colNameColumnIndex);
-                    dictNewNames.Add(tc.StrName.ToUpper(), truncatedColName);
+                    dictNewNames.Add(strOldName.ToUpper(), truncatedColName);
                     tc.StrName = truncatedColName;
                     tableCount++;
                     isTruncatedName = true;
@@ -206,7 +207,7 @@ namespace VeldaTro.Britenix.Program
                       {
                         strTruncatedName = "_C_" + tableCount;
                         string truncatedColName = strTruncatedName + Portable.ExcelCellNames.GetExcelColumnName(colNameColumnIndex);
-                        dictNewNames.Add(tc.StrName.ToUpper(), truncatedColName);
+                        dictNewNames[strOldName.ToUpper()] = truncatedColName;
                         tc.StrName = truncatedColName;
                         tableCount++;
                         isDuplicatedName = true;
