@@ -149,7 +149,7 @@ namespace VeldaTro.Britenix.Program
                         if ((dtOut == null) || (dtOut.Rows.Count <= 0) || (dtOut.Columns.Count <= 0))
                         { return; }
                     }
-                    catch (Exception ex) { MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+                    catch (Exception ex) { MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error); this.Cursor = localCursor; return; }
 
                     this.Cursor = localCursor;
 
