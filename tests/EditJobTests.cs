@@ -615,5 +615,17 @@ namespace Britenix.Tests {
 				Assert.Empty(ldc.ValidNumbers);
 			}
 		}
+
+		[Fact]
+		public void ChangeMarkersCancelledAfterTheOldMarkersWentMarksTheProjectChanged() {
+			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("R Male\nR Female", "R Male(a)\nR Female(b)"))) {
+				Select(d, 0);
+				// Not only removed but replaced (No), then the replacing cancelled: the old markers are gone.
+				Answer(d, "No", "Cancel");
+				d.Click("MenuItemEditChangeMarkers_Click");
+				Assert.Equal("Female", ((QueVarEntry)Pdp(d).Entries[0]).ResponseList[1].Text);
+				Assert.True(Pdp(d).HasChanged);
+			}
+		}
 	}
 }

@@ -178,12 +178,14 @@ namespace VeldaTro.Britenix.Program
 
 			if (MessageBox.Show(AllTexts.INF_Identifiers_Replace, AllTexts.INF_Banner_Information, MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.Cancel)
 			{
+				if (anyTooFewDetected) { CompanionTools.ProjectHasBeenChanged(pdMain, this); }
 				return;
 			}
 
 			DialogResult dr1 = MessageBox.Show(AllTexts.QUE_Labels_Restart, AllTexts.INF_Banner_Question, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 			if (dr1 == DialogResult.Cancel)
 			{
+				if (anyTooFewDetected) { CompanionTools.ProjectHasBeenChanged(pdMain, this); }
 				return;
 			}
 
