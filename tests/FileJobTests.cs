@@ -290,6 +290,22 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void LoadTripleSInCSVFormWithItsDataLeftOutListsTheQuestions() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				string xml = Path.Combine(d.Folder, "shop.xml");
+				File.WriteAllText(xml, TripleS.Replace("<record ident=\"A\">", "<record ident=\"A\" format=\"csv\">")
+					.Replace("start=\"5\" finish=\"5\"", "start=\"1\" finish=\"1\"").Replace("start=\"6\" finish=\"7\"", "start=\"2\" finish=\"2\""));
+				d.Click("MenuFileNew_Click");
+				d.Keep.Add(typeof(FormLog));
+				// The data file's dialog is cancelled.
+				Answer(d, () => d.Click("MenuFileLoadTripleS_Click"), xml);
+				Assert.Equal(new[] { "Q1", "Q2" }, Names(d));
+				Assert.Equal(2, d.Field<ListView>("listViewEntries").Items.Count);
+				Assert.True(Pd(d).Pdp.HasChanged);
+			}
+		}
+
+		[Fact]
 		public void SaveCLWritesTheScriptForTheDataFile() {
 			using (ProgramDriver d = new ProgramDriver()) {
 				string data = Path.Combine(d.Folder, "test.csv");

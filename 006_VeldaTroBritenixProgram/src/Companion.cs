@@ -254,6 +254,7 @@ namespace VeldaTro.Britenix.Program
           {
             this.Cursor = crsrWas;
             MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return false;
           }
         }
       }
@@ -405,8 +406,8 @@ namespace VeldaTro.Britenix.Program
               ofd.ValidateNames = true;
               ofd.RestoreDirectory = true;
               DialogResult drInput = ofd.ShowDialog();
-              if (drInput != DialogResult.OK)
-                return;
+              if (drInput == DialogResult.OK)
+              {
 
               String sFName = ofd.FileName;
               sfd.StrFullFileName = sFName;
@@ -440,6 +441,7 @@ namespace VeldaTro.Britenix.Program
               this.AddOwnedForm(frmDataView);
               frmDataView.Show();
               #endregion
+              }
               #endregion // Load data file, relevant to Entries just added
             }
 
