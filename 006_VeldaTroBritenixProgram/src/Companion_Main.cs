@@ -251,6 +251,9 @@ namespace VeldaTro.Britenix.Program
 			bwConvertCSV.ProgressChanged -= new ProgressChangedEventHandler(BwConvertCSV_ProgressChanged);
 			bwConvertCSV.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(BwConvertCSV_RunWorkerCompleted);
 			WpfP.Close();
+			if (e.Error != null)
+				System.Windows.Forms.MessageBox.Show(e.Error.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK,
+					MessageBoxIcon.Error);
 		}
 
 		private void BwConvertCSV_ProgressChanged(object sender, ProgressChangedEventArgs e)
