@@ -54,8 +54,8 @@ namespace Britenix.Tests {
 			Sh("bash '" + Path.Combine(dir, "tests/servers/start.sh") + "'");
 		}
 
-		static void PutOnSite(string name, string text) {
-			File.WriteAllText(Path.Combine(Home, name), Header + text);
+		static void PutOnSite(string name, string text, string header = Header) {
+			File.WriteAllText(Path.Combine(Home, name), header + text);
 			Sh("chown britenix:britenix '" + Path.Combine(Home, name) + "'");
 		}
 
@@ -142,6 +142,23 @@ namespace Britenix.Tests {
 			}
 			finally {
 				Directory.Delete(site, true);
+			}
+		}
+
+		[RootFact]
+		public void DownloadCountsTheRecordsOfADesignWithoutSequenceDateAndTime() {
+			StartServers();
+			string study = "DL" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+			string project = Project(study, false);
+			try {
+				PutOnSite(study + "_1.csv", "1,1\n2,2\n", "Serial,Q1\n");
+				using (ProgramDriver d = new ProgramDriver(project.Substring(0, project.IndexOf("Q B\nQ [ZZZSEQ]")) + "Z\n", "dl.qdf")) {
+					d.Click("MenuItemInputDownloadAll_Click");
+					Assert.Equal(new[] { "1|" + study + "_1.csv|2|2|0" }, FileList(d.Folder));
+				}
+			}
+			finally {
+				File.Delete(Path.Combine(Home, study + "_1.csv"));
 			}
 		}
 	}

@@ -394,7 +394,7 @@ namespace VeldaTro.Britenix.Program
                     {
                         FileNumber = dr[ddi.DcFile].GetIntFromDR(),
                         SerialNow = dr[ddi.DcSeri].GetLongFromDR(),
-                        SerialOriginal = dr[ddi.DcSequ].GetLongFromDR()
+                        SerialOriginal = (ddi.DcSequ < 0) ? dr[ddi.DcSeri].GetLongFromDR() : dr[ddi.DcSequ].GetLongFromDR()
                     };
                     // FileNumber indexes the count arrays, so it must lie between 0 and
                     // DfdList.Count. Any other value throws and ends the pass through the catch
@@ -433,7 +433,7 @@ namespace VeldaTro.Britenix.Program
         private static bool IsDuplicate(DownloadDataInfo ddi, DataRow dr1, DataRow dr2)
         {
             // Check for columns needed
-            if ((ddi.DcSequ == 0) || (ddi.DcDate == 0) || (ddi.DcTime == 0))
+            if ((ddi.DcSequ < 0) || (ddi.DcDate < 0) || (ddi.DcTime < 0))
             {
                 return false;
             }
