@@ -347,6 +347,10 @@ namespace VeldaTro.Britenix.Program
                             this.comboBoxContents.SelectedIndex = this.comboBoxContents.Items.Count - 1;
                         }
                     }
+                    if(this.comboBoxContents.SelectedIndex == 0)
+                    {
+                        this.dedNew.strFilterContents = null;
+                    }
                 }
                 catch(Exception ex)
                 {
