@@ -234,6 +234,34 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void CodingMergeBlankValueLeavesTheMainValueUnlessChosen() {
+			using (Job j = new Job()) {
+				ProgramDriver d = j.D;
+				string file = Write(d, "data.csv", Csv);
+				string merge = Write(d, "coding.csv", "Serial,Entry,Value\r\n1,Q2,\r\n3,Q2,50\r\n");
+				AnswerFiles(d, file, merge);
+				d.Keep.Add(typeof(FormDataMerge));
+				d.Run(() => {
+					FormDataMerge fdm = new FormDataMerge(d.Main, Pd(d));
+					d.Main.AddOwnedForm(fdm);
+					fdm.Show();
+				});
+				FormDataMerge form = Open<FormDataMerge>();
+				d.Run(() => Call(form, "buttonMergeOpen_Click"));
+				d.Keep.Add(typeof(FormLog));
+				Timer ok = new Timer { Interval = 50 };
+				ok.Tick += (s, e) => Application.OpenForms.OfType<FormLog>().Where(f => f.Modal).ToList().ForEach(f => f.DialogResult = DialogResult.OK);
+				ok.Start();
+				Answering.Add(ok);
+				d.Run(() => Call(form, "buttonMergeFileOpen_Click"));
+				// A coding merge adds to multi answers, which turns "Empty cells to remove existing contents" off.
+				Assert.False(Get<CheckBox>(form, "checkBoxMergeBlanks").Checked);
+				d.Run(() => Call(form, "buttonMergeDo_Click"));
+				Assert.Equal("1/1/25 2/2/ 3/1/50 4/1/30", Records(Get<DataRecordBlock>(form, "drb").DtModified));
+			}
+		}
+
+		[Fact]
 		public void WeightingMeetsTheTargets() {
 			using (Job j = new Job()) {
 				ProgramDriver d = j.D;

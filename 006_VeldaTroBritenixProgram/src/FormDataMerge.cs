@@ -1090,10 +1090,9 @@ namespace VeldaTro.Britenix.Program
                             mmList.Add( new MergeMulti( TypeOfMultiMerge.Clear, int.MinValue ) );
                         }
 
-                        else
+                        else if ( strCell == "1" )
                         {
-                            // A failed lookup leaves numResp at -1 and it is still added here,
-                            // because this branch never checks it.
+                            // Only a 1 is added here, as the response number for this column.
                             mmList.Add( new MergeMulti( TypeOfMultiMerge.Normal, numResp ) );
                         }
                     }
@@ -1713,7 +1712,7 @@ namespace VeldaTro.Britenix.Program
                             if ( nmv.nvmt == NewValueMergeType.EmptyValue )
                             {
                                 // Merge file cell is blank, user can save some time by replacing it
-                                if ( !checkBoxMergeBlanks.Checked )
+                                if ( checkBoxMergeBlanks.Checked )
                                 {
                                     dr[ mev.ColInMain ] = DBNull.Value;
                                 }
