@@ -331,6 +331,7 @@ namespace VeldaTro.Britenix.Program
             this.buttonAdd.Enabled = false;
 
             long countRecord = 0;
+            bool combineOK = true;
             this.doingPrepare = true;
             this.userControlFilterPrepare.Enabled = false;
 
@@ -400,6 +401,7 @@ namespace VeldaTro.Britenix.Program
                 }
                 catch (Exception ee)
                 {
+                    combineOK = false;
                     MessageBox.Show(ee.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 // The loading flag is cleared even when the inner copy failed, so a partly filled
@@ -409,6 +411,7 @@ namespace VeldaTro.Britenix.Program
             }
             catch (Exception ee)
             {
+                combineOK = false;
                 MessageBox.Show(ee.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             // On failure this shows how many rows were copied before the error.
@@ -416,7 +419,8 @@ namespace VeldaTro.Britenix.Program
 
             this.doingPrepare = false;
             this.userControlFilterPrepare.Enabled = true;
-            return true;
+            this.buttonAdd.Enabled = true;
+            return combineOK;
         }
 
         private void PrepareSaveAs()
@@ -510,6 +514,8 @@ namespace VeldaTro.Britenix.Program
             // the prepared data untouched.
             if (this.CombineIntoOneFile() == false)
             {
+                rdd.Dispose();
+                rdd = null;
                 return;
             }
 
