@@ -182,6 +182,33 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void DataViewSaveAndExitThatCannotSaveBackStillAsksBeforeClosing() {
+			using (Job j = new Job()) {
+				ProgramDriver d = j.D;
+				string file = Write(d, "data.csv", Csv);
+				AnswerFiles(d, file);
+				d.Keep.Add(typeof(FormDataView));
+				d.Run(() => {
+					InputWindowOptions iwo = new InputWindowOptions(new InputFileOptions(DataInputType.Quantum), false);
+					FormDataView fdv = new FormDataView(d.Main, Pd(d), iwo, null, false, DataGeneral.DataEditChecksNormal(false), false, false);
+					d.Main.AddOwnedForm(fdv);
+					fdv.Show();
+					fdv.FileToReadOpenDV(null);
+				});
+				FormDataView view = Open<FormDataView>();
+				DataRecordBlock drb = Get<DataRecordBlock>(view, "drb");
+				// Changed data that may not be saved back: Save and exit runs Save as (gated, 3023) and stays.
+				typeof(FormDataView).GetField("noSaveAllowed", Any).SetValue(view, true);
+				drb.HasBeenChanged = true;
+				d.Run(() => Call(view, "SaveAndExitToolStripMenuItem_Click"));
+				d.Seen.Clear();
+				d.Run(() => view.Close());
+				Assert.Contains(d.Seen, s => s.Contains(AllTexts.QUE_File_NotSaved));
+				drb.HasBeenChanged = false;
+			}
+		}
+
+		[Fact]
 		public void DataCheckFindsTheBadValue() {
 			using (Job j = new Job()) {
 				ProgramDriver d = j.D;

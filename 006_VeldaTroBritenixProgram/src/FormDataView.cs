@@ -824,6 +824,7 @@ namespace VeldaTro.Britenix.Program
 					if (noSaveAllowed)
 						{
 						DoSaveAs(DataSelected.Processed);
+						exitAfterSave = false;
 						return;
 						}
 
@@ -2269,6 +2270,7 @@ namespace VeldaTro.Britenix.Program
 				else if (HandleSpread.SaveDataToCSV (sfdSaving, CSVSaveType.ResponseTexts) < 0)
 					{
 					// No save
+					err = true;
 					MessageBox.Show(AllTexts.ERR_File_OpenUpdate + Environment.NewLine
 						+ sfdSaving.StrFullFileName, AllTexts.INF_Banner_Unable,
 						MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -2700,7 +2702,7 @@ namespace VeldaTro.Britenix.Program
 								if (double.TryParse(textValue, out doubleTemp))
 									{
 									// Format the numeric value and append
-									textValue = doubleTemp.ToString();
+									textValue = doubleTemp.ToString(System.Globalization.CultureInfo.InvariantCulture);
 									Cell c = OpenXMLHandling.MakeNumericCell(
 										ExcelCellNames.GetExcelCellName(indexCol + 1, (int)indexRow),
 										textValue);
@@ -2799,7 +2801,7 @@ namespace VeldaTro.Britenix.Program
 									if (double.TryParse(textValue, out doubleTemp))
 										{
 										// Format the numeric value
-										textValue = doubleTemp.ToString();
+										textValue = doubleTemp.ToString(System.Globalization.CultureInfo.InvariantCulture);
 										Cell c = OpenXMLHandling.MakeNumericCell(
 											ExcelCellNames.GetExcelCellName(indexCol + 1, (int)indexRow),
 											textValue);
