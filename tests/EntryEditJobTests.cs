@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
@@ -166,6 +168,32 @@ namespace Britenix.Tests {
 				});
 				FormToolResponseInput t = Application.OpenForms.OfType<FormToolResponseInput>().Single();
 				Assert.Equal("F1", Get<TextBox>(t, "textBoxFilter").Text);
+			}
+		}
+
+		[Fact]
+		public void LeftFromAnUntouchedNewEntryGoesToTheEntryBeforeIt() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				Select(d, 0, 1, 2, 3);
+				d.Keep.Add(typeof(FormEntryUpdate));
+				FormEntryUpdate.EntryUpdateInfo eui = new FormEntryUpdate.EntryUpdateInfo();
+				FormEntryUpdate f = null;
+				Action<string> go = name => typeof(FormEntryUpdate).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, null);
+				d.Run(() => {
+					Call(d, "SetSelectedList", true);
+					f = new FormEntryUpdate(d.Main, d.Field<ProjectDistinct>("pdMain"), eui, false, false);
+					d.Main.AddOwnedForm(f);
+					f.Show();
+					go("EntryUpdateRight");
+					go("EntryUpdateRight");
+					go("EntryUpdateRight");
+				});
+				// V1, last on the list, stands for an entry the window's (licensed) Insert has just added.
+				eui.euib.NewThisEntry = true;
+				d.Run(() => go("EntryUpdateLeft"));
+				Assert.Equal("Q1 F1 Q2", Names(d));
+				Assert.Equal("Q2", eui.euib.EntryShowing.Name);
+				d.Run(() => f.Close());
 			}
 		}
 

@@ -2276,10 +2276,10 @@ namespace VeldaTro.Britenix.Program
                     try
                     {
                         if (at > 0) { pdMain.Pdp.RemoveEntryBase1(at); }
-                        // Pre-decrementing turns the base-1 position into the base-0 index and
-                        // also points listInfoBase1 at the previous item. For example,
-                        // listInfoBase1 4 removes index 3 and leaves 3.
-                        if (entryIsOnList) { elic.RemoveAt(--listInfoBase1); }
+                        // The base-1 position is turned into the base-0 index. listInfoBase1 is
+                        // left as it is, so Left then steps to the previous item. For example,
+                        // listInfoBase1 4 removes index 3 and Left goes to 3.
+                        if (entryIsOnList) { elic.RemoveAt(listInfoBase1 - 1); }
                     }
                     catch { }
                     CompanionTools.ProjectHasBeenChanged(pdMain, this);
@@ -2345,7 +2345,7 @@ namespace VeldaTro.Britenix.Program
                         EntryUpdateEntryChange();
                         return true;
                     }
-                    return true;
+                    return false;
                 }
 
                 log = new EntryLog(AllTexts.INF_Log_Inspect, eui.euib.EntryShowing.Name);
