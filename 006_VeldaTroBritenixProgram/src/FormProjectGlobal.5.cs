@@ -290,6 +290,7 @@ namespace VeldaTro.Britenix.Program
 						this.pdNewGlobal.Pdp.StrDownloadURL=Scramble.ScrambleText(strCheckIt);
 						this.pdNewGlobal.Pdp.StrDownloadUser=Scramble.ScrambleText(strUser);
 						this.pdNewGlobal.Pdp.StrDownloadPassword=Scramble.ScrambleTwo(strPassword);
+						this.pdNewGlobal.Pdp.StrDownloadFolder=Scramble.ScrambleText(strFolder.Replace('\\','/'));
 						if (string.IsNullOrWhiteSpace(this.pdNewGlobal.Pdp.StrDownloadURL) ||
 							string.IsNullOrWhiteSpace(this.pdNewGlobal.Pdp.StrDownloadUser) ||
 							string.IsNullOrWhiteSpace(this.pdNewGlobal.Pdp.StrDownloadPassword)) {
