@@ -490,7 +490,8 @@ namespace VeldaTro.Britenix.Program
             bool changes = false;
             try
             {
-                // Columns are renamed one at a time in index order. If a rename throws partway
+                // Changed Columns first get temporary unique names and then their new names, so
+                // names swapped between Columns do not clash. If a rename throws partway
                 // through, the earlier renames stay on the Table and the dialog stays open.
                 for (int i = 0; i < numberOfColumns; i += 1)
                 {
@@ -499,6 +500,13 @@ namespace VeldaTro.Britenix.Program
                     if ((newNames[i] != null) && (newNames[i] != "") && (newNames[i] != oldNames[i]))
                     {
                         changes = true;
+                        dt.Columns[i].ColumnName = Guid.NewGuid().ToString("N");
+                    }
+                }
+                for (int i = 0; i < numberOfColumns; i += 1)
+                {
+                    if ((newNames[i] != null) && (newNames[i] != "") && (newNames[i] != oldNames[i]))
+                    {
                         dt.Columns[i].ColumnName = newNames[i];
                     }
                 }
