@@ -904,6 +904,8 @@ namespace VeldaTro.Britenix.Program
                 {
                     return;
                 }
+
+                SetDisplay();
             }
             else if (radioButtonRRoutingText.Checked)
             {
