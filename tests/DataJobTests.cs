@@ -321,6 +321,36 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void WeightSaveStaysOpenWhenAllDoneIsNotConfirmed() {
+			using (Job j = new Job()) {
+				ProgramDriver d = j.D;
+				d.Keep.Add(typeof(FormWeighting));
+				d.Keep.Add(typeof(FormWeightSave));
+				FormWeighting fw = null;
+				d.Run(() => {
+					fw = new FormWeighting(d.Main, Pd(d));
+					d.Main.AddOwnedForm(fw);
+					fw.Show();
+				});
+				typeof(FormWeighting).GetField("fssTargets", Any).SetValue(fw, FormWeighting.FileSavedStatus.Changed);
+				FormWeightSave fws = null;
+				d.Run(() => {
+					fws = new FormWeightSave(d.Main, Pd(d), fw) { Owner = fw };
+					fws.Show();
+				});
+				// All done with the targets unsaved: the question is closed without Yes, so no result is set.
+				d.Run(() => Get<Button>(fws, "buttonOK").PerformClick());
+				Assert.Contains(d.Seen, s => s.Contains(AllTexts.QUE_Project_Reopen));
+				Assert.Equal(DialogResult.None, fws.DialogResult);
+				d.Run(() => fws.Close());
+				// Nothing left to save, so the weighting window closes without asking.
+				typeof(FormWeighting).GetField("fssTargets", Any).SetValue(fw, FormWeighting.FileSavedStatus.NoChanges);
+				d.Run(() => fw.Close());
+				Assert.True(fw.IsDisposed);
+			}
+		}
+
+		[Fact]
 		public void CombineWritesTheRecordsOfBothFiles() {
 			using (Job j = new Job()) {
 				ProgramDriver d = j.D;

@@ -485,7 +485,7 @@ namespace VeldaTro.Britenix.Program
             // buttonOK
             // 
             this.buttonOK.Anchor = AnchorStyles.Bottom;
-            this.buttonOK.DialogResult = DialogResult.OK;
+            this.buttonOK.DialogResult = DialogResult.None;
             this.buttonOK.FlatStyle = FlatStyle.System;
             this.helpProviderCompanion.SetHelpKeyword((Control)this.buttonOK, "context_weight_save.html");
             this.helpProviderCompanion.SetHelpNavigator((Control)this.buttonOK, HelpNavigator.Topic);
