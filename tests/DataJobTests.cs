@@ -321,6 +321,39 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void WeightTargetsCancelPutsBackTheTargetsOfTheWeighting() {
+			using (Job j = new Job()) {
+				ProgramDriver d = j.D;
+				d.Keep.Add(typeof(FormWeighting));
+				d.Keep.Add(typeof(FormWeightTargets));
+				FormWeighting fw = null;
+				d.Run(() => {
+					fw = new FormWeighting(d.Main, Pd(d));
+					d.Main.AddOwnedForm(fw);
+					fw.Show();
+				});
+				FormWeighting.WeightTargetEntries wte = Get<FormWeighting.WeightTargetEntries>(fw, "wte");
+				FormWeightTargets ft = null;
+				d.Run(() => {
+					ft = new FormWeightTargets(d.Main, Pd(d), fw, wte) { Owner = fw };
+					ft.Show();
+				});
+				// The Total row is set to Target, then the dialog is cancelled.
+				d.Run(() => {
+					Get<ListView>(ft, "listViewWeight").Items[0].Selected = true;
+					Get<RadioButton>(ft, "radioButtonTarget").Checked = true;
+				});
+				Assert.Equal(TargetUsage.Target, wte.wtc[0].tu);
+				d.Run(() => Call(ft, "ButtonCancel_Click"));
+				Assert.Equal(TargetUsage.Ignore, Get<FormWeighting.WeightTargetEntries>(fw, "wte").wtc[0].tu);
+				// Nothing left to save, so the weighting window closes without asking.
+				typeof(FormWeighting).GetField("fssTargets", Any).SetValue(fw, FormWeighting.FileSavedStatus.NoChanges);
+				d.Run(() => fw.Close());
+				Assert.True(fw.IsDisposed);
+			}
+		}
+
+		[Fact]
 		public void WeightSaveStaysOpenWhenAllDoneIsNotConfirmed() {
 			using (Job j = new Job()) {
 				ProgramDriver d = j.D;

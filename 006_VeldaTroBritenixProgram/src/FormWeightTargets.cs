@@ -128,7 +128,7 @@ namespace VeldaTro.Britenix.Program {
 
             // restor the current targets from the kept values
 
-            this.wte = this.wteKeep.Clone();
+            RestoreKeptTargets();
 
             ShowList(false);
             ShowTargetSettings();
@@ -151,10 +151,18 @@ namespace VeldaTro.Britenix.Program {
 
             // restore the current targets from the kept values
 
-            this.wte = this.wteKeep.Clone();
+            RestoreKeptTargets();
             this.DialogResult = DialogResult.Cancel;
             Close();
 
+        }
+
+        private void RestoreKeptTargets() {
+            FormWeighting.WeightTargetEntries wteCopy = this.wteKeep.Clone();
+            this.wte.wtc.Clear();
+            foreach (FormWeighting.WeightTarget wt in wteCopy.wtc) {
+                this.wte.wtc.Add(wt);
+            }
         }
 
         private void buttonSave_Click(object sender, EventArgs e) {
@@ -1161,7 +1169,6 @@ namespace VeldaTro.Britenix.Program {
                 if (hasFix) {
                     if (wt.MaxEfficiency != fixIsTrue) {
                         allFixSame = false;
-                        break;
                     }
                 } else {
                     fixIsTrue = wt.MaxEfficiency;
@@ -1176,7 +1183,6 @@ namespace VeldaTro.Britenix.Program {
                 } else if (hasPriority) {
                     if (wt.Priority != keptPriority) {
                         allPrioritySame = false;
-                        break;
                     }
                 } else if (!double.IsNaN(wt.Priority)) {
                     keptPriority = wt.Priority;
@@ -1251,7 +1257,6 @@ namespace VeldaTro.Britenix.Program {
                     if (firstValue) {
                         if (wt.TargetValue != keptValue) {
                             allSame = false;
-                            break;
                         }
                     } else if (!double.IsNaN(wt.TargetValue)) {
                         keptValue = wt.TargetValue;
@@ -1261,7 +1266,6 @@ namespace VeldaTro.Britenix.Program {
                         if (firstBase) {
                             if (wt.PercentageBase != keptBase) {
                                 baseSame = false;
-                                break;
                             }
                         } else {
                             keptBase = wt.PercentageBase;
