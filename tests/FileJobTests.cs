@@ -265,6 +265,22 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void LoadTripleSSpreadMultipleMatchesACodeInAnySubfield() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				string xml = Path.Combine(d.Folder, "shop.xml");
+				File.WriteAllText(xml, TripleS.Replace("</record>", "<variable ident=\"3\" type=\"multiple\">\n<name>Q3</name>\n<label>Brands</label>\n"
+					+ "<position start=\"8\" finish=\"17\"/>\n<spread subfields=\"2\" width=\"5\"/>\n"
+					+ "<values>\n<value code=\"1\">Alpha</value>\n<value code=\"2\">Beta</value>\n</values>\n</variable>\n</record>"));
+				d.Click("MenuFileNew_Click");
+				Answer(d, () => d.Click("MenuFileLoadTripleS_Click"), xml);
+
+				VariableEntry v = Pd(d).Pdp.Entries.OfType<VariableEntry>().Single(e => e.Name == "V_Q3");
+				// Beta is answered when either subfield holds code 2.
+				Assert.Equal("$'Q3_1'/2 + $'Q3_2'/2", ((VariableResponse)v.ResponseList[1]).dtc.ToString());
+			}
+		}
+
+		[Fact]
 		public void LoadTripleSInCSVFormAlsoReadsItsData() {
 			using (ProgramDriver d = new ProgramDriver()) {
 				string xml = Path.Combine(d.Folder, "shop.xml"), csv = Path.Combine(d.Folder, "shop.csv");

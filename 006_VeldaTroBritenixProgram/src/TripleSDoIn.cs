@@ -1231,17 +1231,17 @@ namespace VeldaTro.Britenix.Program
                                                 {
                                                     if (i > 1)
                                                     {
-                                                        // Each response condition is built as an And chain,
+                                                        // Each response condition is built as an Or chain,
                                                         // with one equality test per subfield, such as "Q_1
-                                                        // = v And Q_2 = v".
-                                                        rr.dtc.Add(new DefTest(DefTestTypes.And));
+                                                        // = v Or Q_2 = v".
+                                                        rr.dtc.Add(new DefTest(DefTestTypes.Or));
                                                     }
 
                                                     if (strTripleSFormat == "literal")
                                                     {
-                                                        // The literal branch tests question.Name rather than
-                                                        // the per-subfield name used in the numeric branch.
-                                                        DefTestCharacter dtl = new DefTestCharacter(question.Name, false, l.Literal);
+                                                        // The literal branch tests the same per-subfield
+                                                        // name as the numeric branch.
+                                                        DefTestCharacter dtl = new DefTestCharacter(question.Name + "_" + i.ToString(), false, l.Literal);
                                                         rr.dtc.Add(dtl);
                                                     }
                                                     else
@@ -1460,7 +1460,7 @@ namespace VeldaTro.Britenix.Program
                                         while (curMax > lastval)
                                         {
                                             // Logically you could recover a non-CSV multicode from damaged files in this manner, but - I don't.
-                                            if (lastval > intMaxWidth)
+                                            if (lastval > intMaxWidth && (sfd.CftSpread != CSVFileType.Triples))
                                             {
                                                 break;
                                             }
@@ -1555,7 +1555,7 @@ namespace VeldaTro.Britenix.Program
                                             }
                                         }
                                         
-                                        if (double.TryParse(strRangeLow, NumberStyles.Float, NumberFormatInfo.CurrentInfo, out double dbl))
+                                        if (double.TryParse(strRangeLow, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out double dbl))
                                         {
                                             
                                             dbl = Math.Round(dbl);
@@ -1576,7 +1576,7 @@ namespace VeldaTro.Britenix.Program
                                             }
                                         }
                                         
-                                        if (double.TryParse(strRangeHigh, NumberStyles.Float, NumberFormatInfo.CurrentInfo, out double dbl))
+                                        if (double.TryParse(strRangeHigh, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out double dbl))
                                         {
                                             dbl = Math.Round(dbl);
                                             if (dbl >= Int32.MinValue && dbl <= Int32.MaxValue)

@@ -1302,7 +1302,7 @@ public class TripleSDo
 							{
 								questionEntry.DataWidth = rangeFrom.Length;
 							}
-							if (double.TryParse(rangeFrom, NumberStyles.Float, NumberFormatInfo.CurrentInfo, out var low))
+							if (double.TryParse(rangeFrom, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out var low))
 							{
 								low = Math.Round(low);
 								if (low >= -2147483648.0 && low <= 2147483647.0)
@@ -1317,7 +1317,7 @@ public class TripleSDo
 							{
 								questionEntry.DataWidth = rangeTo.Length;
 							}
-							if (double.TryParse(rangeTo, NumberStyles.Float, NumberFormatInfo.CurrentInfo, out var high))
+							if (double.TryParse(rangeTo, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out var high))
 							{
 								high = Math.Round(high);
 								if (high >= -2147483648.0 && high <= 2147483647.0)
