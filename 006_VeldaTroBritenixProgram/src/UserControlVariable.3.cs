@@ -217,6 +217,11 @@ namespace VeldaTro.Britenix.Program
                         this.labelRepeats.Visible = false;
                         this.textBoxRepeats.Visible = false;
                     }
+                    else
+                    {
+                        this.labelRepeats.Visible = true;
+                        this.textBoxRepeats.Visible = true;
+                    }
                 }
 
                 if ((entryPart == EntryParts.Undefined) || (entryPart == EntryParts.DataDetailsDecimals))
