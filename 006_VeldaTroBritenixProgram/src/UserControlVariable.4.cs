@@ -504,7 +504,7 @@ namespace VeldaTro.Britenix.Program
 			{
 				EntryUpdateVariable(EntryParts.ResponsesOnly);
 				EntryUpdateShowVariable(EntryParts.ResponsesOnly, true, true);
-				CompanionTools.EntryHasBeenChanged(this.pdMain, eui.formOwner, eui.euib.QeShowing);
+				CompanionTools.EntryHasBeenChanged(this.pdMain, eui.formOwner, eui.euib.VeShowing);
 			}
 			catch (Exception eT)
 			{
