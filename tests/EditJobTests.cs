@@ -225,6 +225,24 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void UpdateListsAVariableResponseThatHasNoTestYet() {
+			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("V E\n", "R Others\nV E\n"))) {
+				Select(d, 3);
+				d.Keep.Add(typeof(FormEntryUpdate));
+				FormEntryUpdate f = null;
+				d.Run(() => {
+					Call(d, "SetSelectedList", true);
+					f = new FormEntryUpdate(d.Main, d.Field<ProjectDistinct>("pdMain"), new FormEntryUpdate.EntryUpdateInfo(), false, false);
+					f.Show();
+				});
+				UserControl uc = Get<UserControl>(f, "usercontrolV");
+				Assert.Equal(3, Get<ListView>(uc, "listViewVariableResponsesFull").Items.Count);
+				d.Keep.Clear();
+				d.Run(() => f.Close());
+			}
+		}
+
+		[Fact]
 		public void EntryChangesBehindTheLicenceGateShowItsMessageAndChangeNothing() {
 			using (ProgramDriver d = new ProgramDriver()) {
 				Select(d, 1);

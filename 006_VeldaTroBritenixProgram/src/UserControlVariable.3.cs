@@ -716,7 +716,7 @@ namespace VeldaTro.Britenix.Program
             lviToChange.SubItems.Add(((Response)vr).Text);
             lviToChange.SubItems.Add(((Response)vr).ScoreAsText);
             lviToChange.SubItems.Add(CompanionTools.ResponseAnalysisSettingsAsText(vr, false));
-            lviToChange.SubItems.Add(vr.dtc.ToStringSpaced());
+            lviToChange.SubItems.Add(vr.dtc?.ToStringSpaced() ?? string.Empty);
 
             // For highlight ;
 

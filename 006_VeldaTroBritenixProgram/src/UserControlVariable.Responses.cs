@@ -41,7 +41,7 @@ namespace VeldaTro.Britenix.Program
 			lviToChange.SubItems.Add(vr.Text);                                      // Second column to be ridealonged in Details screen
 			lviToChange.SubItems.Add(vr.ScoreAsText);								// Third column to be ridealonged in Details screen
 			lviToChange.SubItems.Add(CompanionTools.ResponseAnalysisSettingsAsText(vr, false));
-			lviToChange.SubItems.Add(vr.dtc.ToStringSpaced());
+			lviToChange.SubItems.Add(vr.dtc?.ToStringSpaced() ?? string.Empty);
 		}
 
 		internal void ClearVResponsesSelected(bool clearFromList = true)
