@@ -60,6 +60,46 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void CreateSampleReleasesTheDataFileWhenTheSaveIsCancelled() {
+			using (ProgramDriver d = new ProgramDriver()) {
+				string data = Path.Combine(d.Folder, "data.csv");
+				File.WriteAllText(data, "Serial,Q1,Q2\r\n1,1,25\r\n2,2,\r\n");
+				Type dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
+				bool chosen = false;
+				HashSet<Form> answered = new HashSet<Form>();
+				Timer t = new Timer { Interval = 50 };
+				t.Tick += (s, e) => {
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType() == dialogForm && f.Visible && answered.Add(f)).ToList()) {
+						if (chosen) {
+							f.DialogResult = DialogResult.Cancel;
+							continue;
+						}
+						chosen = true;
+						FileDialog fd = (FileDialog)dialogForm.GetField("owner", Any).GetValue(f);
+						typeof(FileDialog).GetField("fileNames", Any).SetValue(fd, new[] { data });
+						typeof(FileDialog).GetField("disable_form_closed_event", Any).SetValue(fd, true);
+						f.DialogResult = DialogResult.OK;
+					}
+				};
+				d.Keep.Add(dialogForm);
+				d.Keep.Add(typeof(FormDataOpen));
+				t.Start();
+				DataRefresh refresh = new DataRefresh();
+				try {
+					d.Run(() => refresh.RefreshOpen(d.Main, d.Field<ProjectDistinct>("pdMain"), DataRefreshReason.SampleRecreate));
+				}
+				finally {
+					t.Dispose();
+					d.Keep.Clear();
+					d.Run(() => { });
+				}
+				Assert.True(chosen);
+				Assert.Null(typeof(DataRefresh).GetField("dfd", Any).GetValue(refresh));
+				Assert.All(d.Field<DataFileDataCollection>("dfdc"), dfd => Assert.Null(dfd?.drb));
+			}
+		}
+
+		[Fact]
 		public void SummaryTablesKeepTheirSyntaxLinesInTheFileAndTheScript() {
 			using (ProgramDriver d = new ProgramDriver()) {
 				// The tables window is WPF: the entries its CreateTopline makes, written and read back

@@ -218,6 +218,7 @@ namespace VeldaTro.Britenix
 
                             if (sfdDiag.ShowDialog() != DialogResult.OK)
                             {
+                                DataRefreshStopUsingFile();
                                 return;
                             }
 
@@ -253,6 +254,7 @@ namespace VeldaTro.Britenix
 
                             if (sfdDiag.ShowDialog() != DialogResult.OK)
                             {
+                                DataRefreshStopUsingFile();
                                 return;
                             }
 
