@@ -325,9 +325,10 @@ namespace VeldaTro.Britenix.Portable.Library
                 fs.Position = 0;
 
 
-                // CurrentEncoding is read before any Read call, so only the detectEncoding default
-                // is reported, not the BOM result that a first read would set.
+                // A Peek fills the buffer first, so CurrentEncoding reports the BOM result rather
+                // than only the detectEncoding default.
                 TextReader re = new StreamReader(fs, Encoding.Default, true);
+                re.Peek();
                 encoding = ((StreamReader)re).CurrentEncoding;
                 re.Close();
                 return true;
@@ -416,9 +417,9 @@ namespace VeldaTro.Britenix.Portable.Library
                     if (blAllValid)
                     {
                         CCD.CountMulti = CCD.CountMulti + 1;
-                        // MaxMultiVal takes this value's maximum, not the largest seen across the
-                        // column.
-                        CCD.MaxMultiVal = iMaxValue;
+                        // MaxMultiVal keeps the largest code seen across the column.
+                        if (iMaxValue > CCD.MaxMultiVal)
+                            CCD.MaxMultiVal = iMaxValue;
 
                         if (iMaxValue.ToString().Length > CCD.MaxMultiWidth)
                             CCD.MaxMultiWidth = iWidth;
