@@ -315,7 +315,7 @@ namespace VeldaTro.Britenix.Portable.Library
                                 // If there is a "reject response" and its is NOT the rejectButNone position
                                 // AND this question was set to rejected (as opposed to being skipped)
                                 // THEN we need to make sure that response is removed so no response will get a green highlighted background
-                                iwe.SelectedResps.Remove(qe.RejectResponseBase1);
+                                iwe.SelectedResps.Remove(qe.RejectResponseBase1 - 1);
                             }
                         }
                     }
