@@ -217,6 +217,10 @@ namespace VeldaTro.Britenix.Program
             {
                 MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Stop);
             }
+            finally
+            {
+                HandleSpread.CloseCSV(sfd);
+            }
         }
 
         /// <summary>
@@ -231,9 +235,8 @@ namespace VeldaTro.Britenix.Program
 
             dtQuota.Columns.Add("Quota V2", typeof(String));
             dtQuota.Columns.Add("Entry", typeof(String));
-            // Response is read as text but written into an integer column, so a non-numeric
-            // response fails when the row is filled and the save is abandoned.
-            dtQuota.Columns.Add("Response", typeof(int));
+            // Response is read as text and written into a text column.
+            dtQuota.Columns.Add("Response", typeof(String));
             dtQuota.Columns.Add("Description", typeof(String));
             dtQuota.Columns.Add("Wanted", typeof(int));
             dtQuota.Columns.Add("Saved", typeof(int));
@@ -343,11 +346,16 @@ namespace VeldaTro.Britenix.Program
             // because the save writes back through it.
             if (!ReadCSVtoClass(true))
                 return;
+            if (selectedRows.Any(r => r >= QuotaList.Count))
+            {
+                HandleSpread.CloseCSV(sfd);
+                return;
+            }
 
             foreach (int i in selectedRows)
             {
-                // Positions assume the file still has at least as many rows in the same order as
-                // when the selection was made; fewer rows would make this index fail.
+                // Positions assume the file still has the rows in the same order as when the
+                // selection was made; fewer rows end the change above without saving.
                 LvqList.SelectedItems.Add(LvqList.Items[i]);
             }
 
