@@ -857,7 +857,7 @@ public class FormProjectOpen : System.Windows.Forms.Form
       this.buttonOK.Enabled = false;
       this.AcceptButton = this.buttonOpenProject;
     }
-    else
+    if(alRecent != null && (alRecent.Count > 0 || (cleanUp && sNotFound.Count > 0)))
     { // Check if we should restrict the recent list for future
 
       // Rewriting keeps the last firstToShow surviving entries in oldest-to-newest order, so the

@@ -214,7 +214,7 @@ namespace VeldaTro.Britenix.Program
                     ListViewProjects.ItemsSource = ProjectFileNames;
                 }
 
-                if (AlRecent != null && AlRecent.Count > 0)
+                if (AlRecent != null && (AlRecent.Count > 0 || (cleanUp && alTooOld.Count > 0)))
                 {
                     int iPerfectCount = iMainScript;
 
