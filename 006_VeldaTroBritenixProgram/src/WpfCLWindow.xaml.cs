@@ -617,6 +617,7 @@ namespace VeldaTro.Britenix.Program
 
       catch(Exception ex) 
       {
+        SetTaskbarIcon(CLWindowStatus.error);
         MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error); 
         return;
       }
@@ -1016,6 +1017,8 @@ namespace VeldaTro.Britenix.Program
 
       // The project files in kfile are copied under the Export name, so the generated script finds
       // a project that matches its own name.
+      try
+      {
       string strSourceProj = Path.Combine(strScriptPath, @"kfile\" + strName + ".icf");
       string strDestProj = Path.Combine(strScriptPath,   @"kfile\" + strName + " Export.icf");
       File.Copy(strSourceProj, strDestProj, true);
@@ -1025,6 +1028,12 @@ namespace VeldaTro.Britenix.Program
       strSourceProj = Path.ChangeExtension(strSourceProj, ".ilf");
       strDestProj = Path.ChangeExtension(strDestProj, ".ilf");
       File.Copy(strSourceProj, strDestProj, true);
+      }
+      catch(Exception ex)
+      {
+        MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
+        return;
+      }
 
       // The script is written as UTF-8 with one token per line, so ReadControlStage-style parsing
       // sees Start Control, X, Export= and Finish Control.
@@ -1066,6 +1075,8 @@ namespace VeldaTro.Britenix.Program
 
       strExportToReflect = Path.Combine(StrFolder, strName) + " Export.stpx";
 
+      try
+      {
       string strSourceProj = Path.Combine(strScriptPath, @"kfile\" + strName + ".icf");
       string strDestProj = Path.Combine(strScriptPath,   @"kfile\" + strName + " Export.icf");
       File.Copy(strSourceProj, strDestProj, true);
@@ -1075,6 +1086,12 @@ namespace VeldaTro.Britenix.Program
       strSourceProj = Path.ChangeExtension(strSourceProj, ".ilf");
       strDestProj = Path.ChangeExtension(strDestProj, ".ilf");
       File.Copy(strSourceProj, strDestProj, true);
+      }
+      catch(Exception ex)
+      {
+        MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
+        return;
+      }
 
       using (StreamWriter sw = new StreamWriter(strExportToReflect, false, Encoding.UTF8))
       {
@@ -1223,7 +1240,10 @@ namespace VeldaTro.Britenix.Program
       if (HasBefore)
       {
         if (!DoRunBefore())
+        {
+          SetTaskbarIcon(CLWindowStatus.error);
           return 0;
+        }
       }
 
       try
@@ -1925,7 +1945,11 @@ namespace VeldaTro.Britenix.Program
       // On a cancel or a non-zero engine code, the finishing step is skipped, so no tables, logs,
       // conversion or After= commands follow.
       if (e.Cancelled || (CLExitCode!=0))
+      {
+        ExportingToComp    = false;
+        ExportingToReflect = false;
         SetTaskbarIcon(CLWindowStatus.error);
+      }
       else
         FinishedRunHere(StrScriptFullName);
     }
