@@ -96,7 +96,7 @@ namespace VeldaTro.Britenix.Program
                 encodingIn = CheckEncoding.GetFileEncoding(strFileIn, out lengthInBOM, out string encodingName, out var _);
                 LabelEncoding.Content = encodingName;
                 // Case-insensitive test, so ".UNI" and ".uni" both count.
-                fileInIsUNI = strFileIn.ToUpper().EndsWith(".UNI");
+                fileInIsUNI = strFileIn.EndsWith(".UNI", StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception error)
             {
