@@ -229,6 +229,10 @@ namespace VeldaTro.Britenix.Program
         eoNow = ded.eo;
 
         eti = new ExportTypeInfo(null, eoNow);
+        // ded.etei is null until details are loaded, saved or exported; the defaults stay then.
+        if (ded.etei != null)
+          eti.etei = ded.etei.Clone();
+        eti.ethi = ded.ethi.Clone();
         ExportTypeHowInfo ethiNew = ded.ethi;
         // Only entries now in the list take the new settings; each gets its own clone so a later
         // change to one entry does not reach the others.
@@ -797,6 +801,11 @@ namespace VeldaTro.Britenix.Program
         sfd.StrFullFileName = strSaveFile;
         // Any type not handled above, including CSV by entry, is written as CSV.
         HandleSpread.SaveDataToCSV(sfd, CSVSaveType.DataSaveDataTable);
+
+        // The file is opened once the save has completed without an exception.
+        Process prc = new Process();
+        prc.StartInfo.FileName = "\"" + strSaveFile + "\"";
+        prc.Start();
         }
 
       catch (Exception except)
@@ -806,10 +815,6 @@ namespace VeldaTro.Britenix.Program
 
       Cursor = csrLast;
 
-      // The file is opened even if the save just failed.
-      Process prc = new Process();
-      prc.StartInfo.FileName = "\"" + strSaveFile + "\"";
-      prc.Start();
       return;
       }
 
