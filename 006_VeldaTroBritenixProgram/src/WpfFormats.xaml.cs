@@ -25,7 +25,7 @@ namespace VeldaTro.Britenix.Program
 
     /// <summary>
     /// Working copy. It is rebuilt from the text box on every syntax check, so the text is the
-    /// source of truth. It is null when the text is blank.
+    /// source of truth. It is empty when the text is blank.
     /// </summary>
     private FormatSettingList fslNew;
     /// <summary>
@@ -111,7 +111,7 @@ namespace VeldaTro.Britenix.Program
       Pdp = pdpIn;
       twf = twfIn;
       strWhatToCheck = strWhatToCheckIn;
-      fsl = fslIn;
+      fsl = fslIn ?? new FormatSettingList();
 
       // Works on a clone so edits reach the caller's list only through ButtonOK_Click.
       if (fsl != null)
@@ -252,7 +252,7 @@ namespace VeldaTro.Britenix.Program
     {
       if (GetContentOK())
       {
-        // Blank text leaves fslNew null, and that clears the caller's formats.
+        // Blank text leaves fslNew empty, and that clears the caller's formats.
         if (fslNew == null || fslNew.Count == 0)
         {
           fsl.Clear();
@@ -690,7 +690,7 @@ namespace VeldaTro.Britenix.Program
         if (string.IsNullOrWhiteSpace(TextFormats.Text))
         {
           // Blank text means no formats at all, which counts as valid.
-          fslNew = null;
+          fslNew = new FormatSettingList();
           ButtonFormatsDefImage.Source = null;
           return true;
         }
