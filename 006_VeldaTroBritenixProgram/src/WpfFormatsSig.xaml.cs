@@ -104,9 +104,9 @@ namespace VeldaTro.Britenix.Program
          if (this.GetContentOK())
          {
             // An empty new list clears the caller's list and its syntax, which means every part
-            // uses its default. fsl is dereferenced here without a null check even though the
-            // constructor accepts a null fsl.
-            if (this.fslNew == null || this.fslNew.Count == 0)
+            // uses its default. Nothing is copied when the constructor was given a null fsl.
+            if (this.fsl == null) { }
+            else if (this.fslNew == null || this.fslNew.Count == 0)
             {
                this.fsl.Clear();
                this.fsl.StrFormatSyntax = "";
@@ -605,12 +605,13 @@ namespace VeldaTro.Britenix.Program
             lngNew = 0;
             fin = this.fiDefault[(int)FormatID.SHG] as FormatInfoNumeric;
             if (fin != null) { lngNew = fin.ValueLong; }
-            // When no choice in this group is checked, or against total is checked, the default
-            // value is kept. That default may not be the value that against total reads back as.
+            // When no choice in this group is checked, the default value is kept. Against total
+            // is stored as 0, which reads back as against total.
             if (this.GroupHeader.IsChecked == true) { lngNew = 1; }
             else if (this.GroupOver.IsChecked == true) { lngNew = 2; }
             else if (this.GroupHeaderAnd.IsChecked == true) { lngNew = 11; }
             else if (this.GroupOverAnd.IsChecked == true) { lngNew = 12; }
+            else if (this.GroupTotal.IsChecked == true) { lngNew = 0; }
 
             fset = this.fslNew.GetNamedFormat(FormatID.SHG);
             fsetn = fset as FormatSettingNumeric;
