@@ -321,7 +321,7 @@ namespace VeldaTro.Britenix.Program
                 QIFQuota.Text = "";
                 QIFNext.Text = "";
                 QIFSerial.Text = Path.GetFileNameWithoutExtension(Pdp.FullPath) + ".qsn";
-                ChkLogUsage.IsChecked = false;
+                ChkLogUsage.IsChecked = (astrLines.Length == 12);
                 ChkFullNames.IsChecked = false;
 
                 for (int i = 0; i < astrLines.Length; i++)
@@ -847,7 +847,7 @@ namespace VeldaTro.Britenix.Program
                         File.Copy(GetNameInProject(QifDetails.DataFile), GetDestinationName(QifDetails.DataFile), true);
                     }
                 }
-                else if (!foundDataInDestination)
+                else if (!foundDataInDestination && !string.IsNullOrWhiteSpace(QifDetails.DataFile))
                 {
                     // create an empty file, it is a new project
                     File.Create(GetDestinationName(QifDetails.DataFile)).Close();
