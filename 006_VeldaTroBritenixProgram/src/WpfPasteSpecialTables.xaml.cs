@@ -423,7 +423,7 @@ namespace VeldaTro.Britenix.Program
                 {
                     tc.NewNameSet = true;
                 }
-                else if (tc.StrNewName.Length > 8)
+                if (tc.StrNewName.Length > 8)
                 {
                     TooLong = true;
                 }
@@ -972,7 +972,7 @@ namespace VeldaTro.Britenix.Program
                     if (ren.StrNewName != ren.StrOldName)
                     {
                         Entry entry = Pdp.FindEntry(ren.StrNewName);
-                        EntryDict.Add(ren.StrOldName.ToUpper(), entry);
+                        EntryDict[ren.StrOldName.ToUpper()] = entry;
                     }
                 }
             }
