@@ -760,6 +760,7 @@ namespace VeldaTro.Britenix.Program
             {
                 this.drawing++;
                 this.CheckBoxUseWeight.IsChecked = this.tdc.Tdg.EntryGlobalWeight != null;
+                this.tdc.Tdg.Unweighted = this.CheckBoxUseWeight.IsChecked == false;
                 this.drawing--;
             }
         }
