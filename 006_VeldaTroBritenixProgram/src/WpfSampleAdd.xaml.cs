@@ -222,7 +222,7 @@ namespace VeldaTro.Britenix.Program
         // =========================================================
         private void SampleIdentifier_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (!string.IsNullOrWhiteSpace(SampleIdentifier.Text))
+            if (!string.IsNullOrWhiteSpace(SampleIdentifier.Text) && (strFolderQIF != null))
             {
                 // The identifier is valid only if the upload file it names does not yet exist, so
                 // an earlier upload is never overwritten. Blank text, or a name that is already
@@ -658,8 +658,9 @@ namespace VeldaTro.Britenix.Program
         // =========================================================================
         private void NoExistingYet()
         {
-            // This releases the file and resets its block. ButtonExisting is enabled again, but
-            // loadedExisting is not cleared here.
+            // This releases the file and resets its block. ButtonExisting is enabled again, and
+            // loadedExisting is cleared here.
+            loadedExisting = false;
             if (dfdExisting != null)
             {
                 CompanionTools.StopUsingFile(dfdExisting, true);
