@@ -646,7 +646,7 @@ namespace VeldaTro.Britenix.Program
                             anyChanged = true;
                             tc.StrColName = leecd.Entry_Name;
                             tc.EntryCol = leecd.Entry;
-                            tc.StrColText = null;
+                            tc.StrColText = textIsLockedCol ? ColText.Text : null;
                             SetFilterForCL(LogStarter, tc,null);
                         }
                     }
@@ -656,8 +656,8 @@ namespace VeldaTro.Britenix.Program
             {
                 changedEntryCol = true;
                 ShowTableDetails();
-                // Reassigning the same text fires ColText_TextChanged, which writes the locked
-                // text back into every selected table after ShowTableDetails has cleared it.
+                // The locked text is kept in each changed table in the loop above, so
+                // ShowTableDetails shows it again.
                 if (textIsLockedCol)
                 {
                     string strOld = ColText.Text;
@@ -1078,7 +1078,7 @@ namespace VeldaTro.Britenix.Program
                     // when changing actual entry change known by table:
                     anyChanged = true;
                     tc.ChangeRowEntry(Pdp, leecd.Entry);
-                    tc.StrRowText = null;
+                    tc.StrRowText = textIsLockedRow ? RowText.Text : null;
 
                     SetFilterForCL(LogStarter, tc);
                 }
@@ -1089,8 +1089,8 @@ namespace VeldaTro.Britenix.Program
                 ShowTableDetails();
                 if (textIsLockedRow)
                 {
-                    // Reassigning the same text fires the row text handler, so the locked text is
-                    // put back after the redraw.
+                    // The locked text is kept in each changed table in the loop above, so
+                    // ShowTableDetails shows it again.
                     string strOld = RowText.Text;
                     RowText.Text = strOld;
                 }
