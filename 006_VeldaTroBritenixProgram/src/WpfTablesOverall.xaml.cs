@@ -41,9 +41,9 @@ namespace VeldaTro.Britenix.Program
             FontFamily = WpfHandleProjectSettings.GetFontFamilyGeneralWpf(psMain);
             FontSize = WpfHandleProjectSettings.GetFontSizeGeneralScaledWpf(psMain);
 
-            // The handler stays attached after the dialog closes, because nothing shown here
-            // removes it.
+            // The handler is removed again when the dialog closes.
             tdc.EhReloadTablesRequested += Tdc_EhReloadTablesRequested;
+            Closed += (s, ev) => tdc.EhReloadTablesRequested -= Tdc_EhReloadTablesRequested;
 
             drawing--;
         }
@@ -254,12 +254,21 @@ namespace VeldaTro.Britenix.Program
             if (drawing > 0)
                 return;
 
+            // While a name is being typed it may match no entry yet, so the box is kept and only
+            // marked faulty.
+            if (!string.IsNullOrWhiteSpace(TextRespondentWeight.Text) && Pdp.Entries.GetEntry(TextRespondentWeight.Text) == null)
+            {
+                ButtonWeightDefImage.Source = (ImageSource)this.FindResource("ImageDefinitionFaulty");
+                return;
+            }
+
             if (CheckRespondentWeight(out elWeight))
             {
                 drawing++;
                 // Typing a valid weight name ticks the box, and clearing the text unticks it;
-                // Unweighted is not changed here, unlike in GetRespondentWeight.
+                // Unweighted follows the box, as in GetRespondentWeight.
                 CheckBoxUseWeight.IsChecked = tdg.EntryGlobalWeight != null;
+                tdg.Unweighted = (CheckBoxUseWeight.IsChecked == false);
                 drawing--;
                 changesMade = true;
             }
@@ -724,8 +733,8 @@ namespace VeldaTro.Britenix.Program
                 else
                 {
                     // An unknown name is cleared from the box and the table is set unweighted.
-                    // While typing, the cleared text raises TextChanged again, which then finds an
-                    // empty box and returns true.
+                    // The cleared text raises TextChanged again, which then finds an empty box and
+                    // returns true.
                     elWeight.AddFault(TextRespondentWeight.Text, AllTexts.ERR_Entry_Missing);
 
                     TextRespondentWeight.Text = "";
