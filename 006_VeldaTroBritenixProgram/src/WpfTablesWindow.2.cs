@@ -53,9 +53,9 @@ namespace VeldaTro.Britenix.Program
                         {
                             while (ecDropped.Count > 0)
                             {
-                                // This uses the relaxed row test (forCols false), unlike the loop
-                                // below, which uses the column test.
-                                if (IsEntryValid(ecDropped[0], false, false))
+                                // This uses the column test (forCols true), like the loop
+                                // below.
+                                if (IsEntryValid(ecDropped[0], true, false))
                                 {
                                     ColsEntry.Text = ecDropped[0].Name;
                                     ecDropped.RemoveAt(0);
