@@ -596,6 +596,7 @@ namespace VeldaTro.Britenix.Program
       catch (Exception ex)
       {
         MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Hand);
+        return;
       }
       finally
       {
@@ -747,7 +748,7 @@ namespace VeldaTro.Britenix.Program
       }
       else
       {
-        tdc.TcList.Insert(index, tcNew);
+        tdc.TcList.Insert(Math.Max(index, 0), tcNew);
       }
 
       // Reread the list from the QTF file and redraw - the set of columns may have changed around
