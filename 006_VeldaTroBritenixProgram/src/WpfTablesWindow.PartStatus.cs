@@ -47,7 +47,7 @@ public partial class WpfTablesWindow
 			// A main table and its overlays share one name, so tables with this name (case
 			// ignored, special tables skipped) form a run. The run passes if at least one of its
 			// tables is selected; a run of only unselected tables means the name is taken by
-			// others. A run is judged only when a table with a different name follows it.
+			// others. A run is judged when a table with a different name follows it or the list ends.
 			bool GotOne = false;
 			bool GotOneSelect = false;
 			foreach (TableClassic TC in tdc.TcList)
@@ -86,6 +86,10 @@ public partial class WpfTablesWindow
 				// selection.
 				GotOne = false;
 				GotOneSelect = false;
+			}
+			if (GotOne && !GotOneSelect)
+			{
+				NameOK = false;
 			}
 		}
 		if (NameOK)
