@@ -637,7 +637,7 @@ namespace VeldaTro.Britenix.Program
                     {
                         // A grid table switches only to a valid new grid name. A new grid name is
                         // never given to a non-grid table as a plain column entry.
-                        anyChanged = ChangeToNewGrid(tc, leecd.Entry_Name);
+                        anyChanged |= ChangeToNewGrid(tc, leecd.Entry_Name);
                     }
                     else
                     {

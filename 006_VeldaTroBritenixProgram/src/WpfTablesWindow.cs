@@ -68,7 +68,7 @@ namespace VeldaTro.Britenix.Program
                                 {
                                     // For new grid tables, ChangeToNewGrid's result sets the
                                     // changed flag, and only a NewGrid status gets this far.
-                                    changed = ChangeToNewGrid(tc, RowsEntry.Text);
+                                    changed |= ChangeToNewGrid(tc, RowsEntry.Text);
                                 }
                             }
                             else if (!tc.IsSyntaxOrSpecial &&
@@ -648,10 +648,10 @@ namespace VeldaTro.Britenix.Program
                                 if (!Portable.Library.CheckTablesClass.CheckFormats(elFilter, Pdp, tc.StrName, TableWhereFormat.IsOverlay, 0, fs))
                                 {   //  only if any errors left in settings
                                     fs.FormatStatus = DefStatus.DefError;
-                                    tc.FsList = fs;
-                                    tc.FsList.StrFormatSyntax = tc.FsList.ToString();
-                                    changed = true;
                                 }
+                                tc.FsList = fs;
+                                tc.FsList.StrFormatSyntax = tc.FsList.ToString();
+                                changed = true;
                             }
                             else if (tc.FsList == null || String.Compare(fsNew.StrFormatSyntax, tc.FsList.StrFormatSyntax, ignoreCase: true) != 0)
                             {
