@@ -573,6 +573,9 @@ namespace VeldaTro.Britenix.Program
             if (!AllChangesSaved())
                 return;
 
+            TablesDetailsClassic tdcOld = tdc;
+            bool seenGlobalOld = seenGlobal;
+
             tdc = new TablesDetailsClassic
             {
                 StrCreatorProject = Pdp.ProjectName,
@@ -590,9 +593,13 @@ namespace VeldaTro.Britenix.Program
             seenGlobal = false;
 
             // A new definition must get a file name before it is used. If the user backs out, the
-            // lists are not redrawn, yet tdc already holds the new empty definition.
+            // previous definition is put back so it matches the lists still shown.
             if (!SaveNewQTF())
+            {
+                tdc = tdcOld;
+                seenGlobal = seenGlobalOld;
                 return;
+            }
 
             MakeTablesList();
             ShowTableDetails();
