@@ -120,12 +120,12 @@ namespace VeldaTro.Britenix.Program
         }
 
         /// <summary>
-        /// This applies the typed score to SelectedItem only, even when several rows are selected.
+        /// This applies the typed score to the lowest selected row only, even when several rows are selected.
         /// </summary>
         private void ScoreValueHasChanged()
         {
             (tsv.EntryInUse).KeepForUndo(EntryParts.ALL - EntryParts.Lasttest);
-            (ListViewResponses.SelectedItem as Response).Score = scoreValue;
+            ListViewResponses.SelectedItems.Cast<Response>().OrderBy(r => tsv.Rc.IndexOf(r)).FirstOrDefault().Score = scoreValue;
             // The list is refreshed so the Score column shows the new ScoreAsText.
             CollectionViewSource.GetDefaultView(tsv.Rc).Refresh();
             ToolScoreValuesGo();
