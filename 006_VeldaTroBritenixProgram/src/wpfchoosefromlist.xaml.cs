@@ -51,6 +51,8 @@ namespace VeldaTro.Britenix.Program
         private void ButtonOK_Click(object sender, RoutedEventArgs e)
         {            
             // SelectedItem is null when nothing is chosen.
+            if (ListViewOptions.SelectedItem == null)
+                return;
             strValueToReturn = ListViewOptions.SelectedItem.ToString();
             DialogResult = true;
             Close();
