@@ -736,6 +736,7 @@ namespace VeldaTro.Britenix.Program
             {
                 // initial values
                 isNot = false;
+                checkBoxNegative.IsChecked = false;
                 // Resets everything from the entry type, then overlays values from dte if one was
                 // passed.
                 fromLong = 0;
@@ -1242,6 +1243,8 @@ namespace VeldaTro.Britenix.Program
                         if (iRet <= 0)
                         {
                             // some error
+                            this.Cursor = cursor;
+                            showing = false;
                             return;
                         }
                         entryCompare = Pdp.Entries[iRet - 1];
