@@ -1059,10 +1059,9 @@ public class TripleSDo
 										}
 										if (varFormat == "literal")
 										{
-											// The literal test always names the parent, not the
-											// subfield, and it is never matched to the reject
-											// zero.
-											DefTestCharacter defTestCharacter = new DefTestCharacter(questionEntry.Name, depEntry: false, vat.Literal);
+											// The literal test names the subfield, and it is
+											// never matched to the reject zero.
+											DefTestCharacter defTestCharacter = new DefTestCharacter(questionEntry.Name + "_" + subfield, depEntry: false, vat.Literal);
 											variableResponse.dtc.Add(defTestCharacter);
 											continue;
 										}
