@@ -182,6 +182,33 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void DataViewSaveAndExitThatCannotSaveBackStillAsksBeforeClosing() {
+			using (Job j = new Job()) {
+				ProgramDriver d = j.D;
+				string file = Write(d, "data.csv", Csv);
+				AnswerFiles(d, file);
+				d.Keep.Add(typeof(FormDataView));
+				d.Run(() => {
+					InputWindowOptions iwo = new InputWindowOptions(new InputFileOptions(DataInputType.Quantum), false);
+					FormDataView fdv = new FormDataView(d.Main, Pd(d), iwo, null, false, DataGeneral.DataEditChecksNormal(false), false, false);
+					d.Main.AddOwnedForm(fdv);
+					fdv.Show();
+					fdv.FileToReadOpenDV(null);
+				});
+				FormDataView view = Open<FormDataView>();
+				DataRecordBlock drb = Get<DataRecordBlock>(view, "drb");
+				// Changed data that may not be saved back: Save and exit runs Save as (gated, 3023) and stays.
+				typeof(FormDataView).GetField("noSaveAllowed", Any).SetValue(view, true);
+				drb.HasBeenChanged = true;
+				d.Run(() => Call(view, "SaveAndExitToolStripMenuItem_Click"));
+				d.Seen.Clear();
+				d.Run(() => view.Close());
+				Assert.Contains(d.Seen, s => s.Contains(AllTexts.QUE_File_NotSaved));
+				drb.HasBeenChanged = false;
+			}
+		}
+
+		[Fact]
 		public void DataCheckFindsTheBadValue() {
 			using (Job j = new Job()) {
 				ProgramDriver d = j.D;
@@ -234,6 +261,34 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void CodingMergeBlankValueLeavesTheMainValueUnlessChosen() {
+			using (Job j = new Job()) {
+				ProgramDriver d = j.D;
+				string file = Write(d, "data.csv", Csv);
+				string merge = Write(d, "coding.csv", "Serial,Entry,Value\r\n1,Q2,\r\n3,Q2,50\r\n");
+				AnswerFiles(d, file, merge);
+				d.Keep.Add(typeof(FormDataMerge));
+				d.Run(() => {
+					FormDataMerge fdm = new FormDataMerge(d.Main, Pd(d));
+					d.Main.AddOwnedForm(fdm);
+					fdm.Show();
+				});
+				FormDataMerge form = Open<FormDataMerge>();
+				d.Run(() => Call(form, "buttonMergeOpen_Click"));
+				d.Keep.Add(typeof(FormLog));
+				Timer ok = new Timer { Interval = 50 };
+				ok.Tick += (s, e) => Application.OpenForms.OfType<FormLog>().Where(f => f.Modal).ToList().ForEach(f => f.DialogResult = DialogResult.OK);
+				ok.Start();
+				Answering.Add(ok);
+				d.Run(() => Call(form, "buttonMergeFileOpen_Click"));
+				// A coding merge adds to multi answers, which turns "Empty cells to remove existing contents" off.
+				Assert.False(Get<CheckBox>(form, "checkBoxMergeBlanks").Checked);
+				d.Run(() => Call(form, "buttonMergeDo_Click"));
+				Assert.Equal("1/1/25 2/2/ 3/1/50 4/1/30", Records(Get<DataRecordBlock>(form, "drb").DtModified));
+			}
+		}
+
+		[Fact]
 		public void WeightingMeetsTheTargets() {
 			using (Job j = new Job()) {
 				ProgramDriver d = j.D;
@@ -262,6 +317,69 @@ namespace Britenix.Tests {
 				d.Run(() => typeof(FormWeighting).GetMethod("ViewWeightSummary", Any).Invoke(form, new object[] { false }));
 				Assert.Contains("Sum of weights,4", File.ReadAllText(statistics));
 				Assert.Equal("Record,Weight|1,0.666667|2,2|3,0.666667|4,0.666667", string.Join("|", File.ReadAllLines(weights)));
+			}
+		}
+
+		[Fact]
+		public void WeightTargetsCancelPutsBackTheTargetsOfTheWeighting() {
+			using (Job j = new Job()) {
+				ProgramDriver d = j.D;
+				d.Keep.Add(typeof(FormWeighting));
+				d.Keep.Add(typeof(FormWeightTargets));
+				FormWeighting fw = null;
+				d.Run(() => {
+					fw = new FormWeighting(d.Main, Pd(d));
+					d.Main.AddOwnedForm(fw);
+					fw.Show();
+				});
+				FormWeighting.WeightTargetEntries wte = Get<FormWeighting.WeightTargetEntries>(fw, "wte");
+				FormWeightTargets ft = null;
+				d.Run(() => {
+					ft = new FormWeightTargets(d.Main, Pd(d), fw, wte) { Owner = fw };
+					ft.Show();
+				});
+				// The Total row is set to Target, then the dialog is cancelled.
+				d.Run(() => {
+					Get<ListView>(ft, "listViewWeight").Items[0].Selected = true;
+					Get<RadioButton>(ft, "radioButtonTarget").Checked = true;
+				});
+				Assert.Equal(TargetUsage.Target, wte.wtc[0].tu);
+				d.Run(() => Call(ft, "ButtonCancel_Click"));
+				Assert.Equal(TargetUsage.Ignore, Get<FormWeighting.WeightTargetEntries>(fw, "wte").wtc[0].tu);
+				// Nothing left to save, so the weighting window closes without asking.
+				typeof(FormWeighting).GetField("fssTargets", Any).SetValue(fw, FormWeighting.FileSavedStatus.NoChanges);
+				d.Run(() => fw.Close());
+				Assert.True(fw.IsDisposed);
+			}
+		}
+
+		[Fact]
+		public void WeightSaveStaysOpenWhenAllDoneIsNotConfirmed() {
+			using (Job j = new Job()) {
+				ProgramDriver d = j.D;
+				d.Keep.Add(typeof(FormWeighting));
+				d.Keep.Add(typeof(FormWeightSave));
+				FormWeighting fw = null;
+				d.Run(() => {
+					fw = new FormWeighting(d.Main, Pd(d));
+					d.Main.AddOwnedForm(fw);
+					fw.Show();
+				});
+				typeof(FormWeighting).GetField("fssTargets", Any).SetValue(fw, FormWeighting.FileSavedStatus.Changed);
+				FormWeightSave fws = null;
+				d.Run(() => {
+					fws = new FormWeightSave(d.Main, Pd(d), fw) { Owner = fw };
+					fws.Show();
+				});
+				// All done with the targets unsaved: the question is closed without Yes, so no result is set.
+				d.Run(() => Get<Button>(fws, "buttonOK").PerformClick());
+				Assert.Contains(d.Seen, s => s.Contains(AllTexts.QUE_Project_Reopen));
+				Assert.Equal(DialogResult.None, fws.DialogResult);
+				d.Run(() => fws.Close());
+				// Nothing left to save, so the weighting window closes without asking.
+				typeof(FormWeighting).GetField("fssTargets", Any).SetValue(fw, FormWeighting.FileSavedStatus.NoChanges);
+				d.Run(() => fw.Close());
+				Assert.True(fw.IsDisposed);
 			}
 		}
 

@@ -225,6 +225,24 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void UpdateListsAVariableResponseThatHasNoTestYet() {
+			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("V E\n", "R Others\nV E\n"))) {
+				Select(d, 3);
+				d.Keep.Add(typeof(FormEntryUpdate));
+				FormEntryUpdate f = null;
+				d.Run(() => {
+					Call(d, "SetSelectedList", true);
+					f = new FormEntryUpdate(d.Main, d.Field<ProjectDistinct>("pdMain"), new FormEntryUpdate.EntryUpdateInfo(), false, false);
+					f.Show();
+				});
+				UserControl uc = Get<UserControl>(f, "usercontrolV");
+				Assert.Equal(3, Get<ListView>(uc, "listViewVariableResponsesFull").Items.Count);
+				d.Keep.Clear();
+				d.Run(() => f.Close());
+			}
+		}
+
+		[Fact]
 		public void EntryChangesBehindTheLicenceGateShowItsMessageAndChangeNothing() {
 			using (ProgramDriver d = new ProgramDriver()) {
 				Select(d, 1);
@@ -613,6 +631,18 @@ namespace Britenix.Tests {
 				d.Run(() => new FormLicenceCheck(d.Main, ldc).ShowDialog());
 				Assert.Equal(new[] { "3010 Question texts input", "3044 Weighting" }, selected);
 				Assert.Empty(ldc.ValidNumbers);
+			}
+		}
+
+		[Fact]
+		public void ChangeMarkersCancelledAfterTheOldMarkersWentMarksTheProjectChanged() {
+			using (ProgramDriver d = new ProgramDriver(ProgramDriver.Qdf.Replace("R Male\nR Female", "R Male(a)\nR Female(b)"))) {
+				Select(d, 0);
+				// Not only removed but replaced (No), then the replacing cancelled: the old markers are gone.
+				Answer(d, "No", "Cancel");
+				d.Click("MenuItemEditChangeMarkers_Click");
+				Assert.Equal("Female", ((QueVarEntry)Pdp(d).Entries[0]).ResponseList[1].Text);
+				Assert.True(Pdp(d).HasChanged);
 			}
 		}
 	}

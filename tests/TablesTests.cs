@@ -55,6 +55,19 @@ namespace Britenix.Tests {
 		}
 
 		[Fact]
+		public void NewTableOfAValueRowListsItsValues() {
+			ProjectDetailsPortable pdp = Project();
+			QuestionEntry age = new QuestionEntry { Name = "AGE", Text = "Age", AnswerType = AnswerType.Integer, DataWidth = 2, DataRepeats = 1 };
+			TableClassic tc = new TableClassic(pdp, age);
+			Assert.Equal(100, tc.MaxRows);
+			Assert.Equal("RNA", tc.FsList.ToString());
+			// A table read from a file keeps the statistics only it was stored with.
+			TableClassic read = new TableClassic(TableClassicType.Standard) { StrRowName = "AGE" };
+			read.ChangeRowEntry(pdp, age);
+			Assert.True(read.IsStatsOnly);
+		}
+
+		[Fact]
 		public void SpreadOptionsRoundTripAsXml() {
 			SpreadOptionsSettings sos = new SpreadOptionsSettings { SizeLabel = 13, SpreadSingleSheet = true, StrFillColourLabel = "FF00FF00" };
 			XmlSerializer xs = new XmlSerializer(typeof(SpreadOptionsSettings));
@@ -67,6 +80,19 @@ namespace Britenix.Tests {
 			Assert.Equal(13, back.SizeLabel);
 			Assert.True(back.IsSameAs(sos));
 			Assert.False(back.IsSameAs(new SpreadOptionsSettings()));
+		}
+
+		[Fact]
+		public void BaseStatsStylesFollowTheWeightedDecimals() {
+			SpreadOptionsSettings sos = new SpreadOptionsSettings();
+			sos.Dps.WeightedFiguresDP.Add(1);
+			using (SpreadsheetDocument doc = VeldaTro.Britenix.Library.OpenXMLHandling.CreateExcelFile(TempFile("styles.xlsx"))) {
+				Stylesheet ss = doc.WorkbookPart.WorkbookStylesPart.Stylesheet;
+				VeldaTro.Britenix.Library.TableStyleIndices tsi = new VeldaTro.Britenix.Library.TableStyleIndices();
+				tsi.StylesFromOptionSettings(ss, sos);
+				CellFormat cf = (CellFormat)ss.CellFormats.ChildElements[tsi.IndexStyleSTATB[1][3]];
+				Assert.Equal("0.0", ss.NumberingFormats.Elements<NumberingFormat>().Single(n => n.NumberFormatId.Value == cf.NumberFormatId.Value).FormatCode.Value);
+			}
 		}
 
 		[Fact]
