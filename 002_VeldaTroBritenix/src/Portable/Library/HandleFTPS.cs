@@ -70,7 +70,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     // retry go to the outer handler.
                     try
                     {
-                        files = conn.GetListing("", (FluentFTP.FtpListOption)256);
+                        files = conn.GetListing("", FluentFTP.FtpListOption.NoPath);
                         okay = true;
                     }
                     catch
@@ -84,7 +84,7 @@ namespace VeldaTro.Britenix.Portable.Library
                         conn.Config.EncryptionMode = FluentFTP.FtpEncryptionMode.Explicit;              // enable explicit FTP over TLS encryption
                         conn.AutoConnect();
                         conn.SetWorkingDirectory(".");
-                        files = conn.GetListing("", (FluentFTP.FtpListOption)1280);
+                        files = conn.GetListing("", FluentFTP.FtpListOption.NoPath | FluentFTP.FtpListOption.UseStat);
                         okay = true;
                     }
                 }
@@ -183,9 +183,9 @@ namespace VeldaTro.Britenix.Portable.Library
                     conn.SetWorkingDirectory(".");
 
                     // The remote name is the local file name taken from strFullFile, fetched from
-                    // the working directory into the full local path. The local-exists mode is
-                    // passed as a raw value, and verification is turned off.
-                    FluentFTP.FtpStatus fRes = conn.DownloadFile(strFullFile, strSmallFile, (FluentFTP.FtpLocalExists)0, FluentFTP.FtpVerify.None);
+                    // the working directory into the full local path. A local file of that name is
+                    // overwritten, and verification is turned off.
+                    FluentFTP.FtpStatus fRes = conn.DownloadFile(strFullFile, strSmallFile, FluentFTP.FtpLocalExists.Overwrite, FluentFTP.FtpVerify.None);
                     // A non-success status that is not an exception gets its own message and
                     // returns false without the generic failure box.
                     if (fRes != FluentFTP.FtpStatus.Success)
