@@ -578,7 +578,7 @@ namespace VeldaTro.Britenix.Program
                     }
                     if (entryThis.RecordMaxSecs > 0)
                     {
-                        AddTextToSB(sbSettings, AllTexts.INF_Settings_Record + "(" + (entryThis.RecordMaxSecs / 60).ToString() + ")");
+                        AddTextToSB(sbSettings, AllTexts.INF_Settings_Record + "(" + (entryThis.RecordMaxSecs / Constants.SECS_IN_MIN).ToString() + ")");
                     }
                     if (entryThis.FlagsInputQV != InputFlags.None)
                     {
