@@ -519,7 +519,7 @@ namespace VeldaTro.Britenix.Program
             dr.dfd.Idft = InputDataFileType.Raw;
             // This cast assumes the read above gave raw details; any other kind of details throws
             // here.
-            RawDataDetails rdDetails = (RawDataDetails)dr.drb.RawDataDetails;
+            RawDataDetails rdDetails = dr.drb.RawDataDetails;
             rdDetails.drr = DataRefreshReason.SampleRefresh;
             dr.DataSaveRaw(psMain, rdDetails, dqif.StrSample);
         }

@@ -753,7 +753,7 @@ namespace VeldaTro.Britenix.Program
                 dfd.CheckZZZ = checkBoxIncludeZZZ.Checked;
 
                 drb = dfd.drb;
-                rdd = (RawDataDetails)drb.RawDataDetails;
+                rdd = drb.RawDataDetails;
                 dtWhenOpened = DateTime.Now;
             }
             catch (Exception error)
@@ -799,9 +799,9 @@ namespace VeldaTro.Britenix.Program
                 buttonViewLog.Enabled = true;
                 if (drb.RawDataDetails != null)
                 {
-                    if (((RawDataDetails)drb.RawDataDetails).DataLogCurrent != null)
+                    if (drb.RawDataDetails.DataLogCurrent != null)
                     {
-                        if (((RawDataDetails)drb.RawDataDetails).DataLogCurrent.HasContents)
+                        if (drb.RawDataDetails.DataLogCurrent.HasContents)
                             buttonViewStructureLog.Font = new Font(buttonViewStructureLog.Font, FontStyle.Bold);
                     }
                 }
@@ -874,11 +874,11 @@ namespace VeldaTro.Britenix.Program
                 return;
             if (drb.RawDataDetails == null)
                 return;
-            if (((RawDataDetails)drb.RawDataDetails).DataLogCurrent != null)
+            if (drb.RawDataDetails.DataLogCurrent != null)
             {
-                if (((RawDataDetails)drb.RawDataDetails).DataLogCurrent.HasContents)
+                if (drb.RawDataDetails.DataLogCurrent.HasContents)
                 {
-                    FormDataLog frmDataLog = new FormDataLog(mainClass, ((RawDataDetails)drb.RawDataDetails).DataLogCurrent);
+                    FormDataLog frmDataLog = new FormDataLog(mainClass, drb.RawDataDetails.DataLogCurrent);
                     AddOwnedForm(frmDataLog);
                     frmDataLog.Show();
                     return;
@@ -1222,8 +1222,8 @@ namespace VeldaTro.Britenix.Program
             }
             if (drb.RawDataDetails != null)
             {
-                if (((RawDataDetails)drb.RawDataDetails).DataLogCurrent != null)
-                    textBoxStructure.Text = ((RawDataDetails)drb.RawDataDetails).DataLogCurrent.TotalAdded.ToString();
+                if (drb.RawDataDetails.DataLogCurrent != null)
+                    textBoxStructure.Text = drb.RawDataDetails.DataLogCurrent.TotalAdded.ToString();
                 else
                     textBoxStructure.Text = "";
             }
@@ -1404,7 +1404,7 @@ namespace VeldaTro.Britenix.Program
                     return;
             }
 
-            RawFileDetails rfd = ((RawDataDetails)drb.RawDataDetails).FirstRawFile();
+            RawFileDetails rfd = drb.RawDataDetails.FirstRawFile();
             // The failed-lock flag is reset so that this attempt's lock result is the only one
             // that counts.
             rfd.HasFailedToLock = false;
@@ -1434,7 +1434,7 @@ namespace VeldaTro.Britenix.Program
             // The status is set to Archived even when archiving raised an error, because the error
             // is only shown and the write still goes ahead.
             dfd.drs = DataReadStatus.Archived;
-            var RDD = (RawDataDetails)drb.RawDataDetails;
+            var RDD = drb.RawDataDetails;
 
             // The save log is created with 10000 as its size argument.
             DataLog dl = new DataLog(AllTexts.INF_Log_Save, RDD.FullFileName, 10000L);

@@ -2147,9 +2147,9 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 // IBM requires fixed size to do .csi
-                if ( drb.RawDataDetails != null && !( (RawDataDetails)drb.RawDataDetails ).IsFixedLineSize && String.Compare( Path.GetExtension( savFile.FileName ), ".CSI", true ) == 0 )
+                if ( drb.RawDataDetails != null && !drb.RawDataDetails.IsFixedLineSize && String.Compare( Path.GetExtension( savFile.FileName ), ".CSI", true ) == 0 )
                 {
-                    if ( ( (RawDataDetails)drb.RawDataDetails ).RawDataType == RawDataTypes.QuantumCBE )
+                    if ( drb.RawDataDetails.RawDataType == RawDataTypes.QuantumCBE )
                     {
                         MessageBox.Show( AllTexts.ERR_Raw_CBE, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error );
                         return;

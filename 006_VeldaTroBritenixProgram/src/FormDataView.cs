@@ -1935,7 +1935,7 @@ namespace VeldaTro.Britenix.Program
 				{
 				if (dfd.drb.HasBeenChanged)	// e.g. QPS data - may happen before saving
 					return true;
-				RawDataDetails? rdd = (RawDataDetails) dfd.drb.RawDataDetails;
+				RawDataDetails? rdd = dfd.drb.RawDataDetails;
 				if (rdd != null)
 					{
 					if (rdd.HasBeenChanged)	// e.g. binary data - may happen before saving
@@ -2072,7 +2072,7 @@ namespace VeldaTro.Britenix.Program
 				return false;
 
 			// Leave user enough time to check the file
-			RawFileDetails rfdBackup = ((RawDataDetails) drb.RawDataDetails).FirstRawFile(); // Needed for write backup
+			RawFileDetails rfdBackup = drb.RawDataDetails.FirstRawFile(); // Needed for write backup
 
 			// Make up multiple copies of raw files, to dated subdir
 			Cursor current = Cursor;
@@ -2105,7 +2105,7 @@ namespace VeldaTro.Britenix.Program
 			// as closing.
 			dfd.drs = DataReadStatus.Closing;   // none of grid valid
 
-			rddOut = (RawDataDetails) drb.RawDataDetails;
+			rddOut = drb.RawDataDetails;
 			CompanionTools.FixDataLocations(pdMain, this);
 			drb.SetSessionZZZ();
 			DataLog dlLog = new DataLog(AllTexts.INF_Log_Save, rddOut.FullFileName, 10000L);
@@ -2342,10 +2342,10 @@ namespace VeldaTro.Britenix.Program
 						{
 						// CSI output needs fixed-length lines. Variable-length data is refused,
 						// with a separate message for MRD binary input.
-						if (!((RawDataDetails) drb.RawDataDetails).IsFixedLineSize
+						if (!drb.RawDataDetails.IsFixedLineSize
 							&& (String.Compare(Path.GetExtension(strFileToSave), ".CSI", ignoreCase:true) == 0))
 							{
-							if (((RawDataDetails) drb.RawDataDetails).RawDataType == RawDataTypes.LineMrdBinary)
+							if (drb.RawDataDetails.RawDataType == RawDataTypes.LineMrdBinary)
 								{
 								Forms.MessageBox.Show(AllTexts.ERR_Raw_CBE,
 									AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -3066,7 +3066,7 @@ namespace VeldaTro.Britenix.Program
 					}
 				else
 					{
-					strFiledot = ((RawDataDetails) drb.RawDataDetails).FullFileName;
+					strFiledot = drb.RawDataDetails.FullFileName;
 					}
 				DataLog dataLog = new DataLog(AllTexts.INF_Log_Update, strFiledot, 100L);
 				drReturn = drb.MakeDataRow(keySerialToAdd, dataLog);

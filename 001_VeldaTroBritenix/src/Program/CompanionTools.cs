@@ -1697,7 +1697,7 @@ namespace VeldaTro.Britenix.Program
                                 dfd.drb.sfdVerbatim.CloseAll();
                             }
                         }
-                        RawFileDetails rfdFirst = ((RawDataDetails)dfd.drb.RawDataDetails).FirstRawFile();
+                        RawFileDetails rfdFirst = dfd.drb.RawDataDetails.FirstRawFile();
                         if (rfdFirst == null)
                         {
                             return;

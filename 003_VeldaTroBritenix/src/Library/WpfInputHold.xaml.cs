@@ -108,7 +108,7 @@ namespace VeldaTro.Britenix.Library
                     InputWindowEntryInfo iwei = iwi.IweiListRandomDo[i];
                     bool filter = false;
                     // Is it a hold entry?
-                    foreach (Entry en in (EntryCollection)ec)
+                    foreach (Entry en in ec)
                     {
                         int index = iwi.Pdp.EntryFindEntryBase1(en.Name) - 1;
                         // The hold entry itself is excluded even when it references its own
