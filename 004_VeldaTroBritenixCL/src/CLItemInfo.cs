@@ -56,8 +56,7 @@ namespace VeldaTro.Britenix.CL
 
             // Reads a signed little-endian-on-x86 short; a length of zero gives an empty string
             // and a negative one makes the copy throw.
-            var result = BitConverter.ToInt16(GetTwoBytes(bytesILF, ref ilfAdd), 0);
-            return result;
+            return BitConverter.ToInt16(GetTwoBytes(bytesILF, ref ilfAdd), 0);
         }
 
  

@@ -832,9 +832,7 @@ namespace VeldaTro.Britenix.Portable.Library
         {
             get
             {
-                string stblName;
-                stblName = this.StrName;
-                return stblName;
+                return this.StrName;
             }
         }
         /// <summary>
