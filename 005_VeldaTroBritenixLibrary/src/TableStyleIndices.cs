@@ -234,7 +234,7 @@ namespace VeldaTro.Britenix.Library
 					new ExcelCellFontStyle(Sos.StrFontToUse, Sos.SizeUnweighted, Sos.StrFontColourUnweighted, false, false));
 
 				// Create intermediate needed for identifier cell styles
-				HorizontalAlignmentValues haverticalalign = GetAlignment(Sos.AlignIdentifierValue);
+				HorizontalAlignmentValues identifierAlignment = GetAlignment(Sos.AlignIdentifierValue);
 	            // The first argument turns text wrapping on or off, followed by the horizontal and
 	            // vertical alignment. Unlike fonts and fills, these extra styles are not given the
 	            // stylesheet.
@@ -247,7 +247,7 @@ namespace VeldaTro.Britenix.Library
 				int indexNumFrmGnlCentWrapCentId = Estyles.AddOrGetExtraStyle(new ExcelCellExtraStyle(true,
 				    HorizontalAlignmentValues.Right, VerticalAlignmentValues.Bottom));
 	            int indexNumFrmGnlCentWrapCentIdJus = Estyles.AddOrGetExtraStyle(new ExcelCellExtraStyle(true,
-	                haverticalalign, VerticalAlignmentValues.Bottom));
+	                identifierAlignment, VerticalAlignmentValues.Bottom));
 	            int indexNumFrmGnlLeftCentWrapCentLftTop = Estyles.AddOrGetExtraStyle(new ExcelCellExtraStyle(true,
 		            HorizontalAlignmentValues.Left, VerticalAlignmentValues.Top));
 				// The trailing 1 is the only difference from the LftTop alignment above, and it is
