@@ -113,10 +113,10 @@ namespace VeldaTro.Britenix.CL
                         if (szCommand == "<>")
                         {
                             //skip
-                            var yy = GetTwoAsInt(bytesILF, ref ilfAdd);
+                            var skipLength = GetTwoAsInt(bytesILF, ref ilfAdd);
                             // Skips the number of bytes given after "<>" and stops, so nothing
                             // more is appended for this label.
-                            ilfAdd += yy;
+                            ilfAdd += skipLength;
                             return 1; //label ended abnormally
                         }
 

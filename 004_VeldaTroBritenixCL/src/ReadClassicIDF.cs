@@ -246,17 +246,17 @@ namespace VeldaTro.Britenix.CL
 
                     {
 
-                        CLItemText itQ41 = new CLItemText ();
+                        CLItemText itQuestion = new CLItemText ();
 
-                        itQ41.StrName = icfRead.strName;
+                        itQuestion.StrName = icfRead.strName;
 
 
 
-                        ReadCLText.GetText (textICR, ref ptrText, itQ41);  // returns int if more tags, number of new lines
+                        ReadCLText.GetText (textICR, ref ptrText, itQuestion);  // returns int if more tags, number of new lines
 
                                                                                  
 
-                        qe.Text = itQ41.sbText.ToString ();
+                        qe.Text = itQuestion.sbText.ToString ();
 
                     }
 
