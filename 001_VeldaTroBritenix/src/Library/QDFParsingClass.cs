@@ -519,10 +519,10 @@ namespace VeldaTro.Britenix.Library
                     if (serialTexts.Length >= 6)
                     {
                         Pdp.ReservedSerials = new List<long>(new long[6]);
-                        for (int placey = 0; placey < 6; placey++)
+                        for (int place = 0; place < 6; place++)
                         {
-                            if (long.TryParse(serialTexts[placey], out long valuy))
-                                Pdp.ReservedSerials[placey] = valuy;
+                            if (long.TryParse(serialTexts[place], out long serialValue))
+                                Pdp.ReservedSerials[place] = serialValue;
                         }
                     }
                 }
@@ -665,9 +665,9 @@ namespace VeldaTro.Britenix.Library
                                             if (allow.IndexOf("(MCLC") >= 0)
                                             {
                                                 int imarker = allow.IndexOf("(MCLC") + 5;
-                                                string valuy = allow.Substring(imarker);
-                                                int ispot = valuy.IndexOf(")");
-                                                if (int.TryParse(valuy.Substring(0, ispot), out int iValue))
+                                                string afterMarker = allow.Substring(imarker);
+                                                int closeBracket = afterMarker.IndexOf(")");
+                                                if (int.TryParse(afterMarker.Substring(0, closeBracket), out int iValue))
                                                     Pdp.MaxCharsCL = iValue;
                                             }
                                             // Only the first of MS0..MS4 found is used. MS0 turns
@@ -1053,34 +1053,34 @@ namespace VeldaTro.Britenix.Library
                                                                                                                                                     {
                                                                                                                                                         if (Pdp.PRSQuestionnaires != null)
                                                                                                                                                             sItem = AllTexts.ERR_Global_Duplicate;
-                                                                                                                                                        string pathy = sLine.Remove(0, 6).Trim();
+                                                                                                                                                        string path = sLine.Remove(0, 6).Trim();
                                                                                                                                                         // A relative path is joined to the project
                                                                                                                                                         // directory, so the stored PRS path is always
                                                                                                                                                         // absolute.
-                                                                                                                                                        if (Path.IsPathRooted(pathy))
-                                                                                                                                                            Pdp.PRSQuestionnaires = pathy;
+                                                                                                                                                        if (Path.IsPathRooted(path))
+                                                                                                                                                            Pdp.PRSQuestionnaires = path;
                                                                                                                                                         else
-                                                                                                                                                            Pdp.PRSQuestionnaires = Path.Combine(Pdp.ProjectDirectory, pathy);
+                                                                                                                                                            Pdp.PRSQuestionnaires = Path.Combine(Pdp.ProjectDirectory, path);
                                                                                                                                                     }
                                                                                                                                                     else if (sLine.StartsWith("C Y R "))
                                                                                                                                                     {
                                                                                                                                                         if (Pdp.PRSReports != null)
                                                                                                                                                             sItem = AllTexts.ERR_Global_Duplicate;
-                                                                                                                                                        string pathy = sLine.Remove(0, 6).Trim();
-                                                                                                                                                        if (Path.IsPathRooted(pathy))
-                                                                                                                                                            Pdp.PRSReports = pathy;
+                                                                                                                                                        string path = sLine.Remove(0, 6).Trim();
+                                                                                                                                                        if (Path.IsPathRooted(path))
+                                                                                                                                                            Pdp.PRSReports = path;
                                                                                                                                                         else
-                                                                                                                                                            Pdp.PRSReports = Path.Combine(Pdp.ProjectDirectory, pathy);
+                                                                                                                                                            Pdp.PRSReports = Path.Combine(Pdp.ProjectDirectory, path);
                                                                                                                                                     }
                                                                                                                                                     else if (sLine.StartsWith("C Y T "))
                                                                                                                                                     {
                                                                                                                                                         if (Pdp.PRSTables != null)
                                                                                                                                                             sItem = AllTexts.ERR_Global_Duplicate;
-                                                                                                                                                        string pathy = sLine.Remove(0, 6).Trim();
-                                                                                                                                                        if (Path.IsPathRooted(pathy))
-                                                                                                                                                            Pdp.PRSTables = pathy;
+                                                                                                                                                        string path = sLine.Remove(0, 6).Trim();
+                                                                                                                                                        if (Path.IsPathRooted(path))
+                                                                                                                                                            Pdp.PRSTables = path;
                                                                                                                                                         else
-                                                                                                                                                            Pdp.PRSTables = Path.Combine(Pdp.ProjectDirectory, pathy);
+                                                                                                                                                            Pdp.PRSTables = Path.Combine(Pdp.ProjectDirectory, path);
                                                                                                                                                     }
                                                                                                                                                     else
                                                                                                                                                         if (sLine.StartsWith("S P "))
@@ -2653,33 +2653,33 @@ namespace VeldaTro.Britenix.Library
                 {
                     StringBuilder sb = new StringBuilder();
                     sb.Append("C I S ");
-                    for (int placey = 0; placey < 6; placey++)
+                    for (int place = 0; place < 6; place++)
                     {
-                        sb.Append(Pdp.ReservedSerials[placey].ToString());
-                        if (placey < 5)
+                        sb.Append(Pdp.ReservedSerials[place].ToString());
+                        if (place < 5)
                             sb.Append(",");
                     }
                     twQDF.WriteLine(sb.ToString());
                 }
                 if (Pdp.UsesDownload && !string.IsNullOrWhiteSpace(Pdp.StrDownloadURL) && !string.IsNullOrWhiteSpace(Pdp.StrDownloadUser) && !string.IsNullOrWhiteSpace(Pdp.StrDownloadPassword))
                 {
-                    string sshmarkery = "";
+                    string sshMarker = "";
                     if (Pdp.UsesDownloadSFTP)
-                        sshmarkery = "SSH%";
+                        sshMarker = "SSH%";
                     if (!string.IsNullOrWhiteSpace(Pdp.StrDownloadFolder))
-                        twQDF.WriteLine("C I D " + sshmarkery + Pdp.StrDownloadURL + "%" + Pdp.StrDownloadUser + "%" + Pdp.StrDownloadPassword + "%" + Pdp.StrDownloadFolder);
+                        twQDF.WriteLine("C I D " + sshMarker + Pdp.StrDownloadURL + "%" + Pdp.StrDownloadUser + "%" + Pdp.StrDownloadPassword + "%" + Pdp.StrDownloadFolder);
                     else
-                        twQDF.WriteLine("C I D " + sshmarkery + Pdp.StrDownloadURL + "%" + Pdp.StrDownloadUser + "%" + Pdp.StrDownloadPassword);
+                        twQDF.WriteLine("C I D " + sshMarker + Pdp.StrDownloadURL + "%" + Pdp.StrDownloadUser + "%" + Pdp.StrDownloadPassword);
                 }
                 if (Pdp.UsesUpload && !string.IsNullOrWhiteSpace(Pdp.StrUploadURL) && !string.IsNullOrWhiteSpace(Pdp.StrUploadUser) && !string.IsNullOrWhiteSpace(Pdp.StrUploadPassword))
                 {
-                    string sshmarkery = "";
+                    string sshMarker = "";
                     if (Pdp.UsesUploadSFTP)
-                        sshmarkery = "SSH%";
+                        sshMarker = "SSH%";
                     if (!string.IsNullOrWhiteSpace(Pdp.StrUploadFolder))
-                        twQDF.WriteLine("C I U " + sshmarkery + Pdp.StrUploadURL + "%" + Pdp.StrUploadUser + "%" + Pdp.StrUploadPassword + "%" + Pdp.StrUploadFolder);
+                        twQDF.WriteLine("C I U " + sshMarker + Pdp.StrUploadURL + "%" + Pdp.StrUploadUser + "%" + Pdp.StrUploadPassword + "%" + Pdp.StrUploadFolder);
                     else
-                        twQDF.WriteLine("C I U " + sshmarkery + Pdp.StrUploadURL + "%" + Pdp.StrUploadUser + "%" + Pdp.StrUploadPassword);
+                        twQDF.WriteLine("C I U " + sshMarker + Pdp.StrUploadURL + "%" + Pdp.StrUploadUser + "%" + Pdp.StrUploadPassword);
                 }
                 if (Pdp.JobName != null || Pdp.AnalysisTitle != null)
                     twQDF.WriteLine("C J [" + Pdp.JobName + "] " + TextToQDF(Pdp.AnalysisTitle));
@@ -2891,9 +2891,9 @@ namespace VeldaTro.Britenix.Library
                     VariableEntry veSerial = Pdp.MakeSerialEntry();
                     if (veSerial.DataWidth > 0)
                     {
-                        Entry eSerialy = Pdp.MakeQuestionFromVariable(veSerial);
-                        eSerialy.Name = AllTexts.CON_Serial_OldName;
-                        SaveEntryToQDF(Pdp, twQDF, eSerialy);
+                        Entry eSerial = Pdp.MakeQuestionFromVariable(veSerial);
+                        eSerial.Name = AllTexts.CON_Serial_OldName;
+                        SaveEntryToQDF(Pdp, twQDF, eSerial);
                     }
                 }
                 for (int position = 0; position < Pdp.Entries.Count; position++)
@@ -2902,8 +2902,8 @@ namespace VeldaTro.Britenix.Library
                     if (!Pdp.ProjectIsReflect && Pdp.IsMakingReflect && position <= LastQ)
                         if (eSave is VariableEntry)
                         {
-                            VariableEntry vaveOriginal = (VariableEntry)eSave;
-                            eSave = Pdp.MakeQuestionFromVariable(vaveOriginal);
+                            VariableEntry veOriginal = (VariableEntry)eSave;
+                            eSave = Pdp.MakeQuestionFromVariable(veOriginal);
                         }
                     SaveEntryToQDF(Pdp, twQDF, eSave);
                 }
@@ -3161,17 +3161,17 @@ namespace VeldaTro.Britenix.Library
                     {
                         int iLoc = q.DataLocation;
                         int iStep = 1;
-                        for (int sPlDo = 0; sPlDo < q.ResponseList.Count; sPlDo++)
+                        for (int iResponse = 0; iResponse < q.ResponseList.Count; iResponse++)
                         {
-                            QuestionResponse qr = (QuestionResponse)q.ResponseList[sPlDo];
+                            QuestionResponse qr = (QuestionResponse)q.ResponseList[iResponse];
                             string strRspText = qr.Text;
                             // Empty response texts are written as "<?> n", with "REF" added for
                             // refused input. The reader turns any "<?>" text back into null.
                             if (strRspText == null || strRspText.Length == 0)
                                 if (qr.RefuseInput)
-                                    strRspText = "<?> " + (sPlDo + 1).ToString() + "REF";
+                                    strRspText = "<?> " + (iResponse + 1).ToString() + "REF";
                                 else
-                                    strRspText = "<?> " + (sPlDo + 1).ToString();
+                                    strRspText = "<?> " + (iResponse + 1).ToString();
                             twQDF.WriteLine("R " + TextToQDF(strRspText));
                             if (qr.SingleOnly)
                                 twQDF.WriteLine("T S");
@@ -3355,12 +3355,12 @@ namespace VeldaTro.Britenix.Library
                         twQDF.WriteLine("Y " + v.DefinitionArithSyntax);
                     if (v.HasResponseFromList && v.ResponseList != null)
                     {
-                        for (int sPlDo = 0; sPlDo < v.ResponseList.Count; sPlDo++)
+                        for (int iResponse = 0; iResponse < v.ResponseList.Count; iResponse++)
                         {
-                            VariableResponse vr = (VariableResponse)(v.ResponseList[sPlDo]);
+                            VariableResponse vr = (VariableResponse)(v.ResponseList[iResponse]);
                             string strRspText = vr.Text;
                             if (strRspText == null)
-                                strRspText = "<?> " + (sPlDo + 1).ToString();
+                                strRspText = "<?> " + (iResponse + 1).ToString();
                             twQDF.WriteLine("R " + TextToQDF(strRspText));
                             twQDF.WriteLine("Y " + vr.DefinitionTestSyntax);
                             if (vr.Suppress)

@@ -1002,15 +1002,15 @@ namespace VeldaTro.Britenix.Program
         {
             if (!pdMain.Pdp.IsClipboard && !pdMain.Pdp.HasBeenLocked && !pdMain.Pdp.HasFailedToLock && pdMain.Pdp.FullPath != null)
             {
-                LockTheQDF(pdMain, out bool anotherDone);
-                if (anotherDone)
+                LockTheQDF(pdMain, out bool reloadRequested);
+                if (reloadRequested)
                 {
                     return;
                 }
                 if (!pdMain.Pdp.HasBeenLocked)
                 {
-                    UnableToLockTheQDF(pdMain.Pdp, out bool Done2);
-                    if (Done2)
+                    UnableToLockTheQDF(pdMain.Pdp, out bool reloadChosen);
+                    if (reloadChosen)
                     {
                         return;
                     }
@@ -1025,15 +1025,15 @@ namespace VeldaTro.Britenix.Program
             {
                 if (!pdMain.Pdp.IsClipboard && !pdMain.Pdp.HasBeenLocked && !pdMain.Pdp.HasFailedToLock && pdMain.Pdp.FullPath != null)
                 {
-                    LockTheQDF(pdMain, out bool anotherDone);
-                    if (anotherDone)
+                    LockTheQDF(pdMain, out bool reloadRequested);
+                    if (reloadRequested)
                     {
                         return;
                     }
                     if (!pdMain.Pdp.HasBeenLocked)
                     {
-                        UnableToLockTheQDF(pdMain.Pdp, out bool Done2);
-                        if (Done2)
+                        UnableToLockTheQDF(pdMain.Pdp, out bool reloadChosen);
+                        if (reloadChosen)
                         {
                             return;
                         }

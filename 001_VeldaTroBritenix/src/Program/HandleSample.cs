@@ -152,26 +152,26 @@ namespace VeldaTro.Britenix.Program
                 if (i == sdc.ColKey)
                 {
                     newtable.Columns.Add(strName, typeof (string));
-                    SampleDataOutColumns sdocability = new SampleDataOutColumns
+                    SampleDataOutColumns column = new SampleDataOutColumns
                     {
                         StrName = strName,
                         Sct = SampleColumnType.Key,
                         MaxColSize = 24,
                         InCol = i
                     };
-                    sdoc.Add(sdocability);
+                    sdoc.Add(column);
                 }
                 else if (i == sdc.ColSerial)
                 {
                     newtable.Columns.Add(strName, typeof (string));
-                    SampleDataOutColumns sdocability = new SampleDataOutColumns
+                    SampleDataOutColumns column = new SampleDataOutColumns
                     {
                         StrName = strName,
                         Sct = SampleColumnType.Serial,
                         MaxColSize = 0,
                         InCol = i
                     };
-                    sdoc.Add(sdocability);
+                    sdoc.Add(column);
                 }
                 else if (strName.Length >= 6 &&
                          string.Compare(strName.Substring(0, 6),
@@ -183,36 +183,36 @@ namespace VeldaTro.Britenix.Program
                     {
                         newtable.Columns.Add("Encrypt_Key", typeof (string));
                         HaveKeyColumn = true;
-                        SampleDataOutColumns keyablecol = new SampleDataOutColumns
+                        SampleDataOutColumns keyColumn = new SampleDataOutColumns
                         {
                             StrName = "Encrypt_Key",
                             Sct = SampleColumnType.Key,
                             MaxColSize = 24,
                             InCol = i
                         };
-                        sdoc.Add(keyablecol);
+                        sdoc.Add(keyColumn);
                     }
                     newtable.Columns.Add(strName, typeof (string));
-                    SampleDataOutColumns encablecol = new SampleDataOutColumns
+                    SampleDataOutColumns encryptedColumn = new SampleDataOutColumns
                     {
                         StrName = strName,
                         Sct = SampleColumnType.Encrypted,
                         MaxColSize = 24,
                         InCol = i
                     };
-                    sdoc.Add(encablecol);
+                    sdoc.Add(encryptedColumn);
                 }
                 else
                 {
                     newtable.Columns.Add(strName, dt.Columns[i].DataType);
-                    SampleDataOutColumns sdocability = new SampleDataOutColumns
+                    SampleDataOutColumns column = new SampleDataOutColumns
                     {
                         StrName = strName,
                         Sct = SampleColumnType.Plain,
                         MaxColSize = 0,
                         InCol = i
                     };
-                    sdoc.Add(sdocability);
+                    sdoc.Add(column);
                 }
             }
             foreach (DataRow drin in dt.Rows)

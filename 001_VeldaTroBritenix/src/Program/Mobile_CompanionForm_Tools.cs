@@ -441,7 +441,7 @@ namespace VeldaTro.Britenix.Program
                 try
                 {
                     // Encoding.Default is the fallback; it is replaced only by a byte order mark,
-                    // or by bytes that read as UTF-8 with fNoUtf8ForThree left false.
+                    // or by bytes that read as UTF-8 with allSmall left false.
                     rfd.Encoding = Encoding.Default; // As set by the operating system
                     if (File.Exists(rfd.FullFileName))
                     {
@@ -459,10 +459,10 @@ namespace VeldaTro.Britenix.Program
                         }
                         else
                         {
-                            bool fNoUtf8ForThree = false;
-                            if (CheckEncoding.AreBytesUTF8(bytsInData, bytsInData.Length, out fNoUtf8ForThree))
+                            bool allSmall = false;
+                            if (CheckEncoding.AreBytesUTF8(bytsInData, bytsInData.Length, out allSmall))
                             {
-                                if (!fNoUtf8ForThree)
+                                if (!allSmall)
                                 {
                                     rfd.Encoding = Encoding.UTF8;
                                 }
