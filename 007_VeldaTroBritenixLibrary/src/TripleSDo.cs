@@ -579,7 +579,7 @@ public class TripleSDo
 					string sizeText = row[sizeColumn].ToString();
 					try
 					{
-						width = int.Parse(sizeText.ToString());
+						width = int.Parse(sizeText);
 					}
 					catch
 					{

@@ -291,7 +291,7 @@ namespace VeldaTro.Britenix.Library
                                     QuestionEntry qeCreated = gqeSub.TurnIntoQuestion();
                                     qeCreated.ResponseList = gqeLast.ResponseList.Clone();
                                     qeCreated.Name = gqeCreated.Name + "%" + rangeStart.ToString();
-                                    qeCreated.Text = gqeSub.Text + AllTexts.INF_Separator_Text + gqeSub.GridInElements[gridPosition].ToString();
+                                    qeCreated.Text = gqeSub.Text + AllTexts.INF_Separator_Text + gqeSub.GridInElements[gridPosition];
                                     // Elements of one sub-question sit side by side in the data.
                                     // For example, with start 10 and width 5 they take locations
                                     // 10, 15, 20, and so on.
@@ -312,7 +312,7 @@ namespace VeldaTro.Britenix.Library
                                 foreach (string instruc in ((GridQuestionEntry)pdParseFilterBackup.Pdp.Entries[outPosition - 1]).GridInElements)
                                 {
                                     VariableResponse vrIn = new VariableResponse();
-                                    vrIn.Text = instruc.ToString();
+                                    vrIn.Text = instruc;
                                     vrIn.dtc = new Britenix.Portable.Library.DefTestCollection("t");
                                     // Each response test is checked against the project as it
                                     // stands now, which already holds the generated questions
@@ -352,11 +352,11 @@ namespace VeldaTro.Britenix.Library
                                     // element's response, separated by a backslash.
                                     if (!string.IsNullOrWhiteSpace(strMoved))
                                     {
-                                        vrOut.Text = strMoved + "\\" + ins.ToString();
+                                        vrOut.Text = strMoved + "\\" + ins;
                                         strMoved = null;
                                     }
                                     else
-                                        vrOut.Text = ins.ToString();
+                                        vrOut.Text = ins;
                                     string nameOrganise = gqeCreated.Name + "%" + rangeStart.ToString();
                                     vrOut.dtc = new Britenix.Portable.Library.DefTestCollection("$'" + nameOrganise + "'/nb");
                                     CheckFilterClass.CheckBuildFilter(elLog, pdParse.Pdp, vrOut.dtc);
