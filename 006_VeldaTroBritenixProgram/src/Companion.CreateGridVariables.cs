@@ -242,42 +242,42 @@ namespace VeldaTro.Britenix.Program
 
             // Insert the two new entries...
             pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
-            int ph47747, ph4474; // Two entries created
+            int whereLetterBase1, whereLabelBase1; // Two entries created
             if (wherePlaceBase1 >= 0)
             {
-                ph47747 = wherePlaceBase1;
+                whereLetterBase1 = wherePlaceBase1;
                 // Both inserts start from the same wherePlaceBase1. The label entry is inserted
                 // second, so it may land at or before the row entry's slot and shift it. The row
                 // entry's stored position is recorded before that second insert.
-                ph47747 = pdMain.Pdp.Entries.WhereToPutQuestionBase1(ph47747);
-                if (ph47747 < 0 || ph47747 > pdMain.Pdp.Entries.Count)
-                    ph47747 = pdMain.Pdp.AddEntry(letterEntry, true) + 1;
+                whereLetterBase1 = pdMain.Pdp.Entries.WhereToPutQuestionBase1(whereLetterBase1);
+                if (whereLetterBase1 < 0 || whereLetterBase1 > pdMain.Pdp.Entries.Count)
+                    whereLetterBase1 = pdMain.Pdp.AddEntry(letterEntry, true) + 1;
                 else
-                    pdMain.Pdp.InsertEntry(ph47747 - 1, letterEntry);
+                    pdMain.Pdp.InsertEntry(whereLetterBase1 - 1, letterEntry);
             }
             else
             {
-                ph47747 = pdMain.Pdp.AddEntry(letterEntry, true) + 1;
+                whereLetterBase1 = pdMain.Pdp.AddEntry(letterEntry, true) + 1;
             }
-            pdMain.Pdp.EntryListInfoSelected.AddKnownBase1(ph47747, letterEntry);
-            SetHighlightedInEntryList(ph47747, true, true);
+            pdMain.Pdp.EntryListInfoSelected.AddKnownBase1(whereLetterBase1, letterEntry);
+            SetHighlightedInEntryList(whereLetterBase1, true, true);
 
             if (wherePlaceBase1 >= 0)
             {
-                ph4474 = wherePlaceBase1;
-                ph4474 = pdMain.Pdp.Entries.WhereToPutQuestionBase1(ph4474);
-                if (ph4474 < 0 || ph4474 > pdMain.Pdp.Entries.Count)
-                    ph4474 = pdMain.Pdp.AddEntry(labelEntry, true) + 1;
+                whereLabelBase1 = wherePlaceBase1;
+                whereLabelBase1 = pdMain.Pdp.Entries.WhereToPutQuestionBase1(whereLabelBase1);
+                if (whereLabelBase1 < 0 || whereLabelBase1 > pdMain.Pdp.Entries.Count)
+                    whereLabelBase1 = pdMain.Pdp.AddEntry(labelEntry, true) + 1;
                 else
-                    pdMain.Pdp.InsertEntry(ph4474 - 1, labelEntry);
+                    pdMain.Pdp.InsertEntry(whereLabelBase1 - 1, labelEntry);
             }
             else
             {
-                ph4474 = pdMain.Pdp.AddEntry(labelEntry, true) + 1;
+                whereLabelBase1 = pdMain.Pdp.AddEntry(labelEntry, true) + 1;
             }
 
-            pdMain.Pdp.EntryListInfoSelected.AddKnownBase1(ph4474, labelEntry);
-            SetHighlightedInEntryList(ph4474, true, true);
+            pdMain.Pdp.EntryListInfoSelected.AddKnownBase1(whereLabelBase1, labelEntry);
+            SetHighlightedInEntryList(whereLabelBase1, true, true);
 
             SelectedHasChanged(false);
             CompanionTools.ProjectHasBeenChanged(pdMain, this);
