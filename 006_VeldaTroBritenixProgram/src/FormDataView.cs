@@ -2417,12 +2417,12 @@ namespace VeldaTro.Britenix.Program
 			DataLog dlLogAfter = new DataLog(AllTexts.INF_Log_Save, rddOut.FullFileName, 10000L);
 			Cursor current = Cursor;
 			Cursor = Cursors.WaitCursor;
-			long rummy = 0;
+			long recordsWritten = 0;
 			try
 				{
 				HistoryFileLine hfl = new HistoryFileLine (rddOut.FullFileName, AllTexts.CON_Data_Save);
 				hfl.HistoryFileAdd ( );
-				rummy = RawDataTools.OutputRawDataPlus (mainClass.psMain, drb,
+				recordsWritten = RawDataTools.OutputRawDataPlus (mainClass.psMain, drb,
 					dsSelected, null, rddOut, dlLogAfter);
 				}
 			catch (Exception exc)
@@ -2444,7 +2444,7 @@ namespace VeldaTro.Britenix.Program
 				}
 
 			// Advise of outcome
-			Forms.MessageBox.Show (rummy.ToString ( ) + AllTexts.INF_File_RecordsWritten
+			Forms.MessageBox.Show (recordsWritten.ToString ( ) + AllTexts.INF_File_RecordsWritten
 				+ rddOut.FullFileName, AllTexts.INF_Banner_Information,
 				MessageBoxButtons.OK, MessageBoxIcon.Information);
 			rddOut.Dispose ( );
