@@ -115,11 +115,11 @@ namespace VeldaTro.Britenix.Program
                 void MakeGridSet()
                 {
                     // Reading eui.Tmg gives the settings object that is then pushed to the window.
-                    ToolMakeGrid dummy = eui.Tmg;                   // Brings settings into window             
+                    ToolMakeGrid tmgUse = eui.Tmg;                   // Brings settings into window             
 
                     if (eui.euib.QeShowing != null)
                     {
-                        dummy.EntryInUse = eui.euib.QeShowing;
+                        tmgUse.EntryInUse = eui.euib.QeShowing;
                     }
 
                     eui.WpfTmg.NewSettings(eui.Tmg);
@@ -143,18 +143,18 @@ namespace VeldaTro.Britenix.Program
                 if (eui.WpfTsvObject != null) { ScoreValuesSet(); }	// apart, so this runs where WPF is missing (Mono)
                 void ScoreValuesSet()
                 {
-                    ToolScoreValues dummy = eui.Tsv;
+                    ToolScoreValues tsvUse = eui.Tsv;
 
-                    dummy.ClearAll();
+                    tsvUse.ClearAll();
 
                     if (eui.euib.QeShowing != null && eui.euib.QeShowing.HasResponseFromList)
                     {
-                        dummy.isInUse = true;
+                        tsvUse.isInUse = true;
 
-                        dummy.StrAppliesTo = eui.euib.QeShowing.Name;
-                        dummy.Rc = eui.euib.QeShowing.ResponseList;
+                        tsvUse.StrAppliesTo = eui.euib.QeShowing.Name;
+                        tsvUse.Rc = eui.euib.QeShowing.ResponseList;
 
-                        dummy.EntryInUse = eui.euib.QeShowing;
+                        tsvUse.EntryInUse = eui.euib.QeShowing;
                     }
 
                     eui.WpfTsv.NewSettings(eui.Tsv);                // Show settings in window
@@ -200,18 +200,18 @@ namespace VeldaTro.Britenix.Program
             {
                 if (eui.formTRA != null)
                 {
-                    ToolResponseAnalysis dummy = eui.tra;
+                    ToolResponseAnalysis traUse = eui.tra;
 
-                    dummy.ClearAll();
+                    traUse.ClearAll();
 
                     bool BeenFirst = false;
 
                     if (eui.euib.QeShowing != null && rcSelected != null)
                     {
-                        dummy.isInUse = true;
+                        traUse.isInUse = true;
 
-                        dummy.howMany = rcSelected.Count;
-                        dummy.sAppliesTo = eui.euib.QeShowing.Name;
+                        traUse.howMany = rcSelected.Count;
+                        traUse.sAppliesTo = eui.euib.QeShowing.Name;
 
                         bool BeenIfDifferent = false;
 
@@ -221,29 +221,29 @@ namespace VeldaTro.Britenix.Program
 
                                 if (!BeenFirst)
                                 {
-                                    dummy.ResponseAppliesTo = QR.ResponseNumber;
+                                    traUse.ResponseAppliesTo = QR.ResponseNumber;
 
                                     if (QR.ScoreAsText != null && QR.ScoreAsText.Length > 0)
                                     {
-                                        dummy.csScore = CheckState.Checked;
-                                        dummy.sScoreAsText = QR.ScoreAsText;
+                                        traUse.csScore = CheckState.Checked;
+                                        traUse.sScoreAsText = QR.ScoreAsText;
                                     }
                                     else
                                     {
-                                        dummy.csScore = CheckState.Unchecked;
-                                        dummy.sScoreAsText = null;
+                                        traUse.csScore = CheckState.Unchecked;
+                                        traUse.sScoreAsText = null;
                                     }
 
-                                    if (QR.Suppress) dummy.csSuppress = CheckState.Checked; else dummy.csSuppress = CheckState.Unchecked;
-                                    if (QR.ZeroSuppress) dummy.csZero = CheckState.Checked; else dummy.csZero = CheckState.Unchecked ;
-                                    if (QR.RankBegin) dummy.csRankStart = CheckState.Checked; else dummy.csRankStart = CheckState.Unchecked;
-                                    if (QR.RankEnd) dummy.csRankFinish = CheckState.Checked; else dummy.csRankFinish = CheckState.Unchecked;
-                                    dummy.RankLevel = QR.RankLevel;
-                                    if (QR.PageThrow) dummy.csNewPage = CheckState.Checked; else dummy.csNewPage = CheckState.Unchecked;
-                                    if (QR.BaseForFollowing) dummy.csBase = CheckState.Checked; else dummy.csBase = CheckState.Unchecked;
-                                    if (QR.NoFigures) dummy.csNoFigures = CheckState.Checked; else dummy.csNoFigures = CheckState.Unchecked;
-                                    if (QR.Sum) dummy.csSum = CheckState.Checked; else dummy.csSum = CheckState.Unchecked;
-                                    if (QR.Ignore) dummy.csIgnore = CheckState.Checked; else dummy.csIgnore = CheckState.Unchecked;
+                                    if (QR.Suppress) traUse.csSuppress = CheckState.Checked; else traUse.csSuppress = CheckState.Unchecked;
+                                    if (QR.ZeroSuppress) traUse.csZero = CheckState.Checked; else traUse.csZero = CheckState.Unchecked ;
+                                    if (QR.RankBegin) traUse.csRankStart = CheckState.Checked; else traUse.csRankStart = CheckState.Unchecked;
+                                    if (QR.RankEnd) traUse.csRankFinish = CheckState.Checked; else traUse.csRankFinish = CheckState.Unchecked;
+                                    traUse.RankLevel = QR.RankLevel;
+                                    if (QR.PageThrow) traUse.csNewPage = CheckState.Checked; else traUse.csNewPage = CheckState.Unchecked;
+                                    if (QR.BaseForFollowing) traUse.csBase = CheckState.Checked; else traUse.csBase = CheckState.Unchecked;
+                                    if (QR.NoFigures) traUse.csNoFigures = CheckState.Checked; else traUse.csNoFigures = CheckState.Unchecked;
+                                    if (QR.Sum) traUse.csSum = CheckState.Checked; else traUse.csSum = CheckState.Unchecked;
+                                    if (QR.Ignore) traUse.csIgnore = CheckState.Checked; else traUse.csIgnore = CheckState.Unchecked;
 
 
                                     BeenFirst = true;
@@ -256,20 +256,20 @@ namespace VeldaTro.Britenix.Program
                                     {
                                         // Once any later answer has a score, a box that the first
                                         // answer left Unchecked becomes mixed.
-                                        if (dummy.csScore == CheckState.Unchecked) dummy.csScore = CheckState.Indeterminate;
+                                        if (traUse.csScore == CheckState.Unchecked) traUse.csScore = CheckState.Indeterminate;
                                         // After the first mismatch the shared text is already
                                         // cleared, so later answers are not compared again.
                                         if (!BeenIfDifferent)
                                         {
-                                            if (dummy.sScoreAsText == null) dummy.sScoreAsText = QR.ScoreAsText;
+                                            if (traUse.sScoreAsText == null) traUse.sScoreAsText = QR.ScoreAsText;
                                             else
                                             {
                                                 // Scores are compared ignoring case, so "A" and "a"
                                                 // count as the same shared score.
-                                                if (string.Compare(QR.ScoreAsText, dummy.sScoreAsText, true) != 0)
+                                                if (string.Compare(QR.ScoreAsText, traUse.sScoreAsText, true) != 0)
                                                 {
-                                                    dummy.csScore = CheckState.Indeterminate;
-                                                    dummy.sScoreAsText = null;
+                                                    traUse.csScore = CheckState.Indeterminate;
+                                                    traUse.sScoreAsText = null;
                                                     BeenIfDifferent = true;
                                                 }
                                             }
@@ -277,42 +277,42 @@ namespace VeldaTro.Britenix.Program
                                     }
                                     else
                                     {
-                                        if (dummy.csScore == CheckState.Checked) dummy.csScore = CheckState.Indeterminate;
+                                        if (traUse.csScore == CheckState.Checked) traUse.csScore = CheckState.Indeterminate;
                                     }
 
                                     // Other bits
 
-                                    if (dummy.csSuppress == CheckState.Checked && QR.Suppress == false) dummy.csSuppress = CheckState.Indeterminate;
-                                    else if (dummy.csSuppress == CheckState.Unchecked && QR.Suppress == true) dummy.csSuppress = CheckState.Indeterminate;
+                                    if (traUse.csSuppress == CheckState.Checked && QR.Suppress == false) traUse.csSuppress = CheckState.Indeterminate;
+                                    else if (traUse.csSuppress == CheckState.Unchecked && QR.Suppress == true) traUse.csSuppress = CheckState.Indeterminate;
 
-                                    if (dummy.csZero == CheckState.Checked && QR.ZeroSuppress == false) dummy.csZero = CheckState.Indeterminate;
-                                    else if (dummy.csZero == CheckState.Unchecked && QR.ZeroSuppress == true) dummy.csZero = CheckState.Indeterminate;
+                                    if (traUse.csZero == CheckState.Checked && QR.ZeroSuppress == false) traUse.csZero = CheckState.Indeterminate;
+                                    else if (traUse.csZero == CheckState.Unchecked && QR.ZeroSuppress == true) traUse.csZero = CheckState.Indeterminate;
 
-                                    if (dummy.csRankStart == CheckState.Checked && QR.RankBegin == false) dummy.csRankStart = CheckState.Indeterminate;
-                                    else if (dummy.csRankStart == CheckState.Unchecked && QR.RankBegin == true) dummy.csRankStart = CheckState.Indeterminate;
+                                    if (traUse.csRankStart == CheckState.Checked && QR.RankBegin == false) traUse.csRankStart = CheckState.Indeterminate;
+                                    else if (traUse.csRankStart == CheckState.Unchecked && QR.RankBegin == true) traUse.csRankStart = CheckState.Indeterminate;
 
-                                    if (dummy.csRankFinish == CheckState.Checked && QR.RankEnd == false) dummy.csRankFinish = CheckState.Indeterminate;
-                                    else if (dummy.csRankFinish == CheckState.Unchecked && QR.RankEnd == true) dummy.csRankFinish = CheckState.Indeterminate;
+                                    if (traUse.csRankFinish == CheckState.Checked && QR.RankEnd == false) traUse.csRankFinish = CheckState.Indeterminate;
+                                    else if (traUse.csRankFinish == CheckState.Unchecked && QR.RankEnd == true) traUse.csRankFinish = CheckState.Indeterminate;
 
                                     // -1 marks differing rank levels, and the write-back only
                                     // applies levels of zero or more, so a mixed level is never
                                     // copied onto the answers.
-                                    if (dummy.RankLevel != QR.RankLevel) dummy.RankLevel = -1;               // Can't string a -ve value, so use that
+                                    if (traUse.RankLevel != QR.RankLevel) traUse.RankLevel = -1;               // Can't string a -ve value, so use that
 
-                                    if (dummy.csNewPage == CheckState.Checked && QR.PageThrow == false) dummy.csNewPage = CheckState.Indeterminate;
-                                    else if (dummy.csNewPage == CheckState.Unchecked && QR.PageThrow == true) dummy.csNewPage = CheckState.Indeterminate;
+                                    if (traUse.csNewPage == CheckState.Checked && QR.PageThrow == false) traUse.csNewPage = CheckState.Indeterminate;
+                                    else if (traUse.csNewPage == CheckState.Unchecked && QR.PageThrow == true) traUse.csNewPage = CheckState.Indeterminate;
 
-                                    if (dummy.csBase == CheckState.Checked && QR.BaseForFollowing == false) dummy.csBase = CheckState.Indeterminate;
-                                    else if (dummy.csBase == CheckState.Unchecked && QR.BaseForFollowing == true) dummy.csBase = CheckState.Indeterminate;
+                                    if (traUse.csBase == CheckState.Checked && QR.BaseForFollowing == false) traUse.csBase = CheckState.Indeterminate;
+                                    else if (traUse.csBase == CheckState.Unchecked && QR.BaseForFollowing == true) traUse.csBase = CheckState.Indeterminate;
 
-                                    if (dummy.csNoFigures == CheckState.Checked && QR.NoFigures == false) dummy.csNoFigures = CheckState.Indeterminate;
-                                    else if (dummy.csNoFigures == CheckState.Unchecked && QR.NoFigures == true) dummy.csNoFigures = CheckState.Indeterminate;
+                                    if (traUse.csNoFigures == CheckState.Checked && QR.NoFigures == false) traUse.csNoFigures = CheckState.Indeterminate;
+                                    else if (traUse.csNoFigures == CheckState.Unchecked && QR.NoFigures == true) traUse.csNoFigures = CheckState.Indeterminate;
 
-                                    if (dummy.csSum == CheckState.Checked && QR.Sum == false) dummy.csSum = CheckState.Indeterminate;
-                                    else if (dummy.csSum == CheckState.Unchecked && QR.Sum == true) dummy.csSum = CheckState.Indeterminate;
+                                    if (traUse.csSum == CheckState.Checked && QR.Sum == false) traUse.csSum = CheckState.Indeterminate;
+                                    else if (traUse.csSum == CheckState.Unchecked && QR.Sum == true) traUse.csSum = CheckState.Indeterminate;
 
-                                    if (dummy.csIgnore == CheckState.Checked && QR.Ignore == false) dummy.csIgnore = CheckState.Indeterminate;
-                                    else if (dummy.csIgnore == CheckState.Unchecked && QR.Ignore == true) dummy.csIgnore = CheckState.Indeterminate;
+                                    if (traUse.csIgnore == CheckState.Checked && QR.Ignore == false) traUse.csIgnore = CheckState.Indeterminate;
+                                    else if (traUse.csIgnore == CheckState.Unchecked && QR.Ignore == true) traUse.csIgnore = CheckState.Indeterminate;
                             }
                         }
                     }
@@ -439,7 +439,7 @@ namespace VeldaTro.Britenix.Program
                             // The flags are captured before any edit so the comparison after the
                             // edits can tell whether anything really changed. Equality here is
                             // whatever ResponseFlags' != gives, which this code does not show.
-                            ResponseFlags dummy = QR.FlagsResponse;
+                            ResponseFlags flagsBefore = QR.FlagsResponse;
 
                             // An Indeterminate box leaves each answer's own value alone; only
                             // Checked or Unchecked overwrite it. This is what lets a mixed
@@ -519,7 +519,7 @@ namespace VeldaTro.Britenix.Program
                             QR.Sum = false;                                 // Just not used any more!
                             QR.Ignore = false;
 
-                            if (QR.FlagsResponse != dummy)
+                            if (QR.FlagsResponse != flagsBefore)
                             {
                                 hasBeenChanged = true;
                             }
@@ -556,84 +556,84 @@ namespace VeldaTro.Britenix.Program
             {
                 if (eui.formTRI != null)
                 {
-                    ToolResponseInput dummy = eui.tri;
+                    ToolResponseInput triUse = eui.tri;
 
-                    dummy.ClearAll();
+                    triUse.ClearAll();
 
                     bool BeenFirst = false, BeenIfDifferentFilter= false, BeenIfDifferentRouting = false;
 
                     if (eui.euib.QeShowing != null && rcSelected != null)
                     {
-                        dummy.isInUse = true;
+                        triUse.isInUse = true;
 
-                        dummy.howMany = rcSelected.Count;
+                        triUse.howMany = rcSelected.Count;
 
-                        dummy.sAppliesTo = eui.euib.QeShowing.Name;
+                        triUse.sAppliesTo = eui.euib.QeShowing.Name;
 
                         foreach (QuestionResponse QR in rcSelected)
                         {
                             if (!BeenFirst)
                             {
-                                dummy.ResponseAppliesTo = QR.ResponseNumber;
+                                triUse.ResponseAppliesTo = QR.ResponseNumber;
 
-                                if (QR.SingleOnly) dummy.csSingle = CheckState.Checked; else dummy.csSingle = CheckState.Unchecked;
-                                if (QR.FixedPosition) dummy.csFixed = CheckState.Checked; else dummy.csFixed = CheckState.Unchecked;
-                                if (QR.IgnoreFilter) dummy.csIgnore = CheckState.Checked; else dummy.csIgnore = CheckState.Unchecked;
-                                if (QR.RejectEmbedded) dummy.csEmbedded = CheckState.Checked; else dummy.csEmbedded = CheckState.Unchecked;
-                                if (QR.SuspendInput) dummy.csSuspend = CheckState.Checked; else dummy.csSuspend = CheckState.Unchecked;
-                                if (QR.RefuseInput) dummy.csRefuse = CheckState.Checked; else dummy.csRefuse = CheckState.Unchecked;
+                                if (QR.SingleOnly) triUse.csSingle = CheckState.Checked; else triUse.csSingle = CheckState.Unchecked;
+                                if (QR.FixedPosition) triUse.csFixed = CheckState.Checked; else triUse.csFixed = CheckState.Unchecked;
+                                if (QR.IgnoreFilter) triUse.csIgnore = CheckState.Checked; else triUse.csIgnore = CheckState.Unchecked;
+                                if (QR.RejectEmbedded) triUse.csEmbedded = CheckState.Checked; else triUse.csEmbedded = CheckState.Unchecked;
+                                if (QR.SuspendInput) triUse.csSuspend = CheckState.Checked; else triUse.csSuspend = CheckState.Unchecked;
+                                if (QR.RefuseInput) triUse.csRefuse = CheckState.Checked; else triUse.csRefuse = CheckState.Unchecked;
 
                                 if (QR.BaseFilter != null && QR.BaseFilter.FilterType == FilterTypes.InputAllowed)
                                 {
-                                    dummy.csFilter = CheckState.Checked;
-                                    dummy.bfResponse = QR.BaseFilter;
+                                    triUse.csFilter = CheckState.Checked;
+                                    triUse.bfResponse = QR.BaseFilter;
                                 }
-                                else dummy.csFilter = CheckState.Unchecked;
+                                else triUse.csFilter = CheckState.Unchecked;
 
                                 if (QR.RoutingAfter != null && QR.RoutingAfter.RoutingType != RoutingTypes.None)
                                 {
-                                    dummy.csRouting = CheckState.Checked;
-                                    dummy.rabResponse = QR.RoutingAfter;
+                                    triUse.csRouting = CheckState.Checked;
+                                    triUse.rabResponse = QR.RoutingAfter;
                                 }
-                                else dummy.csRouting = CheckState.Unchecked;
+                                else triUse.csRouting = CheckState.Unchecked;
 
                                 BeenFirst = true;
                             }
                             else
                             {
-                                if (dummy.csSingle == CheckState.Checked && QR.SingleOnly == false) dummy.csSingle = CheckState.Indeterminate;
-                                else if (dummy.csSingle == CheckState.Unchecked && QR.SingleOnly == true) dummy.csSingle = CheckState.Indeterminate;
+                                if (triUse.csSingle == CheckState.Checked && QR.SingleOnly == false) triUse.csSingle = CheckState.Indeterminate;
+                                else if (triUse.csSingle == CheckState.Unchecked && QR.SingleOnly == true) triUse.csSingle = CheckState.Indeterminate;
 
-                                if (dummy.csFixed == CheckState.Checked && QR.FixedPosition == false) dummy.csFixed = CheckState.Indeterminate;
-                                else if (dummy.csFixed == CheckState.Unchecked && QR.FixedPosition == true) dummy.csFixed = CheckState.Indeterminate;
+                                if (triUse.csFixed == CheckState.Checked && QR.FixedPosition == false) triUse.csFixed = CheckState.Indeterminate;
+                                else if (triUse.csFixed == CheckState.Unchecked && QR.FixedPosition == true) triUse.csFixed = CheckState.Indeterminate;
 
-                                if (dummy.csIgnore == CheckState.Checked && QR.IgnoreFilter == false) dummy.csIgnore = CheckState.Indeterminate;
-                                else if (dummy.csIgnore == CheckState.Unchecked && QR.IgnoreFilter == true) dummy.csIgnore = CheckState.Indeterminate;
+                                if (triUse.csIgnore == CheckState.Checked && QR.IgnoreFilter == false) triUse.csIgnore = CheckState.Indeterminate;
+                                else if (triUse.csIgnore == CheckState.Unchecked && QR.IgnoreFilter == true) triUse.csIgnore = CheckState.Indeterminate;
 
-                                if (dummy.csEmbedded == CheckState.Checked && QR.RejectEmbedded == false) dummy.csEmbedded = CheckState.Indeterminate;
-                                else if (dummy.csEmbedded == CheckState.Unchecked && QR.RejectEmbedded == true) dummy.csEmbedded = CheckState.Indeterminate;
+                                if (triUse.csEmbedded == CheckState.Checked && QR.RejectEmbedded == false) triUse.csEmbedded = CheckState.Indeterminate;
+                                else if (triUse.csEmbedded == CheckState.Unchecked && QR.RejectEmbedded == true) triUse.csEmbedded = CheckState.Indeterminate;
 
-                                if (dummy.csSuspend == CheckState.Checked && QR.SuspendInput == false) dummy.csSuspend = CheckState.Indeterminate;
-                                else if (dummy.csSuspend == CheckState.Unchecked && QR.SuspendInput == true) dummy.csSuspend = CheckState.Indeterminate;
+                                if (triUse.csSuspend == CheckState.Checked && QR.SuspendInput == false) triUse.csSuspend = CheckState.Indeterminate;
+                                else if (triUse.csSuspend == CheckState.Unchecked && QR.SuspendInput == true) triUse.csSuspend = CheckState.Indeterminate;
 
-                                if (dummy.csRefuse == CheckState.Checked && QR.RefuseInput == false) dummy.csRefuse = CheckState.Indeterminate;
-                                else if (dummy.csRefuse == CheckState.Unchecked && QR.RefuseInput == true) dummy.csRefuse = CheckState.Indeterminate;
+                                if (triUse.csRefuse == CheckState.Checked && QR.RefuseInput == false) triUse.csRefuse = CheckState.Indeterminate;
+                                else if (triUse.csRefuse == CheckState.Unchecked && QR.RefuseInput == true) triUse.csRefuse = CheckState.Indeterminate;
 
                                 if (QR.BaseFilter != null && QR.BaseFilter.FilterType == FilterTypes.InputAllowed)
                                 {
-                                    if (dummy.csFilter == CheckState.Unchecked) dummy.csFilter = CheckState.Indeterminate;
+                                    if (triUse.csFilter == CheckState.Unchecked) triUse.csFilter = CheckState.Indeterminate;
                                     if (!BeenIfDifferentFilter)
                                     {
-                                        if (dummy.bfResponse == null) dummy.bfResponse = QR.BaseFilter;
+                                        if (triUse.bfResponse == null) triUse.bfResponse = QR.BaseFilter;
                                         else
                                         {
                                             // Filters count as the same when their BaseName
                                             // matches, ignoring case; other filter fields are not
                                             // compared.
-                                            if (string.Compare(QR.BaseFilter.BaseName, dummy.bfResponse.BaseName, true) != 0)
+                                            if (string.Compare(QR.BaseFilter.BaseName, triUse.bfResponse.BaseName, true) != 0)
                                             {
-                                                dummy.csFilter = CheckState.Indeterminate;
-                                                dummy.bfResponse = null;
+                                                triUse.csFilter = CheckState.Indeterminate;
+                                                triUse.bfResponse = null;
                                                 BeenIfDifferentFilter = true;
                                             }
                                         }
@@ -641,44 +641,44 @@ namespace VeldaTro.Britenix.Program
                                 }
                                 else
                                 {
-                                    if (dummy.csFilter == CheckState.Checked) dummy.csFilter = CheckState.Indeterminate;
+                                    if (triUse.csFilter == CheckState.Checked) triUse.csFilter = CheckState.Indeterminate;
                                 }
 
                                 if (QR.RoutingAfter != null && QR.RoutingAfter.RoutingType != RoutingTypes.None)
                                 {
-                                    if (dummy.csRouting == CheckState.Unchecked) dummy.csRouting = CheckState.Indeterminate;
+                                    if (triUse.csRouting == CheckState.Unchecked) triUse.csRouting = CheckState.Indeterminate;
                                     if (!BeenIfDifferentRouting)
                                     {
-                                        if (dummy.rabResponse == null) dummy.rabResponse = QR.RoutingAfter;
+                                        if (triUse.rabResponse == null) triUse.rabResponse = QR.RoutingAfter;
                                         else
                                         {
                                             // Different routing types always mean mixed. For the
                                             // same type, only FilterScript and EnteredText also
                                             // compare RoutingText (ignoring case); other types
                                             // match on type alone.
-                                            if (QR.RoutingAfter.RoutingType != dummy.rabResponse.RoutingType)
+                                            if (QR.RoutingAfter.RoutingType != triUse.rabResponse.RoutingType)
                                             {
-                                                dummy.csRouting = CheckState.Indeterminate;
-                                                dummy.rabResponse = null;
+                                                triUse.csRouting = CheckState.Indeterminate;
+                                                triUse.rabResponse = null;
                                                 BeenIfDifferentRouting = true;
                                             }
                                             else
                                             {
                                                 if (QR.RoutingAfter.RoutingType == RoutingTypes.FilterScript)
                                                 {
-                                                    if (string.Compare(QR.RoutingAfter.RoutingText, dummy.rabResponse.RoutingText, true) != 0)
+                                                    if (string.Compare(QR.RoutingAfter.RoutingText, triUse.rabResponse.RoutingText, true) != 0)
                                                     {
-                                                        dummy.csRouting = CheckState.Indeterminate;
-                                                        dummy.rabResponse = null;
+                                                        triUse.csRouting = CheckState.Indeterminate;
+                                                        triUse.rabResponse = null;
                                                         BeenIfDifferentRouting = true;
                                                     }
                                                 }
                                                 else if (QR.RoutingAfter.RoutingType == RoutingTypes.EnteredText)
                                                 {
-                                                    if (string.Compare(QR.RoutingAfter.RoutingText, dummy.rabResponse.RoutingText, true) != 0)
+                                                    if (string.Compare(QR.RoutingAfter.RoutingText, triUse.rabResponse.RoutingText, true) != 0)
                                                     {
-                                                        dummy.csRouting = CheckState.Indeterminate;
-                                                        dummy.rabResponse = null;
+                                                        triUse.csRouting = CheckState.Indeterminate;
+                                                        triUse.rabResponse = null;
                                                         BeenIfDifferentRouting = true;
                                                     }
                                                 }
@@ -688,7 +688,7 @@ namespace VeldaTro.Britenix.Program
                                 }
                                 else
                                 {
-                                    if (dummy.csRouting == CheckState.Checked) dummy.csRouting = CheckState.Indeterminate;
+                                    if (triUse.csRouting == CheckState.Checked) triUse.csRouting = CheckState.Indeterminate;
                                 }
                             }
                         }

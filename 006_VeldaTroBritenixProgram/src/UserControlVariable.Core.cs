@@ -199,18 +199,18 @@ namespace VeldaTro.Britenix.Program
             {
                 if (eui.formTRA != null)
                 {
-                    ToolResponseAnalysis dummy = eui.tra;
+                    ToolResponseAnalysis traUse = eui.tra;
 
-                    dummy.ClearAll();
+                    traUse.ClearAll();
 
                     bool BeenFirst = false;
 
                     if (eui.euib.VeShowing != null && rcSelected != null)
                     {
-                        dummy.isInUse = true;
+                        traUse.isInUse = true;
 
-                        dummy.howMany = rcSelected.Count;
-                        dummy.sAppliesTo = eui.euib.VeShowing.Name;
+                        traUse.howMany = rcSelected.Count;
+                        traUse.sAppliesTo = eui.euib.VeShowing.Name;
 
                         bool BeenIfDifferent = false;
 
@@ -220,29 +220,29 @@ namespace VeldaTro.Britenix.Program
 
                                 if (!BeenFirst)
                                 {
-                                    dummy.ResponseAppliesTo = QR.ResponseNumber;
+                                    traUse.ResponseAppliesTo = QR.ResponseNumber;
 
                                     if (QR.ScoreAsText != null && QR.ScoreAsText.Length > 0)
                                     {
-                                        dummy.csScore = CheckState.Checked;
-                                        dummy.sScoreAsText = QR.ScoreAsText;
+                                        traUse.csScore = CheckState.Checked;
+                                        traUse.sScoreAsText = QR.ScoreAsText;
                                     }
                                     else
                                     {
-                                        dummy.csScore = CheckState.Unchecked;
-                                        dummy.sScoreAsText = null;
+                                        traUse.csScore = CheckState.Unchecked;
+                                        traUse.sScoreAsText = null;
                                     }
 
-                                    if (QR.Suppress) dummy.csSuppress = CheckState.Checked; else dummy.csSuppress = CheckState.Unchecked;
-                                    if (QR.ZeroSuppress) dummy.csZero = CheckState.Checked; else dummy.csZero = CheckState.Unchecked ;
-                                    if (QR.RankBegin) dummy.csRankStart = CheckState.Checked; else dummy.csRankStart = CheckState.Unchecked;
-                                    if (QR.RankEnd) dummy.csRankFinish = CheckState.Checked; else dummy.csRankFinish = CheckState.Unchecked;
-                                    dummy.RankLevel = QR.RankLevel;
-                                    if (QR.PageThrow) dummy.csNewPage = CheckState.Checked; else dummy.csNewPage = CheckState.Unchecked;
-                                    if (QR.BaseForFollowing) dummy.csBase = CheckState.Checked; else dummy.csBase = CheckState.Unchecked;
-                                    if (QR.NoFigures) dummy.csNoFigures = CheckState.Checked; else dummy.csNoFigures = CheckState.Unchecked;
-                                    if (QR.Sum) dummy.csSum = CheckState.Checked; else dummy.csSum = CheckState.Unchecked;
-                                    if (QR.Ignore) dummy.csIgnore = CheckState.Checked; else dummy.csIgnore = CheckState.Unchecked;
+                                    if (QR.Suppress) traUse.csSuppress = CheckState.Checked; else traUse.csSuppress = CheckState.Unchecked;
+                                    if (QR.ZeroSuppress) traUse.csZero = CheckState.Checked; else traUse.csZero = CheckState.Unchecked ;
+                                    if (QR.RankBegin) traUse.csRankStart = CheckState.Checked; else traUse.csRankStart = CheckState.Unchecked;
+                                    if (QR.RankEnd) traUse.csRankFinish = CheckState.Checked; else traUse.csRankFinish = CheckState.Unchecked;
+                                    traUse.RankLevel = QR.RankLevel;
+                                    if (QR.PageThrow) traUse.csNewPage = CheckState.Checked; else traUse.csNewPage = CheckState.Unchecked;
+                                    if (QR.BaseForFollowing) traUse.csBase = CheckState.Checked; else traUse.csBase = CheckState.Unchecked;
+                                    if (QR.NoFigures) traUse.csNoFigures = CheckState.Checked; else traUse.csNoFigures = CheckState.Unchecked;
+                                    if (QR.Sum) traUse.csSum = CheckState.Checked; else traUse.csSum = CheckState.Unchecked;
+                                    if (QR.Ignore) traUse.csIgnore = CheckState.Checked; else traUse.csIgnore = CheckState.Unchecked;
 
 
                                     BeenFirst = true;
@@ -255,20 +255,20 @@ namespace VeldaTro.Britenix.Program
                                     {
                                         // Once any later answer has a score, a box that the first
                                         // answer left Unchecked becomes mixed.
-                                        if (dummy.csScore == CheckState.Unchecked) dummy.csScore = CheckState.Indeterminate;
+                                        if (traUse.csScore == CheckState.Unchecked) traUse.csScore = CheckState.Indeterminate;
                                         // After the first mismatch the shared text is already
                                         // cleared, so later answers are not compared again.
                                         if (!BeenIfDifferent)
                                         {
-                                            if (dummy.sScoreAsText == null) dummy.sScoreAsText = QR.ScoreAsText;
+                                            if (traUse.sScoreAsText == null) traUse.sScoreAsText = QR.ScoreAsText;
                                             else
                                             {
                                                 // Scores are compared ignoring case, so "A" and "a"
                                                 // count as the same shared score.
-                                                if (string.Compare(QR.ScoreAsText, dummy.sScoreAsText, true) != 0)
+                                                if (string.Compare(QR.ScoreAsText, traUse.sScoreAsText, true) != 0)
                                                 {
-                                                    dummy.csScore = CheckState.Indeterminate;
-                                                    dummy.sScoreAsText = null;
+                                                    traUse.csScore = CheckState.Indeterminate;
+                                                    traUse.sScoreAsText = null;
                                                     BeenIfDifferent = true;
                                                 }
                                             }
@@ -276,42 +276,42 @@ namespace VeldaTro.Britenix.Program
                                     }
                                     else
                                     {
-                                        if (dummy.csScore == CheckState.Checked) dummy.csScore = CheckState.Indeterminate;
+                                        if (traUse.csScore == CheckState.Checked) traUse.csScore = CheckState.Indeterminate;
                                     }
 
                                     // Other bits
 
-                                    if (dummy.csSuppress == CheckState.Checked && QR.Suppress == false) dummy.csSuppress = CheckState.Indeterminate;
-                                    else if (dummy.csSuppress == CheckState.Unchecked && QR.Suppress == true) dummy.csSuppress = CheckState.Indeterminate;
+                                    if (traUse.csSuppress == CheckState.Checked && QR.Suppress == false) traUse.csSuppress = CheckState.Indeterminate;
+                                    else if (traUse.csSuppress == CheckState.Unchecked && QR.Suppress == true) traUse.csSuppress = CheckState.Indeterminate;
 
-                                    if (dummy.csZero == CheckState.Checked && QR.ZeroSuppress == false) dummy.csZero = CheckState.Indeterminate;
-                                    else if (dummy.csZero == CheckState.Unchecked && QR.ZeroSuppress == true) dummy.csZero = CheckState.Indeterminate;
+                                    if (traUse.csZero == CheckState.Checked && QR.ZeroSuppress == false) traUse.csZero = CheckState.Indeterminate;
+                                    else if (traUse.csZero == CheckState.Unchecked && QR.ZeroSuppress == true) traUse.csZero = CheckState.Indeterminate;
 
-                                    if (dummy.csRankStart == CheckState.Checked && QR.RankBegin == false) dummy.csRankStart = CheckState.Indeterminate;
-                                    else if (dummy.csRankStart == CheckState.Unchecked && QR.RankBegin == true) dummy.csRankStart = CheckState.Indeterminate;
+                                    if (traUse.csRankStart == CheckState.Checked && QR.RankBegin == false) traUse.csRankStart = CheckState.Indeterminate;
+                                    else if (traUse.csRankStart == CheckState.Unchecked && QR.RankBegin == true) traUse.csRankStart = CheckState.Indeterminate;
 
-                                    if (dummy.csRankFinish == CheckState.Checked && QR.RankEnd == false) dummy.csRankFinish = CheckState.Indeterminate;
-                                    else if (dummy.csRankFinish == CheckState.Unchecked && QR.RankEnd == true) dummy.csRankFinish = CheckState.Indeterminate;
+                                    if (traUse.csRankFinish == CheckState.Checked && QR.RankEnd == false) traUse.csRankFinish = CheckState.Indeterminate;
+                                    else if (traUse.csRankFinish == CheckState.Unchecked && QR.RankEnd == true) traUse.csRankFinish = CheckState.Indeterminate;
 
                                     // -1 marks differing rank levels, and the write-back only
                                     // applies levels of zero or more, so a mixed level is never
                                     // copied onto the answers.
-                                    if (dummy.RankLevel != QR.RankLevel) dummy.RankLevel = -1;               // Can't string a -ve value, so use that
+                                    if (traUse.RankLevel != QR.RankLevel) traUse.RankLevel = -1;               // Can't string a -ve value, so use that
 
-                                    if (dummy.csNewPage == CheckState.Checked && QR.PageThrow == false) dummy.csNewPage = CheckState.Indeterminate;
-                                    else if (dummy.csNewPage == CheckState.Unchecked && QR.PageThrow == true) dummy.csNewPage = CheckState.Indeterminate;
+                                    if (traUse.csNewPage == CheckState.Checked && QR.PageThrow == false) traUse.csNewPage = CheckState.Indeterminate;
+                                    else if (traUse.csNewPage == CheckState.Unchecked && QR.PageThrow == true) traUse.csNewPage = CheckState.Indeterminate;
 
-                                    if (dummy.csBase == CheckState.Checked && QR.BaseForFollowing == false) dummy.csBase = CheckState.Indeterminate;
-                                    else if (dummy.csBase == CheckState.Unchecked && QR.BaseForFollowing == true) dummy.csBase = CheckState.Indeterminate;
+                                    if (traUse.csBase == CheckState.Checked && QR.BaseForFollowing == false) traUse.csBase = CheckState.Indeterminate;
+                                    else if (traUse.csBase == CheckState.Unchecked && QR.BaseForFollowing == true) traUse.csBase = CheckState.Indeterminate;
 
-                                    if (dummy.csNoFigures == CheckState.Checked && QR.NoFigures == false) dummy.csNoFigures = CheckState.Indeterminate;
-                                    else if (dummy.csNoFigures == CheckState.Unchecked && QR.NoFigures == true) dummy.csNoFigures = CheckState.Indeterminate;
+                                    if (traUse.csNoFigures == CheckState.Checked && QR.NoFigures == false) traUse.csNoFigures = CheckState.Indeterminate;
+                                    else if (traUse.csNoFigures == CheckState.Unchecked && QR.NoFigures == true) traUse.csNoFigures = CheckState.Indeterminate;
 
-                                    if (dummy.csSum == CheckState.Checked && QR.Sum == false) dummy.csSum = CheckState.Indeterminate;
-                                    else if (dummy.csSum == CheckState.Unchecked && QR.Sum == true) dummy.csSum = CheckState.Indeterminate;
+                                    if (traUse.csSum == CheckState.Checked && QR.Sum == false) traUse.csSum = CheckState.Indeterminate;
+                                    else if (traUse.csSum == CheckState.Unchecked && QR.Sum == true) traUse.csSum = CheckState.Indeterminate;
 
-                                    if (dummy.csIgnore == CheckState.Checked && QR.Ignore == false) dummy.csIgnore = CheckState.Indeterminate;
-                                    else if (dummy.csIgnore == CheckState.Unchecked && QR.Ignore == true) dummy.csIgnore = CheckState.Indeterminate;
+                                    if (traUse.csIgnore == CheckState.Checked && QR.Ignore == false) traUse.csIgnore = CheckState.Indeterminate;
+                                    else if (traUse.csIgnore == CheckState.Unchecked && QR.Ignore == true) traUse.csIgnore = CheckState.Indeterminate;
                             }
                         }
                     }
@@ -439,7 +439,7 @@ namespace VeldaTro.Britenix.Program
                             // The flags are captured before any edit so the comparison after the
                             // edits can tell whether anything really changed. Equality here is
                             // whatever ResponseFlags' != gives, which this code does not show.
-                            ResponseFlags dummy = QR.FlagsResponse;
+                            ResponseFlags flagsBefore = QR.FlagsResponse;
 
                             // An Indeterminate box leaves each answer's own value alone; only
                             // Checked or Unchecked overwrite it. This is what lets a mixed
@@ -519,7 +519,7 @@ namespace VeldaTro.Britenix.Program
                             QR.Sum = false;                                 // Just not used any more!
                             QR.Ignore = false;
 
-                            if (QR.FlagsResponse != dummy)
+                            if (QR.FlagsResponse != flagsBefore)
                             {
                                 hasBeenChanged = true;
                             }
