@@ -102,11 +102,10 @@ namespace VeldaTro.Britenix.Program
                                                         // the previous group, because the new label has not
                                                         // been added yet. The merge therefore covers exactly
                                                         // that group.
-                                                        int fooEndCol = colsSoFar;
                                                         // A single-column group is not merged, because a
                                                         // range of one cell would be pointless.
-                                                        if (fooEndCol > startColInSheet)
-                                                            OpenXMLHandling.MergeCells(xti.XlWorksheet, xti.RowsSoFar, startColInSheet, xti.RowsSoFar, fooEndCol);
+                                                        if (colsSoFar > startColInSheet)
+                                                            OpenXMLHandling.MergeCells(xti.XlWorksheet, xti.RowsSoFar, startColInSheet, xti.RowsSoFar, colsSoFar);
                                                     }
                                                     startCol = dr.TextForOver;
                                                     newcell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, tfNow.TrdCols.Edf.StrAllTexts[startCol]);
@@ -131,9 +130,8 @@ namespace VeldaTro.Britenix.Program
                                             // This span runs from the last label to the final cell
                                             // written, including any trailing blank cells in the
                                             // same group.
-                                            int foo = colsSoFar; // must be after adding all the empty cells
-                                            if (foo > startColInSheet)
-                                                OpenXMLHandling.MergeCells(xti.XlWorksheet, xti.RowsSoFar, startColInSheet, xti.RowsSoFar, foo);
+                                            if (colsSoFar > startColInSheet) // must be after adding all the empty cells
+                                                OpenXMLHandling.MergeCells(xti.XlWorksheet, xti.RowsSoFar, startColInSheet, xti.RowsSoFar, colsSoFar);
                                         }
                                         // Right border after the last shown column closes the
                                         // grouped heading area.
@@ -177,9 +175,8 @@ namespace VeldaTro.Britenix.Program
                                                 {
                                                     if (startCol > 0) // first time nothing to do
                                                     {
-                                                        int foo = colsSoFar;
-                                                        if (foo > startColInSheet)
-                                                            OpenXMLHandling.MergeCells(xti.XlWorksheet, xti.RowsSoFar, startColInSheet, xti.RowsSoFar, foo);
+                                                        if (colsSoFar > startColInSheet)
+                                                            OpenXMLHandling.MergeCells(xti.XlWorksheet, xti.RowsSoFar, startColInSheet, xti.RowsSoFar, colsSoFar);
                                                     }
                                                     startCol = dr.TextForHeader;
                                                     newcell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, tfNow.TrdCols.Edf.StrAllTexts[startCol]);
@@ -205,9 +202,8 @@ namespace VeldaTro.Britenix.Program
                                         // guards the merge against startColInSheet being -1.
                                         if (startCol > 0) // we had some at least
                                         {
-                                            int foo = colsSoFar; // must be after adding all the empty cells
-                                            if (foo > startColInSheet)
-                                                OpenXMLHandling.MergeCells(xti.XlWorksheet, xti.RowsSoFar, startColInSheet, xti.RowsSoFar, foo);
+                                            if (colsSoFar > startColInSheet) // must be after adding all the empty cells
+                                                OpenXMLHandling.MergeCells(xti.XlWorksheet, xti.RowsSoFar, startColInSheet, xti.RowsSoFar, colsSoFar);
                                         }
                                         xti.RightBorders.Add(colsSoFar);
                                         xti.Cbc.AddOrMergeBorder(new CellBorder(colsSoFar, xti.RowsSoFar, false, 1, true, 1));
