@@ -1433,12 +1433,9 @@ namespace VeldaTro.Britenix.Program
                                 StrRowMarkers = GetRowMarkers(tdc.Tdg.Sos, RowsList[(Int32)i + 1]);
                                 SigMarkerColours = GetRowColours(StrRowMarkers);
                             }
-                            bool luse = false;
-                            if (markersOnRow)
-                                luse = true;
                             string[] sm = null;
                             SigMarkerFillColour[] smfc = null;
-                            if (luse)
+                            if (markersOnRow)
                             {
                                 if (tdc.Tdg.Sos.MarkersMergeWithCells)
                                 {
@@ -1449,7 +1446,7 @@ namespace VeldaTro.Britenix.Program
                                 smfc = SigMarkerColours;
                             }
                             OutputRowStats(Xti, tdc.Tdg.Sos, tset, dpw, Sc, sm, smfc, HAVETOTALROW, HORIZONTALTOTAL);
-                            if (luse)
+                            if (markersOnRow)
                             {
                                 StrRowMarkers = null;
                                 SigMarkerColours = null;
