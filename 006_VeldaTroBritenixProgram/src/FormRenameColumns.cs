@@ -112,8 +112,8 @@ namespace VeldaTro.Britenix.Program
                     {
                         toBeChanged += 1;
                     }
-                    listViewChanges.Items[(int)toBeChanged].Selected = true;
-                    listViewChanges.EnsureVisible((int)toBeChanged);
+                    listViewChanges.Items[toBeChanged].Selected = true;
+                    listViewChanges.EnsureVisible(toBeChanged);
                 }
             }
             catch (Exception ex)
@@ -140,8 +140,8 @@ namespace VeldaTro.Britenix.Program
                     {
                         toBeChanged -= 1;
                     }
-                    listViewChanges.Items[(int)toBeChanged].Selected = true;
-                    listViewChanges.EnsureVisible((int)toBeChanged);
+                    listViewChanges.Items[toBeChanged].Selected = true;
+                    listViewChanges.EnsureVisible(toBeChanged);
                 }
             }
             catch (Exception ex)
@@ -182,7 +182,7 @@ namespace VeldaTro.Britenix.Program
                         strNew = strNew.Remove(positionBad, 1);
                         changeMade = true;
                     }
-                    ListViewItem lvi = listViewChanges.Items[(int)toBeChanged];
+                    ListViewItem lvi = listViewChanges.Items[toBeChanged];
                     // The cleaned name is recorded even when it matches the old name or is empty.
                     // ChangesOK and ChangesDo later treat an empty name as "keep the old name".
                     newNames[toBeChanged] = strNew;
