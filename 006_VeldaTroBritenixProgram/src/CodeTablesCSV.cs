@@ -1608,7 +1608,7 @@ namespace VeldaTro.Britenix.Program
             string strLast = "";
             for (Int32 j = 2; j < Sc.Count; j++)
             {
-                if (!string.IsNullOrWhiteSpace(Sc[(Int32)j]))
+                if (!string.IsNullOrWhiteSpace(Sc[j]))
                 {
                     // start begins at -1, so the first header closes no group. Columns before it
                     // get no top border.
@@ -1617,7 +1617,7 @@ namespace VeldaTro.Britenix.Program
                         if (j > start)
                         {
                             OpenXMLHandling.MergeCells(Xti.XlWorksheet, Xti.RowsSoFar, start + 1, Xti.RowsSoFar, j);
-                            Int32 numcols = (Int32)(j - start);
+                            Int32 numcols = j - start;
                             double height = OpenXMLTables.MeasureTextHeight(Xti, strLast, Xti.Tsi.EcfsFontColumnHeader, Xti.FormatCLW * numcols, numcols);
                             if (height > 15)
                             {
@@ -1629,21 +1629,21 @@ namespace VeldaTro.Britenix.Program
                                 }
                             }
                         }
-                        if (!Xti.RightBorders.Contains((Int32)start))
-                            Xti.RightBorders.Add((Int32)start);
-                        Xti.RightBorders.Add((Int32)j);
+                        if (!Xti.RightBorders.Contains(start))
+                            Xti.RightBorders.Add(start);
+                        Xti.RightBorders.Add(j);
                     }
                     start = j;
-                    strLast = Sc[(Int32)j];
-                    Cell c = OpenXMLTables.MakeCellWithShared(Xti, (Int32)j + 1, Xti.RowsSoFar, strLast, Xti.Tsi.EcfsFontColumnHeader);
+                    strLast = Sc[j];
+                    Cell c = OpenXMLTables.MakeCellWithShared(Xti, j + 1, Xti.RowsSoFar, strLast, Xti.Tsi.EcfsFontColumnHeader);
                     c.StyleIndex = (UInt32)Xti.Tsi.IndexStyleCI;
                     r.AppendChild(c);
-                    Xti.Cbc.AddOrMergeBorder(new CellBorder((Int32)j + 1, Xti.RowsSoFar, true, 1, false, 1));
+                    Xti.Cbc.AddOrMergeBorder(new CellBorder(j + 1, Xti.RowsSoFar, true, 1, false, 1));
                 }
                 else
-                    OpenXMLHandling.AddEmptyCell(r, (Int32)(j + 1), Xti.RowsSoFar);
+                    OpenXMLHandling.AddEmptyCell(r, j + 1, Xti.RowsSoFar);
                 if (start > 0)
-                    Xti.Cbc.AddOrMergeBorder(new CellBorder((Int32)j + 1, Xti.RowsSoFar, false, 1, false, 1));
+                    Xti.Cbc.AddOrMergeBorder(new CellBorder(j + 1, Xti.RowsSoFar, false, 1, false, 1));
             }
             if (start > 0)
             {
@@ -1655,7 +1655,7 @@ namespace VeldaTro.Britenix.Program
                         Xti.Cbc.AddOrMergeBorder(new CellBorder((Int32)j + 1, Xti.RowsSoFar, false, 1, false, 1));
                     }
                     OpenXMLHandling.MergeCells(Xti.XlWorksheet, Xti.RowsSoFar, start + 1, Xti.RowsSoFar, Xti.ColumnsInTable);
-                    Int32 numcols = (Int32)(Xti.ColumnsInTable - start);
+                    Int32 numcols = Xti.ColumnsInTable - start;
                     double height = OpenXMLTables.MeasureTextHeight(Xti, strLast, Xti.Tsi.EcfsFontColumnHeader, Xti.FormatCLW * numcols, numcols);
                     if (height > 15)
                     {
@@ -1667,8 +1667,8 @@ namespace VeldaTro.Britenix.Program
                         }
                     }
                 }
-                if (!Xti.RightBorders.Contains((Int32)start))
-                    Xti.RightBorders.Add((Int32)start);
+                if (!Xti.RightBorders.Contains(start))
+                    Xti.RightBorders.Add(start);
             }
             Xti.Cbc.AddOrMergeBorder(new CellBorder(Xti.ColumnsInTable, Xti.RowsSoFar, false, 1, true, 1));
         }
