@@ -514,7 +514,7 @@ namespace VeldaTro.Britenix.Program
                 var DataLogSave = new DataLog(AllTexts.INF_Log_Save, SaveFile);
                 try
                 {
-                    RawDataDetails writeRoseData = new RawDataDetails(PDToUse);
+                    RawDataDetails writeRawData = new RawDataDetails(PDToUse);
                     // A copy of the current column map, put back once the write ends so the open
                     // data keeps its own layout.
                     int[] ColumnsInDataStore = (int[])dfdGeneral.drb.ColumnsInData.Clone();
@@ -543,15 +543,15 @@ namespace VeldaTro.Britenix.Program
                     // swap must stay in place for the write and be undone after it.
                     dfdGeneral.drb.ColumnsInData = DRBPassedForSave.ColumnsInData;
                     RawDataTypes ReturnType;
-                    if (writeRoseData.RawDataOpenWrite(SaveFile, DataLogSave, PDToUse.DoUnicode, out ReturnType) == true)
+                    if (writeRawData.RawDataOpenWrite(SaveFile, DataLogSave, PDToUse.DoUnicode, out ReturnType) == true)
                     {
                         HistoryFileLine HFL = new HistoryFileLine(SaveFile, AllTexts.CON_Data_Save);
                         HFL.HistoryFileAdd();
                         written = RawDataTools.OutputRawDataPlus(psMain, dfdGeneral.drb,
-                            DataSelected.AllRecords, null, writeRoseData, DataLogSave);
+                            DataSelected.AllRecords, null, writeRawData, DataLogSave);
                         // The writer is disposed only when it opened; a failed open leaves it to
                         // the log shown below.
-                        writeRoseData.Dispose();
+                        writeRawData.Dispose();
                     }
                     // This line is not reached when the write throws, so after an error the column
                     // map stays in the target layout.
