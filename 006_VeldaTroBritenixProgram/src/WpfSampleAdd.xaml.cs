@@ -480,7 +480,7 @@ namespace VeldaTro.Britenix.Program
                     LabelExistingRecords.Content = drbExisting.DataTable.Rows.Count.ToString();
 
                     EntryDataInfo ediSession = null;
-                    EntryDataInfo edixzz = null;
+                    EntryDataInfo ediZZZSTR = null;
                     foreach (EntryDataInfo edi in drbExisting.edic)
                     {
                         string strItemName = edi.entry.Name.ToUpper();
@@ -494,7 +494,7 @@ namespace VeldaTro.Britenix.Program
                             }
                             else if (strItemName.StartsWith("ZZZSTR"))
                             {
-                                edixzz = edi;
+                                ediZZZSTR = edi;
                             }
                         }
                     }
@@ -524,7 +524,7 @@ namespace VeldaTro.Britenix.Program
                             intUsedCount++;
                         }
 
-                        if ((edixzz != null) && (GetCell.GetIntFromDR(dr[edixzz.columnInData]) > 0))
+                        if ((ediZZZSTR != null) && (GetCell.GetIntFromDR(dr[ediZZZSTR.columnInData]) > 0))
                         {
                             intUsedCount++;
                         }
