@@ -1124,8 +1124,7 @@ namespace VeldaTro.Britenix.Program
                     // back from there. The returned brush is whatever GetColorHighlight yields
                     // after the store, not the raw picker value.
                     WpfHandleProjectSettings.StoreColorHighlight(psMain, ColPic.GetSelectedColour());
-                    SolidColorBrush Sbc = new SolidColorBrush() { Color = WpfHandleProjectSettings.GetColorHighlight(psMain) };
-                    return Sbc;
+                    return new SolidColorBrush() { Color = WpfHandleProjectSettings.GetColorHighlight(psMain) };
                 }
             }
             catch
