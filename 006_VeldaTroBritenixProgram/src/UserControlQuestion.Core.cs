@@ -901,12 +901,12 @@ namespace VeldaTro.Britenix.Program
             indexResponseWithFocus = -1;
 
             // Index through in order - this works since the selected ones are in natural order
-            QuestionResponse dispense = (QuestionResponse)rcSelected[rcSelected.Count - 1];
+            QuestionResponse lastSelected = (QuestionResponse)rcSelected[rcSelected.Count - 1];
             // The search runs from the end and compares references, so focus starts at the last
             // position holding that exact object.
             for (int i = eui.euib.QeShowing.ResponseList.Count - 1; i >= 0; i--)
             {
-                if ((object)eui.euib.QeShowing.ResponseList[i] == (object)dispense)
+                if ((object)eui.euib.QeShowing.ResponseList[i] == (object)lastSelected)
                 {
                     indexResponseWithFocus = i;
                     break;

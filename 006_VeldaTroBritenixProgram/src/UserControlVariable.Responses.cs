@@ -636,12 +636,12 @@ namespace VeldaTro.Britenix.Program
 			indexResponseWithFocus = -1;
 
 			// Index through in order - this works since the selected ones are in natural order
-			VariableResponse dispense = (VariableResponse)rcSelected[rcSelected.Count - 1];
+			VariableResponse lastSelected = (VariableResponse)rcSelected[rcSelected.Count - 1];
 			// The search runs from the end and compares references, so focus starts at the last
 			// position holding that exact object.
 			for (int i = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count - 1; i >= 0; i--)
 			{
-				if ((object)((QueVarEntry)eui.euib.VeShowing).ResponseList[i] == (object)dispense)
+				if ((object)((QueVarEntry)eui.euib.VeShowing).ResponseList[i] == (object)lastSelected)
 				{
 					indexResponseWithFocus = i;
 					break;
