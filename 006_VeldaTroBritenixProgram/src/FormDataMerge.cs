@@ -1926,19 +1926,19 @@ namespace VeldaTro.Britenix.Program
             }
 
             // Now work on it
-            bool plusxs = false;
+            bool anyPlusMinus = false;
             foreach ( MergeMulti mm in MergeMultiList )
             {
                 if ( mm.tomm == TypeOfMultiMerge.Remove || mm.tomm == TypeOfMultiMerge.Add )
                 {
-                    plusxs = true;
+                    anyPlusMinus = true;
                 }
             }
 
             // If the list has no + or - item and the add-to-existing option is off, the old codes
             // are dropped first, so plain codes replace the old answer. Any + or - item keeps the
             // old codes, whatever the checkbox says.
-            if ( !plusxs && !checkBoxMergeMulti.Checked ) // Sets non +- to clear all first
+            if ( !anyPlusMinus && !checkBoxMergeMulti.Checked ) // Sets non +- to clear all first
             {
                 mainMulti = new List<int>();
             }
