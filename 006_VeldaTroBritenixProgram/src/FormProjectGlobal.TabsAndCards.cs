@@ -76,13 +76,9 @@ namespace VeldaTro.Britenix.Program
 
         private void SetGlobalForReflect()
         {
-            var reflect = false;
-            if (this.pdMain.Pdp.ProjectIsReflect)
-                reflect = true;
-
             // Reflect projects lose the data, input, interviewing, transfer, card and text pages;
             // only the remaining pages stay visible.
-            if (reflect)
+            if (this.pdMain.Pdp.ProjectIsReflect)
             {
                 tabControlGlobal.TabPages.Remove(tabPageData);
                 tabControlGlobal.TabPages.Remove(tabPageInput);
