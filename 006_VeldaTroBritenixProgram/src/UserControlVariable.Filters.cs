@@ -314,7 +314,7 @@ namespace VeldaTro.Britenix.Program
             CompanionTools.EntryHasBeenChanged(pdMain, eui.formOwner, eui.euib.VeShowing);
         }
 
-        private void ArithMeticUpdatedDo(ArithmeticUpdated au)
+        private void ArithmeticUpdatedDo(ArithmeticUpdated au)
         {
             if (eui.euib.InEntryShow || eui.euib.VeShowing == null) return;
 

@@ -66,7 +66,7 @@ namespace VeldaTro.Britenix.Program
 
 		private void UserControlVariable_ehArithmeticUpdated (object sender, EventArgsArithmeticUpdated eaau)
 			{
-			ArithMeticUpdatedDo (eaau.au);
+			ArithmeticUpdatedDo (eaau.au);
 			}
 
 		private void tabControlVariable_SelectedIndexChanged (object sender, EventArgs e)
