@@ -461,7 +461,7 @@ namespace VeldaTro.Britenix.Program
 		}
 		#endregion //Methods - private - Model - Responses
 
-		#region Methods - private - CallBack - Tools - ResponseAnalysis
+		#region Methods - private - CallBack - Tools - ScoreValues
 
 		/// <summary>
 		/// Displays the current ScoreValues tool - variables.
@@ -511,6 +511,6 @@ namespace VeldaTro.Britenix.Program
 				_ = MessageBox.Show(eT.Message, AllTexts.INF_Banner_Screen, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
-		#endregion //Methods - private - CallBack - Tools - ResponseAnalysis
+		#endregion //Methods - private - CallBack - Tools - ScoreValues
 	}
 }
