@@ -158,11 +158,8 @@ namespace VeldaTro.Britenix.Program {
         }
 
         private void RestoreKeptTargets() {
-            FormWeighting.WeightTargetEntries wteCopy = this.wteKeep.Clone();
             this.wte.wtc.Clear();
-            foreach (FormWeighting.WeightTarget wt in wteCopy.wtc) {
-                this.wte.wtc.Add(wt);
-            }
+            this.wte.wtc.AddRange(this.wteKeep.Clone().wtc);
         }
 
         private void buttonSave_Click(object sender, EventArgs e) {
