@@ -214,8 +214,10 @@ namespace Britenix.Tests {
 		[Fact]
 		public void SampleNumbersEncryptedWithTheProjectKeysAndDecryptedBack() {
 			using (ProgramDriver d = CatiProject()) {
-				string encrypted = Path.Combine(d.Folder, "Sample encrypted.xlsx");
-				ClickChoosing(d, "MenuItemCatiSampleEncrypt_Click", Path.Combine(d.Folder, "Sample.csv"), encrypted);
+				string encrypted = Path.Combine(d.Folder, "Sample encrypted.xlsx"), sample = Path.Combine(d.Folder, "Sample.csv");
+				// A number longer than one 16-byte cipher block comes back whole.
+				File.WriteAllText(sample, File.ReadAllText(sample).Replace("01632 960003", "+44 (0)1632 960003"));
+				ClickChoosing(d, "MenuItemCatiSampleEncrypt_Click", sample, encrypted);
 				List<string> rows = Sheet(encrypted);
 				Assert.StartsWith("Serial|Encrypt_Key|TELNUM|", rows[0]);
 				Assert.Equal(4, rows.Count);
@@ -229,7 +231,7 @@ namespace Britenix.Tests {
 				SampleDataColumns sdc = new SampleDataColumns();
 				Assert.True(HandleSample.SampleDataCheckColumns(pdp, sfd, sdc));
 				DataTable dt = HandleSample.MakeDecryptedSample(pdp, sfd, sdc);
-				Assert.Equal(new[] { "01632 960001", "01632 960002", "01632 960003" }, dt.Rows.Cast<DataRow>().Select(r => r["TELNUM"].ToString()));
+				Assert.Equal(new[] { "01632 960001", "01632 960002", "+44 (0)1632 960003" }, dt.Rows.Cast<DataRow>().Select(r => r["TELNUM"].ToString()));
 			}
 		}
 

@@ -464,9 +464,7 @@ namespace VeldaTro.Britenix.Program
                 Ms.Position = 0;
 
                 BinaryReader srEncryptor = new BinaryReader(Ms, Encoding.UTF8);
-                // Only one block is used, so the plain value round-trips only when it is at most
-                // 16 UTF-8 bytes; longer numbers come back cut to that.
-                var bytes = srEncryptor.ReadBytes(16);
+                var bytes = srEncryptor.ReadBytes((int)Ms.Length);
                 if (Decrypt)
                     ret = Encoding.UTF8.GetString(bytes).TrimEnd('\0');
                 else
