@@ -707,8 +707,8 @@ namespace VeldaTro.Britenix.Program
          this.ShowContentProp();
       }
       /// <summary>
-      /// Proportion codes run 0 for none through 9 for Marascuilo. Unknown values show as None. The
-      /// corrected Z test has no code here, so it cannot be loaded or stored.
+      /// Proportion codes run 0 for none through 9 for Marascuilo and 10 for the corrected Z test.
+      /// Unknown values show as None.
       /// </summary>
       private void ShowContentProp()
       {
@@ -737,6 +737,7 @@ namespace VeldaTro.Britenix.Program
             else if (lngNew == 7) { this.PropTDiscrete.IsChecked = true; }
             else if (lngNew == 8) { this.PropTDiscreteWith.IsChecked = true; }
             else if (lngNew == 9) { this.PropMarascuilo.IsChecked = true; }
+            else if (lngNew == 10) { this.PropZWith.IsChecked = true; }
             else { this.PropNone.IsChecked = true; }
 
             if (Setting)
@@ -768,8 +769,7 @@ namespace VeldaTro.Britenix.Program
             lngNew = 0;
             fin = this.fiDefault[(int)FormatID.SIG] as FormatInfoNumeric;
             if (fin != null) { lngNew = fin.ValueLong; }
-            // When nothing matches, for example only the corrected Z test is checked, the default
-            // value from fiDefault is stored.
+            // When nothing matches, the default value from fiDefault is stored.
             if (this.PropNone.IsChecked == true) { lngNew = 0; }
             else if (this.PropZ.IsChecked == true) { lngNew = 1; }
             else if (this.PropZSeparate.IsChecked == true) { lngNew = 2; }
@@ -780,6 +780,7 @@ namespace VeldaTro.Britenix.Program
             else if (this.PropTDiscrete.IsChecked == true) { lngNew = 7; }
             else if (this.PropTDiscreteWith.IsChecked == true) { lngNew = 8; }
             else if (this.PropMarascuilo.IsChecked == true) { lngNew = 9; }
+            else if (this.PropZWith.IsChecked == true) { lngNew = 10; }
 
             fset = this.fslNew.GetNamedFormat(FormatID.SIG);
             fsetn = fset as FormatSettingNumeric;
@@ -1096,7 +1097,7 @@ namespace VeldaTro.Britenix.Program
 
       private void PropZWith_Checked(object sender, RoutedEventArgs e)
       {
-
+         this.PropOverlapChanged(false, false);
       }
    }
 }
