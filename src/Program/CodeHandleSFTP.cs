@@ -68,6 +68,7 @@ namespace VeldaTro.Britenix.Program
             {
                 using (var client = new Renci.SshNet.SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
+                    Portable.Library.HandleSFTP.TrustKnownHost(client);
                     client.Connect();
                     ListDirectory(strExtension, strFolderSFTP, client, ".", ref lstSFTPfiles);
                     client.Disconnect();
@@ -104,6 +105,7 @@ namespace VeldaTro.Britenix.Program
 
                 using (var client = new Renci.SshNet.SftpClient(strUrlRemote, strUser, strPass))
                 {
+                    Portable.Library.HandleSFTP.TrustKnownHost(client);
                     client.Connect();
 
                     // The FileStream constructor throws rather than returning null, so the null
@@ -148,6 +150,7 @@ namespace VeldaTro.Britenix.Program
             {
                 using (var client = new Renci.SshNet.SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
+                    Portable.Library.HandleSFTP.TrustKnownHost(client);
                     client.Connect();
                     // If the folder already exists, this counts as success and no message is
                     // shown.
@@ -187,6 +190,7 @@ namespace VeldaTro.Britenix.Program
             {
                 using (var client = new Renci.SshNet.SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
+                    Portable.Library.HandleSFTP.TrustKnownHost(client);
                     client.Connect();
                     // The remote file is checked before FileMode.Create empties any local file.
                     // When the remote file is missing, the local file is left as it is and the

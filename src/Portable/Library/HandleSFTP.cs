@@ -120,6 +120,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 using (var client = new SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
+                    TrustKnownHost(client);
                     client.Connect();
                     ListDirectory(strExtension, strFolder, client, ref files);
                     client.Disconnect();
@@ -136,6 +137,34 @@ namespace VeldaTro.Britenix.Portable.Library
             }
             return files;
         }// end Sftp get list of files
+
+        /// <summary>
+        /// Checks the server's host key before the password is sent. The first key that a host
+        /// shows is kept in the file KnownHosts in the user settings folder; a later connection to
+        /// that host that shows another key of the same type is refused.
+        /// </summary>
+        internal static void TrustKnownHost(SftpClient client)
+        {
+            client.HostKeyReceived += (sender, e) =>
+            {
+                string strFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), AllTexts.CON_Author_Name, "KnownHosts");
+                string strHost = client.ConnectionInfo.Host + ":" + client.ConnectionInfo.Port + " " + e.HostKeyName + " ";
+                string strKey = Convert.ToBase64String(e.HostKey);
+                if (File.Exists(strFile))
+                {
+                    foreach (string strLine in File.ReadAllLines(strFile))
+                    {
+                        if (strLine.StartsWith(strHost))
+                        {
+                            e.CanTrust = strLine == strHost + strKey;
+                            return;
+                        }
+                    }
+                }
+                Directory.CreateDirectory(Path.GetDirectoryName(strFile));
+                File.AppendAllText(strFile, strHost + strKey + Environment.NewLine);
+            };
+        }
 
         /// <summary>
         /// Remove part of url not needed in .net connection routine
@@ -172,6 +201,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 using (var client = new SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
+                    TrustKnownHost(client);
                     client.Connect();
                     FileStream fs1 = new FileStream(strFullFileLocal, FileMode.Open, FileAccess.Read);
                     if (fs1 != null)
@@ -229,6 +259,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 using (var client = new SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
+                    TrustKnownHost(client);
                     client.Connect();
                     if (client.Exists(strFolder))
                     {
@@ -281,6 +312,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 using (var client = new SftpClient(SftpRemoveFront(strUrl), strUser, strPass))
                 {
+                    TrustKnownHost(client);
                     client.Connect();
                     // The remote file is checked before the local file is created or truncated.
                     // If the remote file does not exist, the local file is left as it was and
