@@ -410,7 +410,7 @@ namespace VeldaTro.Britenix.CL
 
 
 
-            return true;
+            return blnOK;
 
         }  
 
@@ -1618,7 +1618,7 @@ namespace VeldaTro.Britenix.CL
 
 
 
-                            int length = 0;
+                            int length = 32;
 
                             for (int j = 0; j < 32; j ++)
 

@@ -981,7 +981,11 @@ namespace VeldaTro.Britenix.Program
       {
         ProjectDetailsPortable ProjPortable;
         DataFileData ScriptData;
-        ReadClassicIDF.GetProjectAndDataFromIDF(Pdp, StrScriptFullName, out ProjPortable, out ScriptData);             // project from ICF file and data from IDF file
+        if (ReadClassicIDF.GetProjectAndDataFromIDF(Pdp, StrScriptFullName, out ProjPortable, out ScriptData) == false)             // project from ICF file and data from IDF file
+        {
+          this.Cursor = CursorWas;
+          return;
+        }
         
         WpfExportData EditDataDialog    = new WpfExportData(ProjPortable, PsMain, true, ScriptData);
         EditDataDialog.Owner            = this;
