@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text;
 using VeldaTro.Britenix.CL;
 using VeldaTro.Britenix.Portable.Library;
@@ -14,10 +16,10 @@ namespace Britenix.Tests {
 
 		/// <summary>
 		/// Writes kfile/test.icf with the variables names (each space-padded in its 32-byte field), an
-		/// empty test.ilf, and a test.idf whose header promises one record that the file does not hold.
+		/// empty test.ilf, and a test.idf whose header promises that many records but holds none.
 		/// Returns the script the three belong to.
 		/// </summary>
-		static string WriteFiles(params string[] names) {
+		static string WriteFiles(int records, params string[] names) {
 			string dir = Path.Combine(Path.GetTempPath(), "classicidf_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(dir, "kfile"));
 			using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, "kfile", "test.icf")))) {
@@ -36,7 +38,7 @@ namespace Britenix.Tests {
 			File.WriteAllBytes(Path.Combine(dir, "kfile", "test.ilf"), new byte[0]);
 			using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, "kfile", "test.idf")))) {
 				w.Write(new byte[112]);
-				w.Write(1);                         // i4Records
+				w.Write(records);                   // i4Records
 				w.Write(new byte[84]);
 			}
 			return Path.Combine(dir, "test.stpx");
@@ -44,7 +46,7 @@ namespace Britenix.Tests {
 
 		[Fact]
 		public void ReadICFKeepsNamesWithoutAZeroByte() {
-			string script = WriteFiles("Q1_fills_the_whole_32_byte_field", "Q2");
+			string script = WriteFiles(1, "Q1_fills_the_whole_32_byte_field", "Q2");
 			Assert.True(ReadClassicIDF.ReadICF(Path.Combine(Path.GetDirectoryName(script), "kfile", "test.icf"), out CL_ICF_First first, out CL_ICF_StageHeader header, out CL_ICF_Variable[] variables));
 			Assert.Equal("Q1_fills_the_whole_32_byte_field", variables[0].strName);
 			Assert.Equal("Q2", variables[1].strName);
@@ -52,13 +54,22 @@ namespace Britenix.Tests {
 
 		[Fact]
 		public void ProjectAndDataFromATruncatedIDFFails() {
-			string script = WriteFiles();
+			string script = WriteFiles(1);
 			using (ProgramDriver d = new ProgramDriver()) {
 				bool ok = true;
 				d.Run(() => ok = ReadClassicIDF.GetProjectAndDataFromIDF(new ProjectDetailsPortable(), script, out ProjectDetailsPortable pdp, out DataFileData data));
 				Assert.False(ok);
 				Assert.Contains(d.Seen, s => s.Contains(AllTexts.ERR_File_Open));
 			}
+		}
+
+		[Fact]
+		public void DataOnlyFromIDFFindsTheColumnsOfTheProjectVariables() {
+			string script = WriteFiles(0, "Q1");
+			ProjectDetailsPortable pdp = new ProjectDetailsPortable();
+			pdp.AddEntry(new QuestionEntry { Name = "Q1", Text = "Q1", AnswerType = AnswerType.Integer, DataLocation = 10, DataWidth = 2, DataRepeats = 1 });
+			Assert.True(ReadClassicIDF.GetDataOnlyFromIDF(pdp, script, out DataFileData data));
+			Assert.Contains("Q1", data.drb.DataTable.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
 		}
 	}
 }

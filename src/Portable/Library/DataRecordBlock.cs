@@ -73,6 +73,7 @@ namespace VeldaTro.Britenix.Portable.Library
             DataTable.Columns.Add(AllTexts.CON_DataView_SelectedRow, typeof(int)).DefaultValue = 0;
             DataTable.Columns.Add("InputRecord", typeof(int));
             int count = EntryCollection == null ? 0 : EntryCollection.Count;
+            edic = EntryCollection == null ? new EntryDataInfoCollection() : new EntryDataInfoCollection(PdpForData);
             ColumnsInData = new int[count];
             dracArray = new DataRecordAnswerCount[count];
             for (int i = 0; i < count; i++)
